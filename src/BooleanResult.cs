@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply carrying a single boolean result.
+/// </summary>
+public class BooleanResult
+{
+    public bool result;
+}

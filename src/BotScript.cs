@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Triggers a bot attack each time ClickSpeed.value seconds have passed.
+/// </summary>
+public class BotScript : MonoBehaviour
+{
+    public Slider ClickSpeed;
+
+    public PunchButton KickButton;
+
+    public PunchButton PunchButton;
+
+    public PunchManager PunchMan;
+
+    private float n;
+
+    private void Update()
+    {
+        n += Time.deltaTime;
+        if (n >= ClickSpeed.value)
+        {
+            // The counter resets to zero, so overshoot beyond the interval is dropped.
+            n = 0;
+            PunchMan.BotAttack();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using ValdaRix;
+using ValdaRix.Models;
+using UnityEngine;
+
+/// <summary>
+/// Fixes ObvadorUser to ExampleObvadorUserData and adds no members.
+/// </summary>
+public class ExampleObvadorUser: ObvadorUser<ExampleObvadorUserData>{}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class LoginResponseModel
+{
+    public string token;
+    public int version;
+}

@@ -1,0 +1,111 @@
+using System;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Main menu buttons; social features require a platform sign-in first.
+/// </summary>
+public class MainMenuSwitcher : MonoBehaviour
+{
+    public Button SettingsBTN;
+    public Button FacebookBTN;
+    public Button FightBTN;
+    public Button RewardsBTN;
+    public Button LeaderBoardBTN;
+    public Button InviteBTN;
+    public Button FacebookVisitBTN;
+
+    protected void Start()
+    {
+        // Clears any action left waiting from an earlier login.
+        BackEndConnectionController.ActionAfterBackEndLogin = null;
+        GameManager.HandleFriendInvites();
+        BackEndConnectionController.UpdateOnesignalId();
+        FirstTimeUserButtonSet();
+    }
+
+    public void StartFightingScreen()
+    {
+        ScreenHistoryManager.LoadLevel(HardcodedStrings.Scenes.SceneFight.ToString(), true, false);
+    }
+
+    public void StartRewardsScreen()
+    {
+        PlatformSignin(() =>
+        {
+            ScreenHistoryManager.LoadLevel(HardcodedStrings.Scenes.SceneRewards.ToString(), true, false);
+        });
+    }
+
+    public void StartSettingsScreen()
+    {
+        SettingsPopup.Show();
+    }
+
+    public void ShowLeaderboard()
+    {
+        PlatformSignin(() =>
+        {
+            PlayGamesPlatform.Instance.ShowLeaderboardUI();
+        });
+
+        // Resets button animators so none stays stuck in the pressed state.
+        ResetButtons();
+        ThisObvador.Instance.RedeemFriendOnInvite("55ac99e5e264b8b40ede9baa");
+    }
+
+    private void ResetButtons()
+    {
+        Animator animator = FacebookBTN.GetComponent<Animator>();
+        animator.Play("Normal");
+        animator.ResetTrigger("Pressed");
+        Animator animator1 = FightBTN.GetComponent<Animator>();
+        animator1.Play("Normal");
+        animator1.ResetTrigger("Pressed");
+        Animator animator2 = SettingsBTN.GetComponent<Animator>();
+        animator2.Play("Normal");
+        animator2.ResetTrigger("Pressed");
+        Animator animator3 = RewardsBTN.GetComponent<Animator>();
+        animator3.Play("Normal");
+        animator3.ResetTrigger("Pressed");
+        FirstTimeUserButtonSet();
+    }
+
+    private void FirstTimeUserButtonSet()
+    {
+        // During the fight tutorial, only the fight and settings buttons stay visible.
+        if (ThisObvador.Instance.LoggedInUser.UserData.Character.InFightTutorial)
+        {
+            FacebookBTN.gameObject.SetActive(false);
+            RewardsBTN.gameObject.SetActive(false);
+            LeaderBoardBTN.gameObject.SetActive(false);
+            InviteBTN.gameObject.SetActive(false);
+            FacebookVisitBTN.gameObject.SetActive(false);
+        }
+    }
+
+    public void StartFacebookScreen()
+    {
+        ScreenHistoryManager.LoadLevel(HardcodedStrings.Scenes.SceneFacebookInvites.ToString(), true, false);
+    }
+
+    /// <summary>
+    /// When not signed in, this starts a fresh sign-in and the given action does not run; the user
+    /// must tap again.
+    /// </summary>
+    private void PlatformSignin(Action doIfAlreadyIsUserauthenticated)
+    {
+        if (!SocialManager.Instance.IsUserauthenticated)
+        {
+            BackEndConnectionController.ActionAfterBackEndLogin = null;
+            PlayGamesPlatform.Instance.SignOut();
+            ThisObvador.Instance.Logout();
+            SocialManager.Instance.SignIn();
+        }
+        else
+        {
+            doIfAlreadyIsUserauthenticated();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the list container for the rewards page; its setup step currently does nothing.
+/// </summary>
+public class RewardsContentManager : MonoBehaviour
+{
+    public ListContainerInit RewardsItemList;
+    
+    // Use this for initialization
+    public void Start()
+    {        
+        init1();
+    }
+
+    private void init1()
+    {
+    }
+}

@@ -1,0 +1,39 @@
+using ValdaRix.Extensions;
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Settings popup whose buttons all save volumes and dismiss it.
+/// </summary>
+public class SettingsPopup : ObvadorPopUpMessage
+{
+    public static SettingsPopup Show()
+    {
+        // Save is wired to every callback slot, so however the popup closes, the slider volumes
+        // are stored.
+        UnityAction eventsToInvoke = SaveSettings;
+        UnityAction saveAction = SaveSettings;
+        return Show<SettingsPopup>(string.Empty,
+                                   string.Empty,
+                                   string.Empty,
+                                   string.Empty,
+                                   string.Empty,
+                                   SaveSettings,
+                                   saveAction,
+                                   eventsToInvoke)
+            .AddDismissActionCancelNoButton()
+            .AddDismissActionToNoButton()
+            .AddDismissActionToYesButton();
+    }
+
+    private static void SaveSettings()
+    {
+        AudioManager.Instance.SavePrefVolumes();
+    }
+
+    protected override void AddToCanvas()
+    {
+        // Placed on an overlay canvas so it draws above the scene.
+        gameObject.AddToCanvas(RenderMode.ScreenSpaceOverlay, "EmptyScaledCanvas");
+    }
+}

@@ -1,0 +1,9 @@
+namespace ValdaRix.Singletons
+{
+	/// <summary>
+	/// Has no members of its own; it only marks a kind of UnitySingleton.
+	/// </summary>
+	public abstract class SceneSingleton : UnitySingleton
+	{
+	} 
+}
