@@ -85,7 +85,7 @@ public class CharacterModel
                 CollactedRewards.Add(item);
                 UnlockItemById(itemUnlocked.Id);
 
-                ThisObvador.Instance.SyncData(force: true);
+                ThisObvador.Instance.SyncData(true);
                 var text = item.isInviteReward ? "Welcome!" : "Congratulations!";
                 ObvadorUnlockPopUp.Show(text, string.Format("Your friend invite has unlocked {0}!", itemUnlocked.Name), itemUnlocked.Image);     
                 

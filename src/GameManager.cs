@@ -293,7 +293,7 @@ public class GameManager : CodeGeneratedSingleton
     {
         // Conversion data is JSON. Only the af_sub1 field is used as the referring user's id, and
         // a missing or empty value skips redemption.
-        var dictionary = JsonConvert.DeserializeObject(conversionData) as IDictionary;
+        var dictionary = JsonConvert.DeserializeObject<Hashtable>(conversionData) as IDictionary;
 
         if (dictionary != null)
         {

@@ -22,7 +22,7 @@ public class LinkToStore : MonoBehaviour
 		else
 		{
 			TabContainer.TabToOpenOnAwakeIndex = 2;
-			ScreenHistoryManager.LoadLevel(HardcodedStrings.Scenes.ScenePreFight.ToString(), fadeOut: false, fadeIn: true);
+			ScreenHistoryManager.LoadLevel(HardcodedStrings.Scenes.ScenePreFight.ToString());
 		}
     }
 }

@@ -55,7 +55,7 @@ public class MasterController : CharController {
                 new ObvadorSingleAnimation(MasterAnimation.TalkLoop2,3f),
                 new ObvadorSingleAnimation(MasterAnimation.TalkOut2),
                 new ObvadorSingleAnimation(MasterAnimation.Breath,3f)
-            },looped:true);
+            },loop:true);
         Debug.Log("Restart animations");
         this.WaitAndDo(25f, animationLoop);
 	}
@@ -66,7 +66,7 @@ public class MasterController : CharController {
     /// </summary>
     public void AnimateSpecialStoneSkip(Action afterAnimation,Action buttonEnable)
     {
-        MasterAnimationController.Animate(MasterAnimation.Walking, looped: true);
+        MasterAnimationController.Animate(MasterAnimation.Walking, loop: true);
         StartCoroutine(CharacterMoveToDestination(Consts.MASTER_FIGHTING_POSITION, WalkSpeed, () =>
         {
             MasterAnimationController.Animate(MasterAnimation.FingerTap, () =>
@@ -77,7 +77,7 @@ public class MasterController : CharController {
                 // Flip before walking back so the sprite faces the direction of travel; the second
                 // flip restores the original facing.
                 transform.FlipX();
-                MasterAnimationController.Animate(MasterAnimation.Walking, looped: true);
+                MasterAnimationController.Animate(MasterAnimation.Walking, loop: true);
                 StartCoroutine(CharacterMoveToDestination(Consts.MASTER_INIT_POSITION, WalkSpeed, () =>
                 {
                     transform.FlipX();
@@ -94,7 +94,7 @@ public class MasterController : CharController {
     /// </summary>
     public void AnimateSpecialGoldMultiplier(Action afterAnimation, Action buttonEnable)
     {
-        MasterAnimationController.Animate(MasterAnimation.Walking, looped: true);
+        MasterAnimationController.Animate(MasterAnimation.Walking, loop: true);
         StartCoroutine(CharacterMoveToDestination(Consts.MASTER_FIGHTING_POSITION, WalkSpeed, () =>
         {
             // The coins launch one second after arrival, while the gold animation is already
@@ -108,7 +108,7 @@ public class MasterController : CharController {
                 AudioManager.PlayEffect(HardcodedStrings.GongSound);
                 afterAnimation();
                 transform.FlipX();
-                MasterAnimationController.Animate(MasterAnimation.Walking, looped: true);
+                MasterAnimationController.Animate(MasterAnimation.Walking, loop: true);
                 StartCoroutine(CharacterMoveToDestination(Consts.MASTER_INIT_POSITION, WalkSpeed, () =>
                 {
                     transform.FlipX();

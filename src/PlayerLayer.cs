@@ -1,5 +1,6 @@
 using UnityEngine;
 using Spine;
+using Spine.Unity;
 
 /// <summary>
 /// Hides Spine slot attachments on every child skeleton each frame, either by a per-skeleton slot

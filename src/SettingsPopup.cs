@@ -21,9 +21,9 @@ public class SettingsPopup : ObvadorPopUpMessage
                                    SaveSettings,
                                    saveAction,
                                    eventsToInvoke)
-            .AddDismissActionCancelNoButton()
-            .AddDismissActionToNoButton()
-            .AddDismissActionToYesButton();
+            .AddDismissActionCancelNoButton<SettingsPopup>()
+            .AddDismissActionToNoButton<SettingsPopup>()
+            .AddDismissActionToYesButton<SettingsPopup>();
     }
 
     private static void SaveSettings()

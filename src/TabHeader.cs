@@ -1,4 +1,5 @@
 using System;
+using ValdaRix;
 using ValdaRix.Extensions;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,0 +1,8 @@
+public enum ItemType
+{
+    Gloves,
+    Headgear,
+    Suit,
+    Special,
+    MarketItem
+}

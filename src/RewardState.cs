@@ -1,0 +1,6 @@
+public enum RewardState
+{
+    open,
+    locked,
+    collected
+}

@@ -1,0 +1,7 @@
+public enum SpecialType
+{
+    GoldMultiplier,
+    SuperHit,
+    SlowTheClock,
+    SkipStones
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// One star of the rating row: index is its rating, and checking it swaps its Image's sprite.
+/// </summary>
+public class StartRatingButton : MonoBehaviour
+{
+    public int index;
+    public Sprite CheckedSprite;
+    public Sprite UncheckedSprite;
+
+    public void SetCheked(bool isChecked)
+    {
+        GetComponent<Image>().sprite = isChecked ? CheckedSprite : UncheckedSprite;
+    }
+}

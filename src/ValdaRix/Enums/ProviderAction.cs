@@ -1,0 +1,9 @@
+namespace ValdaRix.Enums
+{
+    public enum ProviderAction
+    {
+        Login,
+        Add,
+        Remove
+    }
+}
