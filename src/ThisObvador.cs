@@ -80,13 +80,13 @@ public class ThisObvador : Obvador<ObvadorUser<ThisObvadorUserData>, ThisGameDat
 		ObvadorData data = Data;
 
 		// The base setup waits until the game data has finished loading.
-		Data.WhenDoneLoading += () =>
+		Data.isDataLoaded(() =>
 		{
 			var gm = GameManager.Instance;
 			base.InitAfterRegisteringAsSingleInstance();
 			
 			Debug.Log(@"AfterInit");
-		};
+		});
 
 		// Listeners notified after every sync, in the order resources, specials, equipped items.
 		lstDataListeners = new List<EventListenersWithSenders>() { ResourcesChangedListener, SpecialsChangedListener, EquippedItemsChangedListener };

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: GameObject (components, activation, Find, SendMessage).
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -100,32 +99,32 @@ namespace UnityEngine
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
-			CollectComponents(typeof(T), list, false, true);
+			CollectComponents(list, false, true);
 			return list.ToArray();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
-			CollectComponents(typeof(T), list, true, includeInactive);
+			CollectComponents(list, true, includeInactive);
 			return list.Count > 0 ? list[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			var list = new List<T>();
-			CollectComponents(typeof(T), list, true, includeInactive);
+			CollectComponents(list, true, includeInactive);
 			return list.ToArray();
 		}
 
-		internal void CollectComponents<T>(Type type, List<T> list, bool children, bool includeInactive)
+		private void CollectComponents<T>(List<T> list, bool children, bool includeInactive)
 		{
 			if (!includeInactive && !ActiveInTree) return;
 			foreach (var c in components)
-				if (type.IsInstanceOfType(c)) list.Add((T)(object)c);
+				if (c is T) list.Add((T)(object)c);
 			if (!children) return;
 			foreach (var child in transformComponent.children)
-				child.gameObject.CollectComponents(type, list, true, includeInactive);
+				child.gameObject.CollectComponents(list, true, includeInactive);
 		}
 
 		// ---- finding ----

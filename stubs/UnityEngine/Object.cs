@@ -15,8 +15,8 @@ namespace UnityEngine
 
 		public string name
 		{
-			get { var c = this as Component; return c != null ? c.gameObject.objectName : objectName; }
-			set { var c = this as Component; if (c != null) c.gameObject.objectName = value; else objectName = value; }
+			get { var c = this as Component; return c != null && c.owner != null ? c.owner.objectName : objectName; }
+			set { var c = this as Component; if (c != null && c.owner != null) c.owner.objectName = value; else objectName = value; }
 		}
 
 		public int GetInstanceID() { return instanceId; }
@@ -42,7 +42,7 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return instanceId; }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+		public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
 
 		// ---- creation ----
 

@@ -18,7 +18,7 @@ namespace StandInServer
 	/// </summary>
 	public class GameServer : IDisposable
 	{
-		public const string TokenHeader = "Authorization";
+		public const string TokenHeader = "x-access-token";
 		public const int SchemaVersion = 1;
 
 		private readonly string dataFolder;
@@ -200,10 +200,8 @@ namespace StandInServer
 
 		private JObject Authorized(HttpListenerRequest request)
 		{
-			var header = request.Headers[TokenHeader] ?? string.Empty;
-			var token = header.StartsWith("Bearer ") ? header.Substring(7) : header;
 			JObject user;
-			if (!this.tokens.TryGetValue(token, out user)) throw new HttpError(401, "bad token");
+			if (!this.tokens.TryGetValue(request.Headers[TokenHeader] ?? string.Empty, out user)) throw new HttpError(401, "bad token");
 			return user;
 		}
 
@@ -270,8 +268,7 @@ namespace StandInServer
 				this.analyticsTokens[token] = (string)JObject.Parse(body)["externalId"];
 				return new { token };
 			}
-			var header = request.Headers[TokenHeader] ?? string.Empty;
-			if (!this.analyticsTokens.ContainsKey(header.StartsWith("Bearer ") ? header.Substring(7) : header))
+			if (!this.analyticsTokens.ContainsKey(request.Headers[TokenHeader] ?? string.Empty))
 				throw new HttpError(401, "bad token");
 			if (!Regex.IsMatch(path, "^users/(report/.+|batch/(report|set|overwrite)|set/.+|overwrite/.+|referrer/.+|purchase)$"))
 				throw new HttpError(404, "no route " + path);

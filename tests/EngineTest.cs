@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests that run the game on the engine stand-in: a fresh world and device storage
+/// for each test, the log kept for reading.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+	protected readonly StringWriter Log = new StringWriter();
+	private readonly string prefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+
+	protected EngineTest()
+	{
+		EngineHost.Reset();
+		EngineHost.PlayerPrefsPath = this.prefsPath;
+		EngineHost.Output = this.Log;
+	}
+
+	public virtual void Dispose()
+	{
+		EngineHost.Reset();
+		EngineHost.Output = Console.Out;
+		File.Delete(this.prefsPath);
+	}
+
+	/// <summary>Steps frames until the condition holds, or fails after the given game seconds.</summary>
+	protected static void StepUntil(Func<bool> condition, float seconds = 10)
+	{
+		for (var frames = 0; !condition(); frames++)
+		{
+			Assert.True(frames < seconds * 60, "still waiting after " + seconds + " s");
+			EngineHost.Step();
+			if (frames % 10 == 0) System.Threading.Thread.Sleep(1);
+		}
+	}
+}
