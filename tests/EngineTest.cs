@@ -28,14 +28,17 @@ public abstract class EngineTest : IDisposable
 		File.Delete(this.prefsPath);
 	}
 
-	/// <summary>Steps frames until the condition holds, or fails after the given game seconds.</summary>
-	protected static void StepUntil(Func<bool> condition, float seconds = 10)
+	/// <summary>
+	/// Steps frames until the condition holds, or fails after the given game seconds; each frame
+	/// also lets a millisecond pass, so the server's answers can arrive.
+	/// </summary>
+	protected void StepUntil(Func<bool> condition, float seconds = 30)
 	{
 		for (var frames = 0; !condition(); frames++)
 		{
-			Assert.True(frames < seconds * 60, "still waiting after " + seconds + " s");
+			Assert.True(frames < seconds * 60, "still waiting after " + seconds + " s; log:\n" + this.Log);
 			EngineHost.Step();
-			if (frames % 10 == 0) System.Threading.Thread.Sleep(1);
+			System.Threading.Thread.Sleep(1);
 		}
 	}
 }

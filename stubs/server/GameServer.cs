@@ -41,15 +41,10 @@ namespace StandInServer
 			this.dataFolder = dataFolder;
 		}
 
-		/// <summary>The data/ folder of the checkout, looked for upwards from the program.</summary>
+		/// <summary>The copy of data/ that the build puts beside the program.</summary>
 		public static string FindDataFolder()
 		{
-			for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
-			{
-				var data = Path.Combine(dir.FullName, "data");
-				if (File.Exists(Path.Combine(data, "StonesJsonName.json"))) return data;
-			}
-			throw new DirectoryNotFoundException("data/ not found above " + AppContext.BaseDirectory);
+			return Path.Combine(AppContext.BaseDirectory, "data");
 		}
 
 		/// <summary>Starts on 127.0.0.1 at the port, or a free one for 0, and returns the base address.</summary>
