@@ -86,7 +86,7 @@ public class ExampleObvador : ValdaRix.Obvador<ExampleObvadorUser, ExampleGameDa
 	/// <param name="exampleData">ExampleData object</param>
 	public void ExampleNotObvadorPostAction(ExampleModel exampleData)
 	{
-		HTTP.Request.Post(URL_EXAMPLE("SomeParam"), exampleData, Token, LogPrefix)
+		HTTP.Request.Post(BaseUrl + URL_EXAMPLE("SomeParam"), exampleData, Token, LogPrefix)
 			.Send(requestResponse =>
 			{
 				try

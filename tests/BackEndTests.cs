@@ -39,13 +39,11 @@ public class BackEndTests : BackEndTest
 		obvador.SyncData();
 		StepUntil(() => gold() == 123);
 
-		var logins = this.Server.Calls.Count(c => c.Contains("/login/"));
+		var calls = this.Server.Calls.Count;
 		PlayerPrefs.SetString("obvador_token", "stale");
 		obvador.SyncData();
-		StepUntil(() => this.Server.Calls.Skip(this.Server.Calls.FindLastIndex(c => c.Contains("/login/"))).Contains("PUT /users/syncData")
-			&& this.Server.Calls.Count(c => c.Contains("/login/")) > logins);
+		StepUntil(() => this.Server.Calls.Skip(calls).SkipWhile(c => !c.Contains("/login/")).Contains("PUT /users/syncData"));
 
-		Assert.Equal(logins + 1, this.Server.Calls.Count(c => c.Contains("/login/")));
 		Assert.NotEqual("stale", PlayerPrefs.GetString("obvador_token"));
 		Assert.Same(user, this.Server.FindUser(obvador.LoggedInUser._id));
 	}

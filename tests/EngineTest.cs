@@ -19,6 +19,30 @@ public abstract class EngineTest : IDisposable
 		EngineHost.Reset();
 		EngineHost.PlayerPrefsPath = this.prefsPath;
 		EngineHost.Output = this.Log;
+		NewDevice();
+	}
+
+	/// <summary>
+	/// What a device and its SDKs hold beyond its storage, and the game's statics, as on a new
+	/// device: nobody signed in, no store listeners, no install attribution, no screen history.
+	/// </summary>
+	private static void NewDevice()
+	{
+		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+		FB.Logout();
+		FB.FriendIds.Clear();
+		Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
+		Soomla.Store.StoreEvents.OnMarketItemsRefreshStarted = delegate { };
+		Soomla.Store.StoreEvents.OnMarketItemsRefreshFinished = delegate { };
+		Soomla.Store.StoreEvents.OnMarketItemsRefreshFailed = delegate { };
+		Soomla.Store.StoreEvents.OnUnexpectedErrorInStore = delegate { };
+		Soomla.Store.StoreInventory.PurchasesPaid = false;
+		AppsFlyer.ConversionData = "{\"af_status\":\"Organic\"}";
+		ScreenHistoryManager.screensHistory.Clear();
+		BackEndConnectionController.ActionAfterBackEndLogin = null;
+		GameManager.conversionData = null;
+		TabContainer.TabToOpenOnAwakeIndex = -1;
+		LevelAttributes.reviveCount = 1;
 	}
 
 	public virtual void Dispose()

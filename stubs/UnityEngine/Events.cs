@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine: UnityEvents and UnityActions (UnityEngine.Events).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
@@ -10,7 +12,8 @@ namespace UnityEngine.Events
 
 	/// <summary>
 	/// The listeners. Those added while a scene or prefab builder runs stand for the listeners a scene file holds
-	/// ("persistent"): Instantiate copies them, pointing them at the copy when their target is in the copied tree.
+	/// ("persistent"): Instantiate copies them, pointing them (or the objects a lambda captured) at the copies
+	/// when they are in the copied tree.
 	/// Listeners added at run time are not copied, as in Unity.
 	/// </summary>
 	[Serializable]
@@ -42,10 +45,21 @@ namespace UnityEngine.Events
 			foreach (var l in listeners)
 			{
 				if (!l.Value) continue;
-				object target;
-				var call = l.Key.Target != null && map.TryGetValue(l.Key.Target, out target)
-					? Delegate.CreateDelegate(l.Key.GetType(), target, l.Key.Method)
-					: l.Key;
+				var target = l.Key.Target;
+				object mapped;
+				if (target != null && map.TryGetValue(target, out mapped)) target = mapped;
+				else if (target != null && target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
+				{
+					// a lambda with an argument (a persistent call with a parameter): its captured objects point at the copies
+					var closure = RuntimeHelpers.GetUninitializedObject(target.GetType());
+					foreach (var field in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+					{
+						var value = field.GetValue(target);
+						field.SetValue(closure, value != null && map.TryGetValue(value, out mapped) ? mapped : value);
+					}
+					target = closure;
+				}
+				var call = target == l.Key.Target ? l.Key : Delegate.CreateDelegate(l.Key.GetType(), target, l.Key.Method);
 				copy.listeners.Add(new KeyValuePair<Delegate, bool>(call, true));
 			}
 			return copy;

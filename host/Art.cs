@@ -1,0 +1,70 @@
+// The host: placeholder art and sounds (blank), and the animator controllers the scenes' animators run.
+using System;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Art
+	{
+		/// <summary>The one blank sprite every image shows.</summary>
+		public static readonly Sprite Blank = new Sprite { name = "blank" };
+
+		/// <summary>Every sprite and sound the code loads from Resources, as blank placeholders.</summary>
+		public static void Register()
+		{
+			foreach (var id in Enum.GetNames(typeof(VirtualItemId))) Sprite(Consts.ITEM_AVATARS_PATH + id);
+			Sprite("Gui/SpecialIconGoldMultActive");
+			foreach (var sound in new[] { HardcodedStrings.HitSound, HardcodedStrings.CoinSound, HardcodedStrings.PrirovelIntro,
+				HardcodedStrings.VictorySound, HardcodedStrings.StoneBreakSound, HardcodedStrings.GongSound, HardcodedStrings.GuiClickSound })
+				Sound(sound);
+			foreach (var music in Enum.GetNames(typeof(HardcodedStrings.Music))) Sound(music);
+		}
+
+		public static void Sprite(string path)
+		{
+			EngineHost.RegisterAsset(path, new Sprite { name = path.Substring(path.LastIndexOf('/') + 1) });
+		}
+
+		private static void Sound(string name)
+		{
+			EngineHost.RegisterAsset(HardcodedStrings.ResourcesFolders.SoundEffects + "/" + name, AudioClip.Create(name, 44100, 1, 44100, false));
+		}
+
+		/// <summary>
+		/// The screen doors: closing and opening each take half a second and then send AnimationFinished.
+		/// </summary>
+		public static RuntimeAnimatorController Doors()
+		{
+			return new RuntimeAnimatorController()
+				.AddState("Closed", 0).AddState("Opening", 0.5f).AddState("Open", 0).AddState("Closing", 0.5f).AddState("Hidden", 0)
+				.AddTransition(null, "TriggerDoorsOpen", "Opening").AddTransition(null, "TriggerDoorsClose", "Closing")
+				.AddTransition(null, "TriggerDoorsHide", "Hidden")
+				.AddExitTransition("Opening", "Open").AddExitTransition("Closing", "Closed")
+				.AddEvent("Opening", 0.5f, "AnimationFinished").AddEvent("Closing", 0.5f, "AnimationFinished");
+		}
+
+		/// <summary>
+		/// The fight's state machine: each trigger enters the state of its name, Dead enters GameOver,
+		/// and a stun returns to Fight after a second.
+		/// </summary>
+		public static RuntimeAnimatorController Fight()
+		{
+			var controller = new RuntimeAnimatorController().AddState("Idle", 0);
+			foreach (StateMachineTriggers trigger in Enum.GetValues(typeof(StateMachineTriggers)))
+			{
+				if (trigger == StateMachineTriggers.Dead) continue;
+				controller.AddState(trigger.ToString(), trigger == StateMachineTriggers.PlayerStunned ? 1 : 0)
+					.AddTransition(null, trigger.ToString(), trigger.ToString());
+			}
+			return controller.AddTransition(null, StateMachineTriggers.Dead.ToString(), StateMachineTriggers.GameOver.ToString())
+				.AddExitTransition(StateMachineTriggers.PlayerStunned.ToString(), StateMachineTriggers.Fight.ToString());
+		}
+
+		/// <summary>A button's own animator: Normal, and Pressed on its trigger.</summary>
+		public static RuntimeAnimatorController Button()
+		{
+			return new RuntimeAnimatorController().AddState("Normal", 0).AddState("Pressed", 0.2f)
+				.AddTransition(null, "Pressed", "Pressed").AddExitTransition("Pressed", "Normal");
+		}
+	}
+}

@@ -1,0 +1,23 @@
+// The host: the framework example's start: one scene with the example's install informer, its
+// Obvador pointed at the server stand-in.
+using UnityEngine;
+
+namespace Host
+{
+	public static class ExampleSetup
+	{
+		public static void Register(string serverUrl)
+		{
+			EngineHost.RegisterPrefab("ExampleObvador", () =>
+			{
+				var obvador = new GameObject("ExampleObvador").AddComponent<ExampleObvador>();
+				obvador.MobileProtocol = "http";
+				obvador.MobileUrlOverride = GameSetup.HostAndPort(serverUrl);
+				obvador.LogResults = true;
+				return obvador.gameObject;
+			});
+			GameSetup.AnalyticsSettings(serverUrl);
+			EngineHost.RegisterScene("ExampleScene", () => new GameObject("Example", typeof(ExampleAppInstallInformer)));
+		}
+	}
+}
