@@ -27,6 +27,7 @@ namespace Host
 			FightScene.RegisterPrefabs();
 			PreFightScene.RegisterPrefabs();
 			RewardsScene.RegisterPrefabs();
+			FacebookScene.RegisterPrefabs();
 		}
 
 		/// <summary>

@@ -6,5 +6,9 @@ namespace Host
 		public static void Build()
 		{
 		}
+
+		public static void RegisterPrefabs()
+		{
+		}
 	}
 }
