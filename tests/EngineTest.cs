@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,8 @@ public abstract class EngineTest : IDisposable
 		GameManager.conversionData = null;
 		TabContainer.TabToOpenOnAwakeIndex = -1;
 		LevelAttributes.reviveCount = 1;
+		typeof(SocialManager).GetField("onAuthenticationResult", BindingFlags.NonPublic | BindingFlags.Static)
+			.SetValue(null, new Action<bool>(signedIn => { }));
 	}
 
 	public virtual void Dispose()
