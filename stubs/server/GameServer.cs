@@ -161,8 +161,9 @@ namespace StandInServer
 		}
 
 		/// <summary>
-		/// Device logins find the user by device id, social ones by the provider's user id; either
-		/// creates the user when none is found. Adding a provider links it to the device's user.
+		/// Device logins find the user by device id, social ones by the provider's user id and else
+		/// by the device id they come with (linking the provider to that user, as adding a provider
+		/// does); a user is created when none is found.
 		/// </summary>
 		private object Login(string provider, JObject parameters, bool addProvider)
 		{
@@ -171,8 +172,8 @@ namespace StandInServer
 			var key = provider == "device" ? deviceId : socialId;
 			if (string.IsNullOrEmpty(key)) throw new HttpError(400, "no id for " + provider);
 
-			var user = addProvider ? this.users.FirstOrDefault(u => (string)u["providerIds"]["device"] == deviceId)
-				: this.users.FirstOrDefault(u => (string)u["providerIds"][provider] == key);
+			var user = (addProvider ? null : this.users.FirstOrDefault(u => (string)u["providerIds"][provider] == key))
+				?? this.users.FirstOrDefault(u => (string)u["providerIds"]["device"] == deviceId);
 			if (user == null)
 			{
 				user = new JObject
