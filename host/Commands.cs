@@ -9,8 +9,9 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// tap NAME, down NAME, up NAME (pointer on the active object of that name), key NAME (a key for
-	/// one frame), wait SECONDS (run frames), show (the active objects), quit. The end of the input is quit.
+	/// tap NAME, down NAME, up NAME (pointer on the active object of that name), slide NAME VALUE (drag
+	/// a slider's handle to that value), key NAME (a key for one frame), wait SECONDS (run frames),
+	/// show (the active objects), quit. The end of the input is quit.
 	/// </summary>
 	public class Commands
 	{
@@ -57,6 +58,15 @@ namespace Host
 					EngineHost.PressKey(key);
 					this.Frames(1);
 					return true;
+				case "slide":
+					var slideParts = argument.Split(' ');
+					var slider = slideParts.Length == 2 ? GameObject.Find(slideParts[0]) : null;
+					if (slider == null || slider.GetComponent<UnityEngine.UI.Slider>() == null) break;
+					// a drag of the handle: only on an interactable slider, and onValueChanged runs
+					if (slider.GetComponent<UnityEngine.UI.Slider>().interactable)
+						slider.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(slideParts[1], CultureInfo.InvariantCulture);
+					this.Frames(1);
+					return true;
 				case "tap":
 				case "down":
 				case "up":
@@ -74,7 +84,7 @@ namespace Host
 					}
 					return true;
 			}
-			this.output.WriteLine("[host] commands: tap NAME, down NAME, up NAME, key NAME, wait SECONDS, show, quit");
+			this.output.WriteLine("[host] commands: tap NAME, down NAME, up NAME, slide NAME VALUE, key NAME, wait SECONDS, show, quit");
 			return true;
 		}
 
