@@ -20,7 +20,7 @@ public class CoinPackListItemView : MonoBehaviour
 
     private void Start()
     {
-
+        AskForUpdate();
         RefreshItem();
 
     }

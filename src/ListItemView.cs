@@ -61,7 +61,7 @@ public class ListItemView : BaseListItemView
         RecentlyUnlockedBadgeGameObject = RecentlyUnlockedBadge.gameObject;
 
         // Every row refreshes when any item is equipped or bought.
-        ThisObvador.Instance.EquippedItemsChangedListener.AddListenerWithSender(this, UpdateUI );
+        ThisObvador.Instance.EquippedItemsChangedListener.AddListenerWithSender(this, UpdateUI, false);
 
     }
 

@@ -12,9 +12,9 @@ public class StoreContentManager : MonoBehaviour
     {
         listItemViewPrefab = Resources.Load<GameObject>(Consts.STORE_LIST_ITEM_VIEW_PREFAB_NAME);
 
+        ThisObvador.Instance.LoggedInUser.UserData.Character.UnlockItems();
         initPropsItemList();
         initPowerUPsItemList();
-        ThisObvador.Instance.LoggedInUser.UserData.Character.UnlockItems();
     }
 
     private void initPropsItemList()

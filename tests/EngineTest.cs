@@ -30,6 +30,7 @@ public abstract class EngineTest : IDisposable
 	private static void NewDevice()
 	{
 		GooglePlayGames.PlayGamesPlatform.Instance.SignOut();
+		GooglePlayGames.PlayGamesPlatform.Instance.Scores.Clear();
 		FB.Logout();
 		FB.FriendIds.Clear();
 		Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
@@ -44,8 +45,10 @@ public abstract class EngineTest : IDisposable
 		GameManager.conversionData = null;
 		TabContainer.TabToOpenOnAwakeIndex = -1;
 		LevelAttributes.reviveCount = 1;
+		typeof(CoinPackListItemView).GetField("AlreadyAsked", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(SocialManager).GetField("onAuthenticationResult", BindingFlags.NonPublic | BindingFlags.Static)
 			.SetValue(null, new Action<bool>(signedIn => { }));
+		typeof(FacebookHelper).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	public virtual void Dispose()

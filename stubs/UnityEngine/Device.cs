@@ -21,7 +21,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
+		/// <summary>The game runs as a store build on a device, not a development build.</summary>
+		public static bool isDebugBuild { get { return false; } }
 
 		public static void Log(object message) { Device.Write("[Log] " + Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
