@@ -45,19 +45,25 @@ namespace Host
 
 		/// <summary>
 		/// The fight's state machine: each trigger enters the state of its name, Dead enters GameOver,
-		/// and a stun returns to Fight after a second.
+		/// and a stun returns to Fight after a second. InitFight and StopGame apply from any state; the
+		/// end states leave only by the end's own triggers (TimeOver by Revived or Dead), so a hit's
+		/// late Fight trigger does not restart a fight whose time is over.
 		/// </summary>
 		public static RuntimeAnimatorController Fight()
 		{
+			const string initFight = nameof(StateMachineTriggers.InitFight), stopGame = nameof(StateMachineTriggers.StopGame);
+			const string timeOver = nameof(StateMachineTriggers.TimeOver), gameOver = nameof(StateMachineTriggers.GameOver);
+			var states = Array.FindAll(Enum.GetNames(typeof(StateMachineTriggers)), s => s != nameof(StateMachineTriggers.Dead));
 			var controller = new RuntimeAnimatorController().AddState("Idle", 0);
-			foreach (StateMachineTriggers trigger in Enum.GetValues(typeof(StateMachineTriggers)))
+			foreach (var state in states) controller.AddState(state, state == nameof(StateMachineTriggers.PlayerStunned) ? 1 : 0);
+			foreach (var trigger in states)
 			{
-				if (trigger == StateMachineTriggers.Dead) continue;
-				controller.AddState(trigger.ToString(), trigger == StateMachineTriggers.PlayerStunned ? 1 : 0)
-					.AddTransition(null, trigger.ToString(), trigger.ToString());
+				if (trigger == initFight || trigger == stopGame) controller.AddTransition(null, trigger, trigger);
+				else foreach (var from in Array.FindAll(states, s => s != timeOver && s != gameOver)) controller.AddTransition(from, trigger, trigger);
 			}
-			return controller.AddTransition(null, StateMachineTriggers.Dead.ToString(), StateMachineTriggers.GameOver.ToString())
-				.AddExitTransition(StateMachineTriggers.PlayerStunned.ToString(), StateMachineTriggers.Fight.ToString());
+			return controller.AddTransition(timeOver, nameof(StateMachineTriggers.Revived), nameof(StateMachineTriggers.Revived))
+				.AddTransition(timeOver, nameof(StateMachineTriggers.Dead), gameOver)
+				.AddExitTransition(nameof(StateMachineTriggers.PlayerStunned), nameof(StateMachineTriggers.Fight));
 		}
 
 		/// <summary>A button's own animator: Normal, and Pressed on its trigger.</summary>

@@ -1,5 +1,5 @@
-// The host: the framework example's start: one scene with the example's install informer, its
-// Obvador pointed at the server stand-in.
+// The host: the framework example's start, as in the editor (where it logs in by itself): one scene
+// with the example's install informer, its Obvador pointed at the server stand-in.
 using UnityEngine;
 
 namespace Host
@@ -14,9 +14,11 @@ namespace Host
 				obvador.MobileProtocol = "http";
 				obvador.MobileUrlOverride = GameSetup.HostAndPort(serverUrl);
 				obvador.LogResults = true;
+				obvador.EditorAutoLogin = true;
 				return obvador.gameObject;
 			});
 			GameSetup.AnalyticsSettings(serverUrl);
+			Application.isEditor = true;
 			EngineHost.RegisterScene("ExampleScene", () => new GameObject("Example", typeof(ExampleAppInstallInformer)));
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using ValdaRix.Enums;
+using ValdaRix.Extensions;
 
 /// <summary>
 /// Connects the platform sign-in with the game server login, checks the network, keeps the push
@@ -19,12 +20,22 @@ public class BackEndConnectionController
 
     /// <summary>
     /// Logs in to the game server with the platform account when signed in, by device otherwise.
+    /// A session kept from the last start that already knows that account logs in no second
+    /// time: the game data it fetches is the login's. The check waits for the end of the frame,
+    /// since the Obvador loads its kept session right after the GameManager that signs in.
     /// </summary>
     public static void PlatformLoginCallback(bool isSignedIn)
     {
         Debug.Log("BackEndConnectionController: platform sign-in " + (isSignedIn ? "succeeded" : "failed"));
-        ThisObvador.Instance.Login(isSignedIn ? ObvadorProvider.Google : ObvadorProvider.Device, OnBackEndLogin,
-            ex => ThisObvador.Instance.ShowResetGameMessage());
+        var obvador = ThisObvador.Instance;
+        obvador.WaitFrameAndDo(() =>
+        {
+            if (obvador.IsLoggedIn && (!isSignedIn || obvador.LoggedInUser.providerIds.google == Social.localUser.id))
+                obvador.DoWhenGotGameData(obvador, data => OnBackEndLogin());
+            else
+                obvador.Login(isSignedIn ? ObvadorProvider.Google : ObvadorProvider.Device, OnBackEndLogin,
+                    ex => obvador.ShowResetGameMessage());
+        });
     }
 
     private static void OnBackEndLogin()

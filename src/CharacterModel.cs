@@ -75,9 +75,8 @@ public class CharacterModel
 
         foreach (var item in ThisObvador.Instance.LoggedInUser.friendInviteRewardList)
         {
-            // Membership uses the reward type's own equality, so a reward is counted only once
-            // under that comparison.
-            if (!CollactedRewards.Contains(item))
+            // A reward counts as collected when one from the same friend for the same item is.
+            if (!CollactedRewards.Any(collected => collected.fromId == item.fromId && collected.rewardType == item.rewardType))
             {
                 ThisObvador.Instance.LoggedInUser.facebookInvitesAccepted++;
                 var itemUnlocked = GameManager.Instance.Store.GetItem(item.rewardType);

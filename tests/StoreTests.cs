@@ -17,8 +17,6 @@ public class StoreTests : HostTest
 	private void ReachMainMenuAfterTutorial(float gold = 0, double highScore = 0)
 	{
 		this.ReachMainMenu();
-		// The start logs in twice (by device, then by the platform sign-in): the game data of both logins is in.
-		StepUntil(() => this.Log.ToString().Split("Notifing game data listeners").Length > 2);
 		this.Character.InFightTutorial = false;
 		this.Character.Resources.Gold = gold;
 		this.Character.HighScore = highScore;

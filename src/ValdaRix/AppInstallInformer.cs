@@ -6,9 +6,9 @@ namespace ValdaRix
 {
 	/// <summary>
 	/// Placed in the first scene: at Start it gets the game's Obvador, creating it on first use.
-	/// Creating it runs its Init, which reports the app install (AppInstall) and loads the cached
-	/// data; a device that is not logged in yet logs in, which registers the install with the
-	/// game server and fetches the game data.
+	/// Creating it runs its Init, which reports the app install (AppInstall) and starts loading
+	/// the cached data, logging in and fetching the game data; an Obvador that already lives has
+	/// reported already, and AppManAPI sends an install only once anyway.
 	/// </summary>
 	public class AppInstallInformer<TObvador, PU, GD, PUD> : MonoBehaviour
 		where TObvador : Obvador<PU, GD, PUD>
@@ -18,8 +18,7 @@ namespace ValdaRix
 	{
 		protected void Start()
 		{
-			var obvador = UnitySingleton.GetSynchronousCodeGeneratedInstance<TObvador>();
-			if (!obvador.IsLoggedIn) obvador.Login();
+			UnitySingleton.GetSynchronousCodeGeneratedInstance<TObvador>();
 		}
 	}
 }

@@ -9,8 +9,15 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        /// <summary>The stand-in user that Authenticate signs in.</summary>
-        public static string LocalUserId = "g100000000000000000001";
+        private static string localUserId;
+
+        /// <summary>The stand-in user that Authenticate signs in: the owner of this device (one a PlayerPrefs file) unless set.</summary>
+        public static string LocalUserId
+        {
+            get { return localUserId ?? "g" + SystemInfo.deviceUniqueIdentifier; }
+            set { localUserId = value; }
+        }
+
         public static string LocalUserName = "Local Player";
 
         private static PlayGamesPlatform instance;
@@ -35,9 +42,10 @@ namespace GooglePlayGames
             get { return this.user; }
         }
 
+        /// <summary>Creates the platform once; later calls keep it (and its signed-in player).</summary>
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            instance = new PlayGamesPlatform();
+            if (instance == null) instance = new PlayGamesPlatform();
         }
 
         /// <summary>Makes this platform the one Social talks to.</summary>

@@ -20,7 +20,8 @@ namespace UnityEngine
 			EngineHost.QuitRequested = true;
 		}
 
-		public static bool isEditor { get { return false; } }
+		/// <summary>False: the game runs as on a device. The host's framework example runs as in the editor.</summary>
+		public static bool isEditor { get; set; }
 		public static bool isMobilePlatform { get { return true; } }
 		public static bool isConsolePlatform { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }

@@ -48,6 +48,7 @@ namespace UnityEngine
 			Social.Active = null;
 			Advertisements.Advertisement.NextResult = Advertisements.ShowResult.Finished;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Application.isEditor = false;
 			QuitRequested = false;
 			quitSent = false;
 		}

@@ -1,0 +1,259 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The fight from the main menu's play button: guided attacks, the end with revive and mini shop,
+/// the specials, pause, the tutorial and the bot, through the host's own fight scene.
+/// </summary>
+public class FightTests : HostTest
+{
+	private static GameManager Game { get { return GameManager.Instance; } }
+
+	private static CharacterModel Character { get { return ThisObvador.Instance.LoggedInUser.UserData.Character; } }
+
+	/// <summary>
+	/// From the main menu's play button into the fight, until the player stands at the fighting point: a new
+	/// player's goes straight to the fight, the others' through the store scene and its fight button.
+	/// </summary>
+	private void StartFight(bool tutorial = false, System.Action<CharacterModel> before = null)
+	{
+		this.ReachMainMenu();
+		// The start may log in by device before the platform sign-in's login: each login's user data, once
+		// fetched, replaces what came before, so the fight waits for the data of every login.
+		StepUntil(() => this.Count("/users/public/login/google") > 0
+			&& this.Count("Notifing game data listeners") >= this.Count("/users/public/login/"));
+		Character.InFightTutorial = tutorial;
+		if (before != null) before(Character);
+		Tap("FightBTN");
+		if (!tutorial)
+		{
+			StepUntil(() => Application.loadedLevelName == "ScenePreFight" && GameObject.Find("FightButton") != null);
+			EngineHost.Step(2);
+			Tap("FightButton");
+		}
+		StepUntil(() => Application.loadedLevelName == "SceneFight" && Game.Player != null
+			&& Game.Player.transform.position == Consts.PLAYER_FIGHTING_POSITION && !Game.Attributes.isSpecialAlreadyRunning);
+	}
+
+	private int Count(string logged)
+	{
+		return this.Log.ToString().Split(logged).Length - 1;
+	}
+
+	/// <summary>Right punches, left kicks, both at once headbutt; then the hit has time to land.</summary>
+	private static void Attack(AttackType attack)
+	{
+		if (attack == AttackType.Head)
+		{
+			EngineHost.PointerDown("PunchButtonL");
+			EngineHost.Step();
+			EngineHost.PointerDown("PunchButtonR");
+			EngineHost.Step();
+			EngineHost.PointerUp("PunchButtonL");
+			EngineHost.PointerUp("PunchButtonR");
+		}
+		else Tap(attack == AttackType.Punch ? "PunchButtonR" : "PunchButtonL", 0);
+		EngineHost.RunSeconds(0.3f);
+	}
+
+	private static void RightAttack()
+	{
+		Attack(Game.CurrentGuidedAttack);
+	}
+
+	private static bool InState(StateMachineTriggers state)
+	{
+		return Game.StateMachine.StateMachineAnimator.GetCurrentAnimatorStateInfo(0).IsName(state.ToString());
+	}
+
+	[Fact]
+	public void RightAttacksBreakStonesAndAWrongOneStunsAndTwentyFiveInARowStartTheCombo()
+	{
+		this.StartFight();
+		var timer = Game.Attributes.Timer;
+
+		RightAttack();
+		Assert.Equal(2, Game.Stone.CurrentStone.CurrentStrenght);
+		Assert.Equal(2 / 3f, Object.FindObjectOfType<FightGuiManager>().StoneHealthBar.value, 3);
+		EngineHost.RunSeconds(1);
+		Assert.NotEqual(timer.ToString("0.0"), TextOf("Timer"));
+
+		var wrong = Enumerable.Range(0, 3).Select(a => (AttackType)a).First(a => a != Game.CurrentGuidedAttack);
+		Attack(wrong);
+		Assert.True(InState(StateMachineTriggers.PlayerStunned));
+		Assert.Equal(PlayerAnimation.StunIn, Game.Player.PlayerAnimationController.skeletonAnimation.AnimationName);
+		Assert.Null(GameObject.Find("PunchButtonR"));
+		Assert.Equal(2, Game.Stone.CurrentStone.CurrentStrenght);
+		StepUntil(() => GameObject.Find("PunchButtonR") != null, 2);
+
+		RightAttack();
+		RightAttack();
+		EngineHost.RunSeconds(0.5f);
+		Assert.Equal("2", TextOf("StoneID"));
+		Assert.Equal(1, Game.Attributes.CurrentHighScore);
+		Assert.Equal(2, Game.Attributes.CurrentGold);
+
+		for (var hit = 2; hit < Consts.OPTIMALS_TO_FINAL_COMBO - 1; hit++) RightAttack();
+		Assert.Null(GameObject.Find("ComboBar"));
+		RightAttack();
+		Assert.NotNull(GameObject.Find("ComboBar"));
+		Assert.True(Game.Attributes.IsInComboTime);
+	}
+
+	[Fact]
+	public void TimeOverOffersARevivePaidInGoldOrInTheMiniShopAndLettingItRunOutEndsTheFight()
+	{
+		this.StartFight(before: character => character.Resources.Gold = 100);
+		for (var hit = 0; hit < 3; hit++) RightAttack();
+
+		StepUntil(() => Game.Attributes.Timer < 0.2f, 25);
+		RightAttack();
+		EngineHost.RunSeconds(1.5f);
+		Assert.Single(Live<RevivePopUpMessage>());
+		Assert.Equal("TIME'S UP!", TextOf("Title"));
+		Assert.Equal("100", TextOf("PriceLabel"));
+		Tap("YesButton");
+		StepUntil(() => Character.Resources.Gold == 0, 1);
+		Assert.Equal(Consts.REVIVE_TIME, Game.Attributes.Timer, 0);
+		StepUntil(() => InState(StateMachineTriggers.Fight), 4);
+
+		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 12);
+		Assert.Equal("200", TextOf("PriceLabel"));
+		Tap("YesButton");
+		Assert.Equal("Gold pack", TextOf("NameLabel"));
+		Assert.Equal("1000", TextOf("GoldAmount"));
+		Soomla.Store.StoreInventory.PurchasesPaid = true;
+		Tap("BuyButton");
+		Assert.Equal(1000, Character.Resources.Gold);
+		Tap("YesButton");
+		Assert.Empty(Live<MiniShopPopUpMessage>());
+		StepUntil(() => Character.Resources.Gold == 800, 1);
+		Tap("YesButton");
+		StepUntil(() => InState(StateMachineTriggers.Fight), 4);
+
+		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 12);
+		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);
+		Assert.Empty(Live<RevivePopUpMessage>());
+		Assert.Equal(802, Character.Resources.Gold);
+		Assert.Equal(1, Character.HighScore);
+		Assert.Equal(new[] { 1L }, GooglePlayGames.PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID_PLACEHOLDER"]);
+		Assert.Contains("new High Score: 1!", TextOf("Message"));
+		Tap("YesButton");
+		Assert.Equal("Score: 1\nGold: +2", TextOf("Message"));
+		Tap("YesButton");
+		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+	}
+
+	[Fact]
+	public void EachSpecialUsesOneChargeAndDoesItsEffect()
+	{
+		this.StartFight(before: character =>
+		{
+			foreach (var special in new[] { VirtualItemId.GoldMultiplier, VirtualItemId.SkipStones, VirtualItemId.SlowClock, VirtualItemId.SuperHit })
+				character.Resources.Specials.AddSpecial(special, 1);
+		});
+		var specials = Character.Resources.Specials;
+		var charges = new[] { specials.GoldMultiplier, specials.SkipStones, specials.SlowTheClock, specials.SuperHit };
+		var gold = Character.Resources.Gold;
+
+		Tap("SpecialGoldMultiplier");
+		Assert.Equal(charges[0] - 1, specials.GoldMultiplier);
+		StepUntil(() => !Game.Attributes.isSpecialAlreadyRunning, 6);
+		Assert.Equal((charges[0] - 1).ToString(), TextOf("SpecialGoldMultiplier"));
+		Assert.Equal(2, Game.Attributes.CurrentGoldMultiplierFactor);
+		Assert.Equal("X 1", TextOf("GoldMultiplier"));
+
+		Tap("SpecialSkipStones");
+		Assert.Equal(charges[1] - 1, specials.SkipStones);
+		StepUntil(() => !Game.Attributes.isSpecialAlreadyRunning, 6);
+		Assert.Equal(11, Game.Stone.CurrentStone.Id);
+
+		Tap("SpecialSlowClock");
+		Assert.Equal(charges[2] - 1, specials.SlowTheClock);
+		StepUntil(() => Game.Attributes.isSlowMotion, 2);
+		Assert.Equal(Consts.SLOW_CLOCK_FACTOR, Game.Attributes.CurrentTimeFactor);
+		StepUntil(() => !Game.Attributes.isSlowMotion, 11);
+		Assert.Equal(1, Game.Attributes.CurrentTimeFactor);
+
+		var timer = Game.Attributes.Timer;
+		Tap("SpecialSuperHit");
+		Assert.Equal(charges[3] - 1, specials.SuperHit);
+		Assert.Equal(timer + Consts.SPECIAL_HIT_TIME, Game.Attributes.Timer, 0);
+		StepUntil(() => Game.FightGui.Bot.enabled, 2);
+		StepUntil(() => !Game.FightGui.Bot.enabled, 6);
+		Assert.Equal(12, Game.Stone.CurrentStone.Id);
+
+		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 20);
+		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);
+		Assert.Equal(gold + 9, Character.Resources.Gold);
+	}
+
+	[Fact]
+	public void ThePauseButtonAsksToQuitAndLosingFocusPausesUntilContinue()
+	{
+		this.StartFight();
+		RightAttack();
+
+		Tap("PauseButton");
+		Assert.Equal("Are you sure you want to quit?", TextOf("Message"));
+		Assert.Equal(0, Time.timeScale);
+		Tap("CancelButton");
+		Assert.Equal(1, Time.timeScale);
+
+		EngineHost.ApplicationPause(true);
+		EngineHost.ApplicationPause(false);
+		Assert.NotNull(GameObject.Find("PausePanel"));
+		var timer = Game.Attributes.Timer;
+		EngineHost.RunSeconds(1);
+		Assert.Equal(timer, Game.Attributes.Timer);
+		Tap("ContinueButton");
+		Assert.Null(GameObject.Find("PausePanel"));
+		EngineHost.RunSeconds(1);
+		Assert.True(Game.Attributes.Timer < timer - 0.9f);
+
+		Tap("PauseButton");
+		Tap("YesButton");
+		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+	}
+
+	[Fact]
+	public void ANewPlayersFirstFightIsTheTutorialAndEndsWithNoReviveOffer()
+	{
+		this.StartFight(tutorial: true);
+		Assert.Equal("Tap left to kick", TextOf("TutorialPanel1"));
+
+		Tap("SkipButton", 30);
+		Assert.Equal("Tap right to punch", TextOf("TutorialPanel2"));
+		Tap("SkipButton", 30);
+		Assert.NotNull(GameObject.Find("TutorialPanel3"));
+		EngineHost.PointerDown("TutorialHeadLeft");
+		EngineHost.Step();
+		EngineHost.PointerDown("TutorialHeadRight");
+		EngineHost.RunSeconds(1);
+		Assert.Null(GameObject.Find("TutorialPanel3"));
+		Assert.Equal("Headbutt!", TextOf("ComboText"));
+		Assert.Equal(2, Game.Stone.CurrentStone.Id);
+
+		StepUntil(() => Live<GameOverPopup>().Length == 1, 25);
+		Assert.Empty(Live<RevivePopUpMessage>());
+		Assert.False(Character.InFightTutorial);
+		Tap("YesButton");
+		Tap("YesButton");
+		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+	}
+
+	[Fact]
+	public void TheBotPlaysByItselfOnceEnabled()
+	{
+		this.StartFight();
+		Tap("Clock");
+		Tap("Clock");
+		Assert.False(Game.FightGui.Bot.enabled);
+		Tap("Clock");
+		Assert.True(Game.FightGui.Bot.enabled);
+
+		StepUntil(() => Game.Stone.CurrentStone.Id == 3, 5);
+		Assert.Equal(2, Game.Attributes.CurrentHighScore);
+	}
+}
