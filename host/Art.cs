@@ -6,8 +6,8 @@ namespace Host
 {
 	public static class Art
 	{
-		/// <summary>The one blank sprite every image shows.</summary>
-		public static readonly Sprite Blank = new Sprite { name = "blank" };
+		/// <summary>The blank sprite of every image that shows no named sprite (show lists no name for it).</summary>
+		public static readonly Sprite Blank = new Sprite { name = string.Empty };
 
 		/// <summary>Every sprite and sound the code loads from Resources, as blank placeholders.</summary>
 		public static void Register()

@@ -79,8 +79,8 @@ namespace Host
 			{
 				var star = Ui.Button("Star" + (i + 1), gui.transform).gameObject.AddComponent<StartRatingButton>();
 				star.index = i + 1;
-				star.CheckedSprite = Art.Blank;
-				star.UncheckedSprite = Art.Blank;
+				star.CheckedSprite = new Sprite { name = "StarOn" };
+				star.UncheckedSprite = new Sprite { name = "StarOff" };
 				star.GetComponent<Button>().onClick.AddListener(() => gui.StarClick(star));
 				gui.StarImages[i] = star;
 			}

@@ -19,10 +19,6 @@ public class FightTests : HostTest
 	private void StartFight(bool tutorial = false, System.Action<CharacterModel> before = null)
 	{
 		this.ReachMainMenu();
-		// The start may log in by device before the platform sign-in's login: each login's user data, once
-		// fetched, replaces what came before, so the fight waits for the data of every login.
-		StepUntil(() => this.Count("/users/public/login/google") > 0
-			&& this.Count("Notifing game data listeners") >= this.Count("/users/public/login/"));
 		Character.InFightTutorial = tutorial;
 		if (before != null) before(Character);
 		Tap("FightBTN");
@@ -34,11 +30,6 @@ public class FightTests : HostTest
 		}
 		StepUntil(() => Application.loadedLevelName == "SceneFight" && Game.Player != null
 			&& Game.Player.transform.position == Consts.PLAYER_FIGHTING_POSITION && !Game.Attributes.isSpecialAlreadyRunning);
-	}
-
-	private int Count(string logged)
-	{
-		return this.Log.ToString().Split(logged).Length - 1;
 	}
 
 	/// <summary>Right punches, left kicks, both at once headbutt; then the hit has time to land.</summary>

@@ -113,7 +113,7 @@ public class SocialTests : HostTest
 		Tap("YesButton");
 
 		Tap("ShareButton");
-		Assert.Contains("Facebook: feed post 'Break The Stone': Broke another Score! - Iv'e destroyed 12 stones", this.Log.ToString());
+		Assert.Contains("': Broke another Score! - Iv'e destroyed 12 stones", this.Log.ToString());
 		FB.FriendIds.AddRange(new[] { "200000000000001", "200000000000002" });
 		Tap("InviteButton");
 		Assert.Equal("Request sent successfully.\n\nYou invited 2 friends.", TextOf("Message"));

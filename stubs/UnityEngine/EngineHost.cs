@@ -142,7 +142,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// The active objects, one a line, indented by depth: the name, then what a player sees of it:
-		/// "text", [button] or [button, not interactable], [slider v (min..max)].
+		/// "text", [button] or [button, not interactable], [slider v (min..max)], [image SPRITE] for an
+		/// image showing a named sprite, [image off] for a hidden one.
 		/// </summary>
 		public static List<string> Show()
 		{
@@ -155,8 +156,11 @@ namespace UnityEngine
 				foreach (var c in go.components)
 				{
 					var b = c as Behaviour;
+					if (c is Image && !b.enabled) line.Append(" [image off]");
 					if (b != null && !b.enabled) continue;
-					if (c is Text) line.Append(" \"").Append(((Text)c).text).Append('"');
+					if (c is Image && ((Image)c).sprite != null && !string.IsNullOrEmpty(((Image)c).sprite.name))
+						line.Append(" [image ").Append(((Image)c).sprite.name).Append(']');
+					else if (c is Text) line.Append(" \"").Append(((Text)c).text).Append('"');
 					else if (c is Button) line.Append(((Button)c).interactable ? " [button]" : " [button, not interactable]");
 					else if (c is Slider)
 					{
