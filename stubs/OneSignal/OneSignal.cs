@@ -15,7 +15,8 @@ public static class OneSignal
 
     public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate, bool autoRegister)
     {
-        playerId = System.Guid.NewGuid().ToString();
+        // one player id an install, as the SDK keeps it on the device
+        playerId = "player-" + SystemInfo.deviceUniqueIdentifier;
         Record("initialized for app " + appId + ", device " + playerId + (autoRegister ? ", registered for push" : string.Empty));
     }
 
