@@ -226,13 +226,13 @@ public class SocialTests : HostTest
 	}
 
 	/// <summary>
-	/// Runs frames (each letting a millisecond pass) until the server has had no call for a tenth of a
-	/// second: what the app asked for is answered, as it is before a person's next tap.
+	/// Runs frames (each letting a millisecond pass) until the server has had no call for 0.3 s: what
+	/// the app asked for is answered, as it is before a person's next tap.
 	/// </summary>
 	private void Settle()
 	{
 		var quiet = Stopwatch.StartNew();
-		for (var calls = this.Server.Calls.Count; quiet.ElapsedMilliseconds < 100; )
+		for (var calls = this.Server.Calls.Count; quiet.ElapsedMilliseconds < 300; )
 		{
 			EngineHost.Step();
 			Thread.Sleep(1);

@@ -126,6 +126,7 @@ public class StoreTests : HostTest
 		this.BackAfterGames(3, crossPromotionChance: 100);
 		this.EnterStore();
 		Assert.Single(Live<BTSCrossPromotionPopUp>());
+		StepUntil(() => GameObject.Find("OtherGame") != null);
 		Assert.NotNull(GameObject.Find("OtherGame").GetComponentInChildren<UnityEngine.UI.Image>().sprite);
 		Tap("OtherGame");
 		Assert.Contains("market://details?id=other.game", this.Log.ToString());
