@@ -245,21 +245,9 @@ namespace Host
 				popup.SaleBoard = Ui.Image("SaleBoard", popup.transform);
 				popup.SaleBoard.enabled = false;
 				popup.NogText = Ui.Label("NogText", popup.transform, "Not enough gold!");
-				popup.item = CoinPack(popup.transform);
+				popup.item = PreFightScene.CoinPack("CoinPack", popup.transform, "BuyButton");
 				return popup.gameObject;
 			});
-		}
-
-		/// <summary>The mini shop's coin pack: its name, gold amount, price and buy button.</summary>
-		private static CoinPackListItemView CoinPack(Transform parent)
-		{
-			var pack = Ui.Node("CoinPack", parent).AddComponent<CoinPackListItemView>();
-			pack.Sku = VirtualItemId.gold_pack_1;
-			pack.NameLabel = Ui.Label("NameLabel", pack.transform);
-			pack.GoldAmount = Ui.Label("GoldAmount", pack.transform);
-			pack.BuyButton = Ui.Button("BuyButton", pack.transform, string.Empty, pack.OnBuyClick);
-			pack.BuyLabel = pack.BuyButton.GetComponentInChildren<Text>();
-			return pack;
 		}
 	}
 }

@@ -23,12 +23,7 @@ namespace Host
 			var coins = Ui.Node("Coins", canvas).transform;
 			Tab("CoinsTab", tabs, "Coins", coins);
 
-			var pack = Ui.Node("GoldPack", coins).AddComponent<CoinPackListItemView>();
-			pack.Sku = VirtualItemId.gold_pack_1;
-			pack.NameLabel = Ui.Label("Name", pack.transform);
-			pack.GoldAmount = Ui.Label("GoldAmount", pack.transform);
-			pack.BuyButton = Ui.Button("BuyGoldPackButton", pack.transform, string.Empty, pack.OnBuyClick);
-			pack.BuyLabel = pack.BuyButton.GetComponentInChildren<Text>();
+			CoinPack("GoldPack", coins, "BuyGoldPackButton");
 
 			var earn = Ui.Node("EarnCoins", coins).AddComponent<EarnCoinsListItemView>();
 			Ui.Label("Name", earn.transform, "Watch a video, earn 50 gold");
@@ -115,6 +110,18 @@ namespace Host
 				info.SetValue(component, value);
 				return;
 			}
+		}
+
+		/// <summary>The gold pack's view: its name, gold amount, price and buy button (the store's coins tab and the mini shop).</summary>
+		public static CoinPackListItemView CoinPack(string name, Transform parent, string buyButtonName)
+		{
+			var pack = Ui.Node(name, parent).AddComponent<CoinPackListItemView>();
+			pack.Sku = VirtualItemId.gold_pack_1;
+			pack.NameLabel = Ui.Label("NameLabel", pack.transform);
+			pack.GoldAmount = Ui.Label("GoldAmount", pack.transform);
+			pack.BuyButton = Ui.Button(buyButtonName, pack.transform, string.Empty, pack.OnBuyClick);
+			pack.BuyLabel = pack.BuyButton.GetComponentInChildren<Text>();
+			return pack;
 		}
 	}
 }
