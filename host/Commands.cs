@@ -60,18 +60,17 @@ namespace Host
 					return true;
 				case "slide":
 					var slideParts = argument.Split(' ');
-					var slider = slideParts.Length == 2 ? GameObject.Find(slideParts[0]) : null;
-					if (slider == null || slider.GetComponent<UnityEngine.UI.Slider>() == null) break;
+					var found = slideParts.Length == 2 ? GameObject.Find(slideParts[0]) : null;
+					var slider = found != null ? found.GetComponent<UnityEngine.UI.Slider>() : null;
+					if (slider == null) break;
 					// a drag of the handle: only on an interactable slider, and onValueChanged runs
-					if (slider.GetComponent<UnityEngine.UI.Slider>().interactable)
-						slider.GetComponent<UnityEngine.UI.Slider>().value = float.Parse(slideParts[1], CultureInfo.InvariantCulture);
+					if (slider.interactable) slider.value = float.Parse(slideParts[1], CultureInfo.InvariantCulture);
 					this.Frames(1);
 					return true;
 				case "tap":
 				case "down":
 				case "up":
-					var found = parts[0] == "tap" ? EngineHost.PointerDown(argument) : parts[0] == "down" ? EngineHost.PointerDown(argument) : EngineHost.PointerUp(argument);
-					if (!found)
+					if (!(parts[0] == "up" ? EngineHost.PointerUp(argument) : EngineHost.PointerDown(argument)))
 					{
 						this.output.WriteLine("[host] no active object named " + argument);
 						return true;

@@ -34,7 +34,7 @@ namespace Host
 		/// The inspector settings of the back-end singletons, as Resources prefabs that UnitySingleton
 		/// instantiates: the game server at serverUrl and the analytics server beside it.
 		/// </summary>
-		private static void Settings(string serverUrl)
+		public static void Settings(string serverUrl)
 		{
 			EngineHost.RegisterPrefab("ThisObvador", () =>
 			{

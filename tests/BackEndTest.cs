@@ -1,10 +1,9 @@
+using Host;
 using StandInServer;
-using UnityEngine;
-using ValdaRix.AppMan;
 
 /// <summary>
 /// Base of the tests that reach the server stand-in: it runs in-process on a free loopback port,
-/// and the game is pointed at it through its own settings, as Resources prefabs of its singletons.
+/// and the game is pointed at it through its own settings, as the host registers them.
 /// </summary>
 public abstract class BackEndTest : EngineTest
 {
@@ -12,22 +11,7 @@ public abstract class BackEndTest : EngineTest
 
 	protected BackEndTest()
 	{
-		var baseUrl = this.Server.Start();
-		EngineHost.RegisterPrefab("ThisObvador", () =>
-		{
-			var obvador = new GameObject("ThisObvador").AddComponent<ThisObvador>();
-			obvador.MobileProtocol = "http";
-			obvador.MobileUrlOverride = baseUrl.Substring("http://".Length).TrimEnd('/');
-			obvador.AutoSync = true;
-			return obvador.gameObject;
-		});
-		EngineHost.RegisterPrefab("AppManAPI", () =>
-		{
-			var appMan = new GameObject("AppManAPI").AddComponent<AppManAPI>();
-			appMan.EditorUrlOverride = this.Server.AnalyticsUrl;
-			appMan.LogResults = true;
-			return appMan.gameObject;
-		});
+		GameSetup.Settings(this.Server.Start());
 	}
 
 	public override void Dispose()
