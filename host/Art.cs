@@ -14,6 +14,7 @@ namespace Host
 		{
 			foreach (var id in Enum.GetNames(typeof(VirtualItemId))) Sprite(Consts.ITEM_AVATARS_PATH + id);
 			Sprite("Gui/SpecialIconGoldMultActive");
+			Sprite("Gui/SaleContianer");
 			foreach (var sound in new[] { HardcodedStrings.HitSound, HardcodedStrings.CoinSound, HardcodedStrings.PrirovelIntro,
 				HardcodedStrings.VictorySound, HardcodedStrings.StoneBreakSound, HardcodedStrings.GongSound, HardcodedStrings.GuiClickSound })
 				Sound(sound);

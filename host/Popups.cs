@@ -29,7 +29,7 @@ namespace Host
 			EngineHost.RegisterPrefab("ObvadorPauseGamePopUp", () =>
 			{
 				var popup = Message<ObvadorPauseGamePopUp>();
-				popup.ResumeButton = Ui.Button("ResumeButton", popup.transform, "Resume");
+				popup.ResumeButton = popup.YesButton;
 				return popup.gameObject;
 			});
 			EngineHost.RegisterPrefab("InsufficientFundsPopUp", () => Popup<InsufficientFundsPopUp>().gameObject);
@@ -77,11 +77,12 @@ namespace Host
 			gui.StarImages = new StartRatingButton[5];
 			for (var i = 0; i < gui.StarImages.Length; i++)
 			{
+				var stars = gui; // captured in the loop body's own closure, which a prefab copy points at the copy's gui
 				var star = Ui.Button("Star" + (i + 1), gui.transform).gameObject.AddComponent<StartRatingButton>();
 				star.index = i + 1;
 				star.CheckedSprite = new Sprite { name = "StarOn" };
 				star.UncheckedSprite = new Sprite { name = "StarOff" };
-				star.GetComponent<Button>().onClick.AddListener(() => gui.StarClick(star));
+				star.GetComponent<Button>().onClick.AddListener(() => stars.StarClick(star));
 				gui.StarImages[i] = star;
 			}
 			return popup;

@@ -191,6 +191,9 @@ public class FightTests : HostTest
 		Assert.Equal(0, Time.timeScale);
 		Tap("CancelButton");
 		Assert.Equal(1, Time.timeScale);
+		ObvadorPauseGamePopUp.Show(1);
+		Tap("YesButton");
+		Assert.Equal(1, Time.timeScale);
 
 		EngineHost.ApplicationPause(true);
 		EngineHost.ApplicationPause(false);

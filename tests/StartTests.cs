@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -19,7 +21,7 @@ public class StartTests : HostTest
 	}
 
 	[Fact]
-	public void AMessagePopupClosesWithItsButtonAndItsYesButtonRunsItsAction()
+	public void PopupsCloseWithTheirButtonsRunTheirActionsAndGoWithTheirScene()
 	{
 		this.ReachMainMenu();
 
@@ -28,6 +30,20 @@ public class StartTests : HostTest
 		Tap("CancelButton");
 		Assert.Empty(Live<PopUpMessage>());
 		Assert.False(EngineHost.QuitRequested);
+
+		// The rating popup lights the stars up to the tapped one; the special offer finds its sale panel.
+		RateUsPopupMessage.Show("Rate us", string.Empty, rating => { });
+		Tap("Star3");
+		Assert.Equal("StarOn StarOn StarOn StarOff StarOff", string.Join(" ", Live<StartRatingButton>().Select(star => star.GetComponent<Image>().sprite.name)));
+		Tap("CancelButton");
+		MiniShopPopUpMessage.Show(VirtualItemId.gold_pack_1, null, true);
+		Assert.DoesNotContain("[Error]", this.Log.ToString());
+		Tap("CancelButton");
+		// The stop menu sits on the scene's own canvas, so the scene that Retry loads anew has none.
+		ObvadorGameStopMenu.Show();
+		Tap("RetryButton");
+		this.ReachMainMenu();
+		Assert.Empty(Live<BasePopup>());
 
 		Tap("QuitButton");
 		Tap("YesButton");

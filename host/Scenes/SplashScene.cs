@@ -11,6 +11,7 @@ namespace Host
 			new GameObject("AppInstallInformer", typeof(ThisAppInstallInformer));
 
 			var doors = Ui.Canvas("ScreenTransition");
+			doors.GetComponent<Canvas>().renderMode = RenderMode.ScreenSpaceCamera; // bound to each scene's camera; popups go on the scene's overlay canvas
 			doors.AddComponent<Animator>().runtimeAnimatorController = Art.Doors();
 			doors.AddComponent<ScreenTransitionScript>();
 
