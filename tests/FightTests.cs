@@ -137,7 +137,7 @@ public class FightTests : HostTest
 	}
 
 	[Fact]
-	public void EachSpecialUsesOneChargeAndDoesItsEffect()
+	public void EachSpecialUsesOneChargeAndDoesItsEffectAndTheGameOverSharesTheScore()
 	{
 		this.StartFight(before: character =>
 		{
@@ -178,6 +178,8 @@ public class FightTests : HostTest
 		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 20);
 		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);
 		Assert.Equal(gold + 9, Character.Resources.Gold);
+		Tap("ShareButton");
+		Assert.Contains("': Broke another Score! - Iv'e destroyed 11 stones", this.Log.ToString());
 	}
 
 	[Fact]

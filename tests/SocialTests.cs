@@ -95,14 +95,13 @@ public class SocialTests : HostTest
 	}
 
 	[Fact]
-	public void FacebookLoginPaysItsFirstTimeGoldOnceSharesTheScoreInvitesFriendsAndLogsOut()
+	public void FacebookLoginPaysItsFirstTimeGoldOnceInvitesFriendsAndLogsOut()
 	{
 		this.ReachMenuSignedIn();
 		Character.InFightTutorial = false;
 		this.Relaunch();
-		// The fight that the player has just played broke twelve stones.
-		new GameObject("Level").AddComponent<LevelAttributes>().CurrentHighScore = 12;
 		this.Open("FacebookBTN", "LoginButton");
+		Assert.DoesNotContain("[Exception]", this.Log.ToString());
 		Assert.Null(GameObject.Find("LogoutButton"));
 		var gold = Character.Resources.Gold;
 
@@ -112,8 +111,6 @@ public class SocialTests : HostTest
 		Assert.Null(GameObject.Find("FirstTimeMessage"));
 		Tap("YesButton");
 
-		Tap("ShareButton");
-		Assert.Contains("': Broke another Score! - Iv'e destroyed 12 stones", this.Log.ToString());
 		FB.FriendIds.AddRange(new[] { "200000000000001", "200000000000002" });
 		Tap("InviteButton");
 		Assert.Equal("Request sent successfully.\n\nYou invited 2 friends.", TextOf("Message"));

@@ -1,5 +1,5 @@
 // The host: the Facebook invites scene: the friends-joined count, Facebook login and logout, the
-// first-time message, invite, share, the invite link, the Facebook page, the gold label and the back button.
+// first-time message, invite, the invite link, the Facebook page, the gold label and the back button.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,8 +20,6 @@ namespace Host
 
 			var invite = Ui.Button("InviteButton", canvas, "Invite friends").gameObject.AddComponent<FacebookInviteButton>();
 			invite.GetComponent<Button>().onClick.AddListener(invite.OnClick);
-			var share = Ui.Button("ShareButton", canvas, "Share your score").gameObject.AddComponent<FacebookShareButton>();
-			share.GetComponent<Button>().onClick.AddListener(share.OnClick);
 			var link = Ui.Button("InviteLinkButton", canvas, "Send an invite link").gameObject.AddComponent<InviteFriendLinkMaker>();
 			link.GetComponent<Button>().onClick.AddListener(link.CreateLink);
 			Ui.Button("FacebookPageButton", canvas, "Visit our page").gameObject.AddComponent<FacebookPageButton>();

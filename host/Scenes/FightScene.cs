@@ -230,7 +230,13 @@ namespace Host
 				return coin;
 			});
 
-			EngineHost.RegisterPrefab("GameOverPopup", () => Popups.Message<GameOverPopup>().gameObject);
+			EngineHost.RegisterPrefab("GameOverPopup", () =>
+			{
+				var popup = Popups.Message<GameOverPopup>();
+				var share = Ui.Button("ShareButton", popup.transform, "Share your score").gameObject.AddComponent<FacebookShareButton>();
+				share.GetComponent<Button>().onClick.AddListener(share.OnClick);
+				return popup.gameObject;
+			});
 			EngineHost.RegisterPrefab("RevivePopUpMessage", () =>
 			{
 				var popup = Popups.Message<RevivePopUpMessage>();
