@@ -11,7 +11,8 @@ namespace Host
 	/// <summary>
 	/// tap NAME, down NAME, up NAME (pointer on the active object of that name), slide NAME VALUE (drag
 	/// a slider's handle to that value), key NAME (a key for one frame), wait SECONDS (run frames),
-	/// show (the active objects), quit. The end of the input is quit.
+	/// show (the active objects), quit. The end of the input is quit, and so is the game's own Application.Quit:
+	/// the game gets OnApplicationQuit and the run ends once the requests it sent are answered.
 	/// </summary>
 	public class Commands
 	{
@@ -32,7 +33,9 @@ namespace Host
 			{
 				if (!this.Execute(line)) break;
 			}
-			if (!EngineHost.QuitRequested) EngineHost.ApplicationQuit();
+			EngineHost.ApplicationQuit();
+			// the requests the game sent on quitting (its sync) are answered on the next frames: 5 s at most
+			for (var clock = Stopwatch.StartNew(); HTTP.HttpRequest.Pending > 0 && clock.ElapsedMilliseconds < 5000; Thread.Sleep(1)) EngineHost.Step();
 		}
 
 		/// <summary>Plays one command; false for quit.</summary>

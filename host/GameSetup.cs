@@ -12,10 +12,11 @@ namespace Host
 			"SceneSplash", "SceneMain", "ScenePreFight", "SceneFight", "SceneRewards", "SceneFacebookInvites"
 		};
 
-		/// <summary>Registers everything the game loads, with its server settings pointed at serverUrl.</summary>
+		/// <summary>Registers everything the game loads (and its layer names), with its server settings pointed at serverUrl.</summary>
 		public static void Register(string serverUrl)
 		{
 			Settings(serverUrl);
+			EngineHost.RegisterLayer(8, "Background");
 			EngineHost.RegisterScene(BuildOrder[0], SplashScene.Build);
 			EngineHost.RegisterScene(BuildOrder[1], MainScene.Build);
 			EngineHost.RegisterScene(BuildOrder[2], PreFightScene.Build);

@@ -41,6 +41,7 @@ public abstract class EngineTest : IDisposable
 		Soomla.Store.StoreInventory.PurchasesPaid = false;
 		AppsFlyer.ConversionData = "{\"af_status\":\"Organic\"}";
 		ScreenHistoryManager.screensHistory.Clear();
+		HTTP.HttpRequest.Pending = 0;
 		BackEndConnectionController.ActionAfterBackEndLogin = null;
 		GameManager.conversionData = null;
 		TabContainer.TabToOpenOnAwakeIndex = -1;

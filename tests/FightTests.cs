@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -104,6 +106,9 @@ public class FightTests : HostTest
 		Assert.Single(Live<RevivePopUpMessage>());
 		Assert.Equal("TIME'S UP!", TextOf("Title"));
 		Assert.Equal("100", TextOf("PriceLabel"));
+		var shown = new List<string> { TextOf("CountdownText") };
+		IEnumerator Watch() { while (true) { if (TextOf("CountdownText") != shown.Last()) shown.Add(TextOf("CountdownText")); yield return null; } }
+		Game.FightGui.CountDownPanelController.StartCoroutine(Watch());
 		Tap("YesButton");
 		StepUntil(() => Character.Resources.Gold == 0, 1);
 		Assert.Equal(Consts.REVIVE_TIME, Game.Attributes.Timer, 0);
@@ -126,6 +131,7 @@ public class FightTests : HostTest
 		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 12);
 		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);
 		Assert.Empty(Live<RevivePopUpMessage>());
+		Assert.StartsWith(" 3 2 1", string.Join(" ", shown));
 		Assert.Equal(802, Character.Resources.Gold);
 		Assert.Equal(1, Character.HighScore);
 		Assert.Equal(new[] { 1L }, GooglePlayGames.PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID_PLACEHOLDER"]);

@@ -41,6 +41,8 @@ public class SocialTests : HostTest
 		Tap("Day2");
 		Assert.True(Shows("Day2", "Collected"));
 		Assert.Equal(gold + 40, Character.Resources.Gold);
+		Assert.DoesNotContain("[Error]", this.Log.ToString());
+		Assert.InRange(Live<PoolByTime>().Length, 30, 39);
 
 		this.Open("BackButton", "RewardsBadge");
 		Assert.Equal("3", TextOf("RewardsBadge"));

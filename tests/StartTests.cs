@@ -1,3 +1,6 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +22,7 @@ public class StartTests : HostTest
 	}
 
 	[Fact]
-	public void AMessagePopupClosesWithItsButtonAndItsYesButtonRunsItsAction()
+	public void AMessagePopupClosesWithItsButtonAndItsYesButtonQuitsOnceTheQuitSyncIsAnswered()
 	{
 		this.ReachMainMenu();
 
@@ -30,7 +33,10 @@ public class StartTests : HostTest
 		Assert.False(EngineHost.QuitRequested);
 
 		Tap("QuitButton");
-		Tap("YesButton");
+		new Commands(this.Log, false).Run(new StringReader("tap YesButton"));
 		Assert.True(EngineHost.QuitRequested);
+		// the quit's sync is sent once, and answered before the run ends
+		Assert.Single(Regex.Matches(this.Log.ToString(), "Syncing data on app quit"));
+		Assert.Matches(@"on app quit[\s\S]*\[Obvador\]</color> 200 \{""_id""", this.Log.ToString());
 	}
 }

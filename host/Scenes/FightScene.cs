@@ -189,12 +189,13 @@ namespace Host
 			return character;
 		}
 
-		/// <summary>The revive countdown: three seconds, then EndOfAnimation.</summary>
+		/// <summary>The revive countdown: the label shows 3, 2, 1 a second each, then EndOfAnimation.</summary>
 		private static RuntimeAnimatorController Countdown()
 		{
 			return new RuntimeAnimatorController().AddState("Idle", 0).AddState("Countdown", 3)
 				.AddTransition(null, "Play", "Countdown").AddExitTransition("Countdown", "Idle")
-				.AddEvent("Countdown", 3, "EndOfAnimation");
+				.AddEvent("Countdown", 0, "ChangeLabelText", "3").AddEvent("Countdown", 1, "ChangeLabelText", "2")
+				.AddEvent("Countdown", 2, "ChangeLabelText", "1").AddEvent("Countdown", 3, "EndOfAnimation");
 		}
 
 		public static void RegisterPrefabs()

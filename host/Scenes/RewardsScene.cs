@@ -1,5 +1,5 @@
 // The host: the daily rewards scene: the calendar (RewardsView with its day-tile and spacer prefabs),
-// the gold label, the back button and the main camera that a tile's coin burst casts from.
+// the gold label, the back button, and the main camera and full-screen background that a tile's coin burst casts onto.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -26,6 +26,9 @@ namespace Host
 			back.GetComponent<Button>().onClick.AddListener(back.OnClick);
 
 			new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+			// the camera's view (orthographic size 5, 16:9) on the layer that TouchManager.UIClickToWorldPoint casts onto
+			var background = new GameObject("Background", typeof(BoxCollider)) { layer = LayerMask.NameToLayer("Background") };
+			background.GetComponent<BoxCollider>().size = new Vector3(18f, 10f, 0f);
 		}
 
 		/// <summary>The calendar's tiles and the reward icons; the settings popup and its canvas.</summary>

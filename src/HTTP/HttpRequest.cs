@@ -17,6 +17,9 @@ namespace HTTP
 
 		private static readonly HttpClient client = new HttpClient();
 
+		/// <summary>Requests sent whose answer has not reached its callback yet (the host waits for them on quit).</summary>
+		internal static int Pending;
+
 		private readonly HttpMethod method;
 		private readonly string url;
 		private readonly object body;
@@ -42,6 +45,7 @@ namespace HTTP
 				Debug.Log(string.Format("{0} {1} {2} {3}", this.logPrefix, this.method, this.url, json));
 
 			var task = this.Perform(json);
+			Pending++;
 			RequestRunner.Instance.StartCoroutine(WaitAndCallBack(task, onResponse));
 		}
 
@@ -76,6 +80,7 @@ namespace HTTP
 			}
 			while (!task.IsCompleted);
 
+			Pending--;
 			onResponse(task.Result);
 		}
 	}

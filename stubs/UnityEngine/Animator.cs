@@ -14,7 +14,7 @@ namespace UnityEngine
 			public string name;
 			public float length;
 			public string exitTo;
-			public readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
+			public readonly List<(float time, string method, string argument)> events = new List<(float, string, string)>();
 		}
 
 		internal class Transition
@@ -47,10 +47,10 @@ namespace UnityEngine
 			return this;
 		}
 
-		/// <summary>SendMessage(method) to the animator's object at that time in the state.</summary>
-		public RuntimeAnimatorController AddEvent(string state, float time, string method)
+		/// <summary>SendMessage(method, argument) to the animator's object at that time in the state.</summary>
+		public RuntimeAnimatorController AddEvent(string state, float time, string method, string argument = null)
 		{
-			FindState(state).events.Add(new KeyValuePair<float, string>(time, method));
+			FindState(state).events.Add((time, method, argument));
 			return this;
 		}
 
@@ -157,7 +157,7 @@ namespace UnityEngine
 			if (current == null || deltaTime * speed == 0f) return;
 			stateTime += deltaTime * speed;
 			foreach (var e in current.events.ToArray())
-				if (e.Key > lastEventTime && e.Key <= stateTime) SendEvent(e.Value);
+				if (e.time > lastEventTime && e.time <= stateTime) SendEvent(e.method, e.argument);
 			lastEventTime = stateTime;
 			if (!enableSent || current == null) return;
 
@@ -173,9 +173,9 @@ namespace UnityEngine
 			if (current.exitTo != null && stateTime >= current.length) Enter(m_Controller.FindState(current.exitTo));
 		}
 
-		private void SendEvent(string method)
+		private void SendEvent(string method, string argument)
 		{
-			gameObject.SendMessage(method, null, SendMessageOptions.RequireReceiver);
+			gameObject.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
 		}
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: built-in components without rendering or physics (camera, renderers, audio and particles that only record).
-using System.Collections.Generic;
+// Stand-in for the Unity engine: built-in components without rendering (camera, renderers, audio and particles that only record), box colliders and raycasts.
+using System;
 
 namespace UnityEngine
 {
@@ -105,30 +105,70 @@ namespace UnityEngine
 		public Vector3 point { get; internal set; }
 	}
 
+	/// <summary>A box of that size around its object's position (no rotation or scale); Physics.Raycast hits it.</summary>
+	public sealed class BoxCollider : Component
+	{
+		[SerializeField] private Vector3 m_Size = Vector3.one;
+
+		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
+	}
+
+	/// <summary>No simulation: only raycasts, against the box colliders.</summary>
 	public static class Physics
 	{
-		/// <summary>No physics: nothing is hit.</summary>
+		/// <summary>The nearest point within maxDistance where the ray meets a box collider of an active object on the masked layers.</summary>
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			return false;
+			float nearest = float.PositiveInfinity;
+			foreach (BoxCollider box in World.FindObjects(typeof(BoxCollider)))
+			{
+				if ((layerMask & (1 << box.gameObject.layer)) == 0) continue;
+				Vector3 min = box.transform.position - box.size / 2f, max = box.transform.position + box.size / 2f;
+				float enter = 0f, exit = maxDistance;
+				Slab(ray.origin.x, ray.direction.x, min.x, max.x, ref enter, ref exit);
+				Slab(ray.origin.y, ray.direction.y, min.y, max.y, ref enter, ref exit);
+				Slab(ray.origin.z, ray.direction.z, min.z, max.z, ref enter, ref exit);
+				if (enter > exit || enter >= nearest) continue;
+				nearest = enter;
+				hitInfo.point = ray.origin + ray.direction * enter;
+			}
+			return nearest < float.PositiveInfinity;
+		}
+
+		/// <summary>Narrows [enter, exit] (distances along the ray) to where it is between min and max on one axis.</summary>
+		private static void Slab(float origin, float direction, float min, float max, ref float enter, ref float exit)
+		{
+			if (direction == 0f)
+			{
+				if (origin < min || origin > max) enter = float.PositiveInfinity;
+				return;
+			}
+			float near = (min - origin) / direction, far = (max - origin) / direction;
+			enter = Math.Max(enter, Math.Min(near, far));
+			exit = Math.Min(exit, Math.Max(near, far));
 		}
 	}
 
 	public struct LayerMask
 	{
-		private static readonly List<string> builtIn = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		/// <summary>The layer names by index: Unity's built-in ones, then the game's own (8 to 31) that the host registers.</summary>
+		internal static readonly string[] names = new string[32];
 
-		/// <summary>Only Unity's built-in layers exist; other names count for nothing.</summary>
+		static LayerMask() { new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" }.CopyTo(names, 0); }
+
+		/// <summary>Names that no layer has count for nothing.</summary>
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;
 			foreach (var n in layerNames)
 			{
-				int i = n.Length == 0 ? -1 : builtIn.IndexOf(n);
+				int i = NameToLayer(n);
 				if (i >= 0) mask |= 1 << i;
 			}
 			return mask;
 		}
+
+		public static int NameToLayer(string layerName) { return layerName.Length == 0 ? -1 : Array.IndexOf(names, layerName); }
 	}
 }

@@ -41,6 +41,7 @@ namespace UnityEngine
 			World.Clear();
 			SceneLoading.Clear();
 			Resources.Clear();
+			Array.Clear(LayerMask.names, 8, 24);
 			Time.Reset();
 			Input.Clear();
 			Pointer.Clear();
@@ -58,6 +59,9 @@ namespace UnityEngine
 
 		/// <summary>A prefab for Resources.Load(path): built once, on first load, as a template that never runs.</summary>
 		public static void RegisterPrefab(string resourcesPath, Func<GameObject> build) { Resources.RegisterPrefab(resourcesPath, build); }
+
+		/// <summary>Names one of the game's own layers (8 to 31, as the project's layer settings do) for LayerMask.</summary>
+		public static void RegisterLayer(int layer, string name) { LayerMask.names[layer] = name; }
 
 		/// <summary>A plain asset (sprite, clip, texture, material, animator controller...) for Resources.Load(path).</summary>
 		public static void RegisterAsset(string resourcesPath, Object asset) { Resources.RegisterAsset(resourcesPath, asset); }
