@@ -1,4 +1,7 @@
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -21,7 +24,7 @@ public class StartTests : HostTest
 	}
 
 	[Fact]
-	public void PopupsCloseWithTheirButtonsRunTheirActionsAndGoWithTheirScene()
+	public void PopupsCloseWithTheirButtonsRunTheirActionsGoWithTheirSceneAndYesQuitsOnceTheQuitSyncIsAnswered()
 	{
 		this.ReachMainMenu();
 
@@ -46,7 +49,10 @@ public class StartTests : HostTest
 		Assert.Empty(Live<BasePopup>());
 
 		Tap("QuitButton");
-		Tap("YesButton");
+		new Commands(this.Log, false).Run(new StringReader("tap YesButton"));
 		Assert.True(EngineHost.QuitRequested);
+		// the quit's sync is sent once, and answered before the run ends
+		Assert.Single(Regex.Matches(this.Log.ToString(), "Syncing data on app quit"));
+		Assert.Matches(@"on app quit[\s\S]*\[Obvador\]</color> 200 \{""_id""", this.Log.ToString());
 	}
 }
