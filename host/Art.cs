@@ -46,22 +46,26 @@ namespace Host
 		/// <summary>
 		/// The fight's state machine: each trigger enters the state of its name, Dead enters GameOver,
 		/// and a stun returns to Fight after a second. InitFight and StopGame apply from any state; the
-		/// end states leave only by the end's own triggers (TimeOver by Revived or Dead), so a hit's
-		/// late Fight trigger does not restart a fight whose time is over.
+		/// end states leave only by the end's own triggers (TimeOver by Revived or Dead) and take any
+		/// other trigger by staying, first, as a transition into the current state would: a hit's late
+		/// Fight trigger does not restart a fight whose time is over, and neither it nor the TimeOver
+		/// that the game sets again after a revive tap (its timer is still out) is left set to fire later.
 		/// </summary>
 		public static RuntimeAnimatorController Fight()
 		{
 			const string initFight = nameof(StateMachineTriggers.InitFight), stopGame = nameof(StateMachineTriggers.StopGame);
 			const string timeOver = nameof(StateMachineTriggers.TimeOver), gameOver = nameof(StateMachineTriggers.GameOver);
+			const string revived = nameof(StateMachineTriggers.Revived);
 			var states = Array.FindAll(Enum.GetNames(typeof(StateMachineTriggers)), s => s != nameof(StateMachineTriggers.Dead));
 			var controller = new RuntimeAnimatorController().AddState("Idle", 0);
 			foreach (var state in states) controller.AddState(state, state == nameof(StateMachineTriggers.PlayerStunned) ? 1 : 0);
 			foreach (var trigger in states)
 			{
 				if (trigger == initFight || trigger == stopGame) controller.AddTransition(null, trigger, trigger);
-				else foreach (var from in Array.FindAll(states, s => s != timeOver && s != gameOver)) controller.AddTransition(from, trigger, trigger);
+				else foreach (var from in states)
+					if (from != timeOver || trigger != revived) controller.AddTransition(from, trigger, from == timeOver || from == gameOver ? from : trigger);
 			}
-			return controller.AddTransition(timeOver, nameof(StateMachineTriggers.Revived), nameof(StateMachineTriggers.Revived))
+			return controller.AddTransition(timeOver, revived, revived)
 				.AddTransition(timeOver, nameof(StateMachineTriggers.Dead), gameOver)
 				.AddExitTransition(nameof(StateMachineTriggers.PlayerStunned), nameof(StateMachineTriggers.Fight));
 		}

@@ -22,7 +22,13 @@ public class FightTests : HostTest
 		Character.InFightTutorial = tutorial;
 		if (before != null) before(Character);
 		Tap("FightBTN");
-		if (!tutorial)
+		this.EnterFight(!tutorial);
+	}
+
+	/// <summary>Through the store scene and its fight button when shown, until the player stands at the fighting point.</summary>
+	private void EnterFight(bool throughStore = true)
+	{
+		if (throughStore)
 		{
 			StepUntil(() => Application.loadedLevelName == "ScenePreFight" && GameObject.Find("FightButton") != null);
 			EngineHost.Step(2);
@@ -93,7 +99,7 @@ public class FightTests : HostTest
 	}
 
 	[Fact]
-	public void TimeOverOffersARevivePaidInGoldOrInTheMiniShopAndLettingItRunOutEndsTheFight()
+	public void TimeOverOffersARevivePaidInGoldOrInTheMiniShopAndLettingItRunOutEndsTheFightAndTheNextStartsAfresh()
 	{
 		this.StartFight(before: character => character.Resources.Gold = 100);
 		for (var hit = 0; hit < 3; hit++) RightAttack();
@@ -108,6 +114,12 @@ public class FightTests : HostTest
 		StepUntil(() => Character.Resources.Gold == 0, 1);
 		Assert.Equal(Consts.REVIVE_TIME, Game.Attributes.Timer, 0);
 		StepUntil(() => InState(StateMachineTriggers.Fight), 4);
+		StepUntil(() => GameObject.Find("PunchButtonR") != null, 1);
+		var strength = Game.Stone.CurrentStone.CurrentStrenght;
+		RightAttack();
+		Assert.Equal(strength - 1, Game.Stone.CurrentStone.CurrentStrenght);
+		Assert.Empty(Live<RevivePopUpMessage>());
+		Assert.InRange(Game.Attributes.Timer, 5, 9.9f);
 
 		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 12);
 		Assert.Equal("200", TextOf("PriceLabel"));
@@ -123,7 +135,9 @@ public class FightTests : HostTest
 		Tap("YesButton");
 		StepUntil(() => InState(StateMachineTriggers.Fight), 4);
 
-		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 12);
+		StepUntil(() => Game.Attributes.Timer < 0.2f, 12);
+		RightAttack();
+		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 2);
 		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);
 		Assert.Empty(Live<RevivePopUpMessage>());
 		Assert.Equal(802, Character.Resources.Gold);
@@ -133,7 +147,13 @@ public class FightTests : HostTest
 		Tap("YesButton");
 		Assert.Equal("Score: 1\nGold: +2", TextOf("Message"));
 		Tap("YesButton");
-		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+
+		this.EnterFight();
+		Assert.Equal(Consts.DEFAULT_TIMER, Game.Attributes.Timer);
+		RightAttack();
+		EngineHost.RunSeconds(1);
+		Assert.True(InState(StateMachineTriggers.Fight));
+		Assert.InRange(Game.Attributes.Timer, 18, 19.5f);
 	}
 
 	[Fact]
