@@ -232,6 +232,7 @@ public class FightTests : HostTest
 		Tap("YesButton");
 		Tap("YesButton");
 		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+		StepUntil(() => this.Server.AnalyticsLog.Any(l => l.StartsWith("users/report/Tutorial_Fight_Finished")));
 	}
 
 	[Fact]

@@ -1147,6 +1147,7 @@ namespace ValdaRix
 
         public void TriggerEvent(string EventName)
         {
+            this.ReportEvent(EventName);
         }
 
         public void SetProperty(string propertyName, string value)
