@@ -1,3 +1,4 @@
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +17,22 @@ public class StartTests : HostTest
 		Assert.NotNull(this.Server.FindUser(ThisObvador.Instance.LoggedInUser._id));
 		Assert.NotNull(GameObject.Find("FightBTN"));
 		Assert.Null(GameObject.Find("RewardsBTN"));
+	}
+
+	[Fact]
+	public void AStaleTokenAtTheNextStartLogsTheSameUserInAgainWithNoQuitPopup()
+	{
+		this.ReachMainMenu();
+		var userId = ThisObvador.Instance.LoggedInUser._id;
+		EngineHost.Reset();
+		PlayerPrefs.SetString("obvador_token", "stale");
+		GameSetup.Register(this.Server.BaseUrl);
+		EngineHost.LoadScene(0);
+
+		this.ReachMainMenu();
+		StepUntil(() => ThisObvador.Instance.IsLoggedIn && PlayerPrefs.GetString("obvador_token") != "stale");
+		Assert.Equal(userId, ThisObvador.Instance.LoggedInUser._id);
+		Assert.Empty(Live<PopUpMessage>());
 	}
 
 	[Fact]

@@ -635,12 +635,13 @@ namespace ValdaRix
                    {
                        // This runs on every outcome, including a rejected token. Listeners may
                        // therefore get the cached GameData, or null, before a re-login finishes.
-                       // The re-login's own GetGameData then notifies them again.
+                       // The re-login's own GetGameData then notifies them again. While one is
+                       // under way (Token cleared), the no-connectivity popup is not shown.
                        if (tryContinueWithGame || this.IsSupportedOffline)
                        {
                            this.NotifyGameDataListeners();
                        }
-                       else if (!this.IsSupportedOffline)
+                       else if (!string.IsNullOrEmpty(this.Token))
                        {
                            this.ShowNoConnectivityPopupMessage();
                        }
