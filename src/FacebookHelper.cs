@@ -316,6 +316,7 @@ internal class FacebookHelper
             FB.Logout();
             this.isLoggedIn = false;
             this.isLoggingIn = false;
+            this.FasebookLooginStateChange();
         }
 
         // The logout callback runs even when no login was active.

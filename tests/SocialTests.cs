@@ -122,8 +122,6 @@ public class SocialTests : HostTest
 		Tap("LogoutButton");
 		Assert.Equal("You successfully logged out. we are sad to see you go!", TextOf("Message"));
 		Tap("YesButton");
-		this.Open("BackButton", "FacebookBTN");
-		this.Open("FacebookBTN", "LoginButton");
 		Tap("LoginButton");
 		Assert.NotNull(GameObject.Find("LogoutButton"));
 		Assert.Empty(Live<PopUpMessage>().Select(popup => popup.Message.text));
