@@ -247,5 +247,16 @@ public class FightTests : HostTest
 
 		StepUntil(() => Game.Stone.CurrentStone.Id == 3, 5);
 		Assert.Equal(2, Game.Attributes.CurrentHighScore);
+
+		// Stones go on past 24, and breaking stone 30 ends the fight with a high score of 30 and its unlock.
+		Game.Stone.CurrentStone = ThisObvador.Instance.Data.Stones.GetStoneById(24);
+		StepUntil(() => Game.Stone.CurrentStone.Id == 25, 15);
+		Game.Stone.CurrentStone = ThisObvador.Instance.Data.Stones.GetStoneById(30);
+		StepUntil(() => Game.Attributes.CurrentHighScore == 30, 15);
+		Tap("Clock");
+		Tap("Clock");
+		Tap("Clock");
+		StepUntil(() => Live<GameOverPopup>().Length == 1, 60);
+		Assert.Equal("Gloves 3", Live<ObvadorUnlockPopUp>().Single().Title.text);
 	}
 }
