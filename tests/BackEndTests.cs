@@ -1,4 +1,5 @@
 using System.Linq;
+using Host;
 using UnityEngine;
 using Xunit;
 
@@ -57,5 +58,18 @@ public class BackEndTests : BackEndTest
 		obvador.ReportEvent("TestEvent", 5);
 		StepUntil(() => this.Server.AnalyticsLog.Any(l => l.StartsWith("users/report/TestEvent")));
 		Assert.Contains("\"5\"", this.Server.AnalyticsLog.Last(l => l.StartsWith("users/report/TestEvent")));
+	}
+
+	[Fact]
+	public void TheFrameworkExampleLogsInGetsItsItemsAndPicksOneByNumber()
+	{
+		ExampleSetup.Register(this.Server.BaseUrl);
+		EngineHost.LoadScene(0);
+		StepUntil(() => Object.FindObjectOfType<ExampleObvador>() != null && ExampleObvador.Instance.IsLoggedIn);
+
+		var example = ExampleObvador.Instance;
+		Assert.Equal(1, example.DefaultGameItem.ExampleItemInt);
+		example.ExampleObvadorFunction(2);
+		Assert.Same(example.ExampleGameItems[1], example.LoggedInUser.UserData.ExampleUserItem);
 	}
 }

@@ -145,7 +145,8 @@ namespace StandInServer
 			switch (path)
 			{
 				case "users/getMyUserData":
-					return new JObject { { "LoggedInUser", user }, { "CrossPromotion", this.CrossPromotion() } };
+					return new JObject { { "LoggedInUser", user }, { "CrossPromotion", this.CrossPromotion() },
+						{ "ExampleGameItems", JToken.Parse(File.ReadAllText(Path.Combine(this.dataFolder, "ExampleGameItems.json"))) } };
 				case "users/syncData":
 					user["UserData"] = json["userData"];
 					return user;
