@@ -263,6 +263,7 @@ public class FightTests : HostTest
 		Tap("YesButton");
 		Tap("YesButton");
 		StepUntil(() => Application.loadedLevelName == "ScenePreFight", 3);
+		StepUntil(() => this.Server.AnalyticsLog.Any(l => l.StartsWith("users/report/Tutorial_Fight_Finished")));
 	}
 
 	[Fact]
@@ -277,5 +278,16 @@ public class FightTests : HostTest
 
 		StepUntil(() => Game.Stone.CurrentStone.Id == 3, 5);
 		Assert.Equal(2, Game.Attributes.CurrentHighScore);
+
+		// Stones go on past 24, and breaking stone 30 ends the fight with a high score of 30 and its unlock.
+		Game.Stone.CurrentStone = ThisObvador.Instance.Data.Stones.GetStoneById(24);
+		StepUntil(() => Game.Stone.CurrentStone.Id == 25, 15);
+		Game.Stone.CurrentStone = ThisObvador.Instance.Data.Stones.GetStoneById(30);
+		StepUntil(() => Game.Attributes.CurrentHighScore == 30, 15);
+		Tap("Clock");
+		Tap("Clock");
+		Tap("Clock");
+		StepUntil(() => Live<GameOverPopup>().Length == 1, 60);
+		Assert.Equal("Gloves 3", Live<ObvadorUnlockPopUp>().Single().Title.text);
 	}
 }

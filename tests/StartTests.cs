@@ -24,6 +24,22 @@ public class StartTests : HostTest
 	}
 
 	[Fact]
+	public void AStaleTokenAtTheNextStartLogsTheSameUserInAgainWithNoQuitPopup()
+	{
+		this.ReachMainMenu();
+		var userId = ThisObvador.Instance.LoggedInUser._id;
+		EngineHost.Reset();
+		PlayerPrefs.SetString("obvador_token", "stale");
+		GameSetup.Register(this.Server.BaseUrl);
+		EngineHost.LoadScene(0);
+
+		this.ReachMainMenu();
+		StepUntil(() => ThisObvador.Instance.IsLoggedIn && PlayerPrefs.GetString("obvador_token") != "stale");
+		Assert.Equal(userId, ThisObvador.Instance.LoggedInUser._id);
+		Assert.Empty(Live<PopUpMessage>());
+	}
+
+	[Fact]
 	public void PopupsCloseWithTheirButtonsRunTheirActionsGoWithTheirSceneAndYesQuitsOnceTheQuitSyncIsAnswered()
 	{
 		this.ReachMainMenu();
