@@ -12,7 +12,6 @@ using Facebook.MiniJSON;
 /// </summary>
 internal class FacebookHelper
 {
-    private const string FB_APP_TOKEN = "YOUR_APP_ID|YOUR_APP_SECRET";
     private const string FB_PERMISSIONS = "publish_actions";
     private const string FB_APP_NS = "prirovel";
     private const string FB_REQUEST_IDS = "request_ids";
@@ -83,7 +82,7 @@ internal class FacebookHelper
     }
 
     /// <summary>
-    /// Expects both "request" and "to" keys whenever the response parses as a dictionary.
+    /// Expects a "to" key whenever the response holds a "request" key.
     /// </summary>
     private void InviteCallBack(FBResult result)
     {
@@ -99,7 +98,8 @@ internal class FacebookHelper
 
             var resultDictionary = Json.Deserialize(result.Text) as IDictionary;
 
-            if (resultDictionary != null)
+            // A closed or cancelled dialog answers without a request.
+            if (resultDictionary != null && resultDictionary.Contains("request"))
             {
                 requestId = resultDictionary["request"].ToString();
 
@@ -187,6 +187,7 @@ internal class FacebookHelper
         tex.Apply();
 
         byte[] screenshot = tex.EncodeToPNG();
+        UnityEngine.Object.Destroy(tex);
 
         var wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "screenshot.png");
@@ -250,7 +251,7 @@ internal class FacebookHelper
 
     /// <summary>
     /// Guards against a second FB.Init while one is running. When already initialized, the pending
-    /// callback runs at once but stays stored, so a later call runs it again.
+    /// callback runs at once and is cleared.
     /// </summary>
     public void CallFBInit()
     {
@@ -270,12 +271,13 @@ internal class FacebookHelper
         else if (this.OnInitCompleteEvent != null)
         {
             this.OnInitCompleteEvent();
+            this.OnInitCompleteEvent = null;
         }
     }
 
     /// <summary>
     /// Before init it defers itself through the init slot, which replaces any pending init
-    /// callback. When already logged in, it runs the pending login callback without clearing it.
+    /// callback. When already logged in, it runs the pending login callback and clears it.
     /// </summary>
     public void CallFBLogin()
     {
@@ -302,6 +304,7 @@ internal class FacebookHelper
         else if (this.OnLoginCompleteEvent != null)
         {
             this.OnLoginCompleteEvent();
+            this.OnLoginCompleteEvent = null;
         }
     }
 
@@ -309,9 +312,8 @@ internal class FacebookHelper
     {
         Debug.Log("Facebook Logout");
 
-        // Uses this class's own flag, not FB.IsLoggedIn, so a session started elsewhere is not
-        // logged out here.
-        if (this.isLoggedIn)
+        // A session the SDK restored at start is logged out too, though this class did not log it in.
+        if (this.isLoggedIn || FB.IsLoggedIn)
         {
             FB.Logout();
             this.isLoggedIn = false;
@@ -403,7 +405,7 @@ internal class FacebookHelper
                 {
                     Debug.Log("Empty Response:\n");
                 }
-            }, new Dictionary<string, string>() { { "access_token", FB_APP_TOKEN } });
+            }, new Dictionary<string, string>() { { "access_token", FB.AccessToken } });
         }
         else if (onGotObjects != null)
         {
@@ -539,7 +541,8 @@ internal class FacebookHelper
             linkCaption: caption, 
             linkDescription: desurl,
             mediaSource: mediaSource,
-            picture: imageUrl);
+            picture: imageUrl,
+            callback: onComplete);
     }
     /// <summary>
     /// When the SDK is initialized but nobody is logged in, nothing happens. Before init, it

@@ -10,6 +10,11 @@ public class FacebookLoginButton : MonoBehaviour
         FacebookHelper.Instance.FasebookLooginStateChange+= UpdateVisiblity;
     }
 
+    protected void OnDestroy()
+    {
+        FacebookHelper.Instance.FasebookLooginStateChange -= UpdateVisiblity;
+    }
+
     protected virtual void UpdateVisiblity()
     {
         // XOR: the login button shows only when logged out, the logout button only when logged in.

@@ -52,7 +52,6 @@ public class MainMenuSwitcher : MonoBehaviour
 
         // Resets button animators so none stays stuck in the pressed state.
         ResetButtons();
-        ThisObvador.Instance.RedeemFriendOnInvite("55ac99e5e264b8b40ede9baa");
     }
 
     private void ResetButtons()

@@ -25,7 +25,6 @@ public class ObvadorFacebookManager : MonoBehaviour
 
     void Start()
     {
-        this.updateFriendsAmount();
         if(ThisObvador.Instance.LoggedInUser.facebookInvitesAccepted > ThisObvador.Instance.LoggedInUser.facebookInvitesRewarded)
         {
            // Example: 5 accepted and 3 rewarded give 2 new friends and 2 × REWARD_FOR_INVITE gold.
@@ -35,6 +34,7 @@ public class ObvadorFacebookManager : MonoBehaviour
            ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Gold += newFriends * Consts.REWARD_FOR_INVITE;
            ThisObvador.Instance.LoggedInUser.facebookInvitesRewarded = ThisObvador.Instance.LoggedInUser.facebookInvitesAccepted;
         }
+        this.updateFriendsAmount();
     }
 
     private void updateFriendsAmount()
@@ -174,7 +174,8 @@ public class ObvadorFacebookManager : MonoBehaviour
 
         var resultDictionary = Json.Deserialize(result.Text) as IDictionary;
 
-        if (resultDictionary != null)
+        // A closed or cancelled dialog answers without a request.
+        if (resultDictionary != null && resultDictionary.Contains("request"))
         {
             requestId = resultDictionary["request"].ToString();
 
@@ -191,7 +192,7 @@ public class ObvadorFacebookManager : MonoBehaviour
             Debug.Log(IDs);
         }
 
-        // Listeners get the recorded IDs, or an empty list if the response did not parse.
+        // Listeners get the recorded IDs, or an empty list if the response did not parse or held no request.
         this.FacebookInviteAction(invitedIDs);
 
         ObvadorPopUpMessage.Show(string.Format("Request sent successfully.\n\nYou invited {0} friend{1}.",
@@ -201,7 +202,7 @@ public class ObvadorFacebookManager : MonoBehaviour
 
 
     /// <summary>
-    /// Logs one named field of the response, which must be present when the response parses.
+    /// Logs one named field of the response, or null when the response lacks it.
     /// </summary>
     private void PrintResultFiled(FBResult result, string filed)
     {
@@ -215,7 +216,7 @@ public class ObvadorFacebookManager : MonoBehaviour
 
         var resultDictionary = Json.Deserialize(result.Text) as IDictionary;
 
-        if (resultDictionary != null)
+        if (resultDictionary != null && resultDictionary.Contains(filed))
         {
             requestId = resultDictionary[filed].ToString();
 

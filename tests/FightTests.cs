@@ -206,6 +206,7 @@ public class FightTests : HostTest
 		Assert.Equal(gold + 9, Character.Resources.Gold);
 		Tap("ShareButton");
 		Assert.Contains("': Broke another Score! - Iv'e destroyed 11 stones", this.Log.ToString());
+		Assert.Contains("Completed share: {\"post_id\":", this.Log.ToString());
 	}
 
 	[Fact]

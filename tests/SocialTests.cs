@@ -106,17 +106,30 @@ public class SocialTests : HostTest
 		Assert.DoesNotContain("[Exception]", this.Log.ToString());
 		Assert.Null(GameObject.Find("LogoutButton"));
 		var gold = Character.Resources.Gold;
+		// The screen left and opened again: only the live buttons follow the login state.
+		this.Open("BackButton", "FacebookBTN");
+		this.Open("FacebookBTN", "LoginButton");
 
 		Tap("LoginButton");
 		Assert.Equal("Thank you for connecting to Facebook, heres 500 Gold!", TextOf("Message"));
 		Assert.Equal(gold + 500, Character.Resources.Gold);
 		Assert.Null(GameObject.Find("FirstTimeMessage"));
+		Assert.DoesNotContain(FacebookHelper.Instance.FasebookLooginStateChange.GetInvocationList(),
+			handler => handler.Target is FacebookLoginButton button && button == null);
 		Tap("YesButton");
 
+		// The dialog closed with nobody chosen sends nothing.
+		Tap("InviteButton");
+		Assert.Equal("Request sent successfully.\n\nYou invited 0 friend.", TextOf("Message"));
+		Tap("YesButton");
 		FB.FriendIds.AddRange(new[] { "200000000000001", "200000000000002" });
 		Tap("InviteButton");
 		Assert.Equal("Request sent successfully.\n\nYou invited 2 friends.", TextOf("Message"));
 		Tap("YesButton");
+		// The invite, run once logged in, is not run again by a later login call.
+		var requests = FB.Recorded.Count;
+		FacebookHelper.Instance.CallFBLogin();
+		Assert.Equal(requests, FB.Recorded.Count);
 
 		Tap("LogoutButton");
 		Assert.Equal("You successfully logged out. we are sad to see you go!", TextOf("Message"));
@@ -209,6 +222,7 @@ public class SocialTests : HostTest
 		Tap("LeaderBoardBTN");
 		Assert.Contains("Google Play Games: leaderboard LEADERBOARD_ID_PLACEHOLDER: 1", this.Log.ToString());
 		Assert.Contains("Google Play Games: leaderboards shown", this.Log.ToString());
+		Assert.DoesNotContain(this.Server.Calls, call => call.Contains("RedeemFriendOnInvite"));
 	}
 
 	/// <summary>

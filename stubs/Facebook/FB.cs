@@ -74,7 +74,7 @@ public static class FB
         callback(Graph(query, method, "a form", null));
     }
 
-    /// <summary>The invite dialog: sent to the given ids, else to every friend of FriendIds.</summary>
+    /// <summary>The invite dialog: sent to the given ids, else to every friend of FriendIds; with nobody to send to, it is closed unsent.</summary>
     public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
     {
         callback(Request(message, to));
@@ -85,14 +85,25 @@ public static class FB
         callback(Request(message + " (" + actionType + " " + objectId + ")", to));
     }
 
-    public static void Feed(string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "")
+    public static void Feed(string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", FacebookDelegate callback = null)
     {
-        Record("feed post '" + linkName + "': " + linkCaption + " - " + linkDescription + " (" + link + ")");
+        string postId = NewId();
+        Record("feed post " + postId + " '" + linkName + "': " + linkCaption + " - " + linkDescription + " (" + link + ")");
+        if (callback != null)
+        {
+            callback(Answer(new Dictionary<string, object> { { "post_id", postId } }));
+        }
     }
 
     private static FBResult Request(string message, string[] to)
     {
         string[] recipients = to ?? FriendIds.ToArray();
+        if (recipients.Length == 0)
+        {
+            Record("app request '" + message + "' closed unsent");
+            return Answer(new Dictionary<string, object> { { "cancelled", true } });
+        }
+
         string requestId = NewId();
         Record("app request " + requestId + " '" + message + "' to [" + string.Join(", ", recipients) + "]");
         return Answer(new Dictionary<string, object> { { "request", requestId }, { "to", recipients } });
