@@ -205,7 +205,8 @@ public class CharacterModel
         ObvadorVirtualStoreItem item = ObvadorVirtualStore.Items.Values.SingleOrDefault(i => i.Id == id);
         if (item != null)
         {
-            AddToUnlocked(item);
+            // An item already unlocked, e.g. by reaching the invite count, is not added again.
+            if (!UnlockedItems.Contains(id)) AddToUnlocked(item);
         }
         else
         {

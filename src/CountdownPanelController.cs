@@ -31,13 +31,14 @@ public class CountdownPanelController : MonoBehaviour
     public void EndOfAnimation()
     {
         
-        if(afterAnimationAction != null)
-        {
-            afterAnimationAction();
-        }
-
-        // Clearing after the call makes each action run at most once.
+        // Clearing before the call makes each action run at most once, and keeps one that the call
+        // itself stores for a chained countdown.
+        var action = afterAnimationAction;
         afterAnimationAction = null;
+        if(action != null)
+        {
+            action();
+        }
     }
 
     public void ChangeLabelText(string newText)

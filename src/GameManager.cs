@@ -667,8 +667,8 @@ public class GameManager : CodeGeneratedSingleton
 
         ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Gold += tempGold;
 
-        // The high score, its unlock, the leaderboard post and the multitouch reset happen only
-        // when this run beats the stored score.
+        // The high score, its unlock and the leaderboard post happen only when this run beats the
+        // stored score.
         if (ThisObvador.Instance.LoggedInUser.UserData.Character.HighScore < Attributes.CurrentHighScore)
         {
             ThisObvador.Instance.LoggedInUser.UserData.Character.HighScore = Attributes.CurrentHighScore;
@@ -700,10 +700,10 @@ public class GameManager : CodeGeneratedSingleton
             {
                 backButtons.gameObject.SetActive(false);
             }
-
-            //we set multitouch in the GameManager.StartingFight method, and we need to undo it when returning to main menu
-            Input.multiTouchEnabled = false;
         }
+
+        //we set multitouch in the GameManager.StartingFight method, and we need to undo it when returning to main menu
+        Input.multiTouchEnabled = false;
 
 
 

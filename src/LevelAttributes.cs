@@ -38,16 +38,15 @@ public class LevelAttributes : MonoBehaviour
 
     /// <summary>
     /// A special starts only when none is running, time remains and hitting is allowed; the running
-    /// flag is set before the ownership check.
+    /// flag is set before the ownership check and cleared again when the special is not owned.
     /// </summary>
     public void InvokeSpecial(SpecialType specialIndex, SpecialButton buttonToTurnOn){
         if(!isSpecialAlreadyRunning && Timer > 0 && GameManager.Instance.CanHit){
         	isSpecialAlreadyRunning = true;
             bool isGotSpecial = ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Specials.IsGotSpecial(specialIndex);
-            // Returning here leaves isSpecialAlreadyRunning true, so no special can start again
-            // until something else clears the flag.
             if(isGotSpecial == false){
                 Debug.Log("Cannot use " +specialIndex +" - should buy first.");
+                isSpecialAlreadyRunning = false;
                 return;
             }
             // Lock the button and disable the fight buttons before the animation; each special's

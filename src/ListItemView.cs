@@ -92,8 +92,8 @@ public class ListItemView : BaseListItemView
     /// </summary>
     protected override void UpdateUI()
     {
-        // Serves as a guard for rows not yet set up; note that data may still be null here.
-        if (NameLabel == null)
+        // Serves as a guard for rows not yet set up or not yet given their item.
+        if (NameLabel == null || data == null)
         {
             return;
         }

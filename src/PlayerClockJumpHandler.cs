@@ -19,14 +19,13 @@ public class PlayerClockJumpHandler : MonoBehaviour
     }
     public void OnCollisionEnter2D(Collision2D coll)
     {
-        // timeDelta is never reset here, so after the first 20 seconds every later contact also
-        // counts.
         if (timeDelta > timeBuffer)
         {
 			if (coll.contacts.Length > 0 &&
                 coll.transform.name == HardcodedStrings.Tags.root.ToString())
             {
 				GameManager.Instance.FightGui.CloakEffect.SetBool("AnimateBreak", true);
+				timeDelta = 0;
             }
         }
     }

@@ -200,7 +200,7 @@ public class PlayerController : CharController
                 break;
 
             case 2:
-                PlayerAnimationController.Animate(PlayerAnimation.Dance_1_loop, true);
+                PlayerAnimationController.Animate(PlayerAnimation.Dance_2_loop, true);
                 break;
         }
     }

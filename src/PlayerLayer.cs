@@ -18,9 +18,9 @@ public class PlayerLayer : MonoBehaviour
     {
         // Skeletons come from children at Awake, so any inspector assignment is replaced.
         Skeletons = GetComponentsInChildren<SkeletonAnimation>();
-        // The array is created empty here; every entry stays null until something else fills it,
-        // and Code reads it by the same index as Skeletons.
-        SpineCharacterSlotNames = new SpineCharacterSlotName[Skeletons.Length];
+        // The names set in the inspector are kept, padded with None (or cut) to one per skeleton,
+        // since Code reads them by the same index as Skeletons.
+        System.Array.Resize(ref SpineCharacterSlotNames, Skeletons.Length);
     }
 
     public void Update()

@@ -21,7 +21,7 @@ public class StoneController : MonoBehaviour
         new Color(110f / 255f, 58f / 255f, 18f / 255f, 255f / 255f),
         Color.grey,
         Color.grey,
-        new Color(200f/255f, 216f/255f, 2019f/255f, 255f/255f),
+        new Color(200f/255f, 216f/255f, 219f/255f, 255f/255f),
         new Color(210f / 255f, 117f / 255f, 14f / 255f, 255f / 255f),
         new Color(106f / 255f, 126f / 255f, 150f / 255f, 255f / 255f)
     };
@@ -32,9 +32,9 @@ public class StoneController : MonoBehaviour
         if(CurrentStone == null)
 		    return; 
 
-		string newStoneName = CurrentStone.GetImageName;		
-		// The default animation restarts only when the image name changes, so repeated calls keep
-		// the running loop.
+		string newStoneName = CurrentStone.GetImageName + CurrentStone.StateAnimation;		
+		// The default animation restarts only when the image name or the state animation changes,
+		// so repeated calls keep the running loop.
 		if(newStoneName != lastStoneName)
 		{
 		    var anim = StoneAnimationController;

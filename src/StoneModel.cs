@@ -28,7 +28,7 @@ public class StoneModel {
             // Picks the damage sprite; for example Id 3 at half strength gives "stone_3_2", and a
             // fresh stone gives "stone_3_1".
             if (src <= 0) dmgLevel = 4;
-            else if (src > 0.1 && src <= 0.33) dmgLevel = 3;
+            else if (src > 0 && src <= 0.33) dmgLevel = 3;
             else if (src > 0.3 && src <= 0.66) dmgLevel = 2;
 
             var result = string.Format("stone_{0}_{1}", Id, dmgLevel);

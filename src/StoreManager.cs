@@ -82,7 +82,9 @@ public class StoreManager : CodeGeneratedSingleton
         Debug.Log(coinPackViews.Count());
         foreach (var coinPack in coinPackViews)
         {
-            coinPack.UpdateGoldLabelText(updatedMarketItems.Single(i => i.ProductId == coinPack.Sku.ToString()).MarketPriceAndCurrency);
+            // A view whose pack the refresh did not return keeps its label.
+            var refreshed = updatedMarketItems.SingleOrDefault(i => i.ProductId == coinPack.Sku.ToString());
+            if (refreshed != null) coinPack.UpdateGoldLabelText(refreshed.MarketPriceAndCurrency);
             Debug.Log(coinPack.Sku.ToString());
         }
     }

@@ -75,6 +75,7 @@ public class FightTests : HostTest
 		RightAttack();
 		Assert.Equal(2, Game.Stone.CurrentStone.CurrentStrenght);
 		Assert.Equal(2 / 3f, Object.FindObjectOfType<FightGuiManager>().StoneHealthBar.value, 3);
+		Assert.Equal("WoodLevel2", Game.Stone.StoneAnimationController.skeletonAnimation.AnimationName);
 		EngineHost.RunSeconds(1);
 		Assert.NotEqual(timer.ToString("0.0"), TextOf("Timer"));
 
@@ -200,6 +201,11 @@ public class FightTests : HostTest
 		StepUntil(() => Game.FightGui.Bot.enabled, 2);
 		StepUntil(() => !Game.FightGui.Bot.enabled, 6);
 		Assert.Equal(12, Game.Stone.CurrentStone.Id);
+		// With no charge left, a special starts nothing and leaves the next special free to start.
+		specials.GoldMultiplier = 0;
+		GameObject.Find("SpecialGoldMultiplier").GetComponent<SpecialButton>().OnClick();
+		Assert.Contains("Cannot use GoldMultiplier - should buy first.", this.Log.ToString());
+		Assert.False(Game.Attributes.isSpecialAlreadyRunning);
 
 		StepUntil(() => Live<RevivePopUpMessage>().Length == 1, 20);
 		StepUntil(() => Live<GameOverPopup>().Length == 1, 6);

@@ -194,7 +194,17 @@ public class SocialTests : HostTest
 		Tap("YesButton");
 		this.Relaunch();
 		Assert.Empty(Live<PopUpMessage>().Select(popup => popup.Message.text));
+
+		// A second friend's install rewards the same item, which is already unlocked.
+		AppsFlyer.ConversionData = "{\"af_status\":\"Non-organic\",\"media_source\":\"recommendToFriend\",\"af_sub1\":\"" + inviterId + "\"}";
+		this.Relaunch(friendsPhone + "2");
+		StepUntil(() => Character.isAlreadyRecommendToFriendReceived);
+		AppsFlyer.ConversionData = "{\"af_status\":\"Organic\"}";
+		this.Relaunch(myPhone);
+		Assert.Equal("Your friend invite has unlocked " + reward.Name + "!", TextOf("Message"));
+		Assert.Single(Character.UnlockedItems, reward.Id);
 		File.Delete(friendsPhone);
+		File.Delete(friendsPhone + "2");
 	}
 
 	[Fact]

@@ -40,6 +40,7 @@ public class StoneRulesTests
 	[InlineData(1, 10, "stone_3_1", "WoodLevel1")]
 	[InlineData(3, 5, "stone_3_2", "IronLevel2")]
 	[InlineData(5, 2, "stone_3_3", "GoldLevel3")]
+	[InlineData(2, 0.5f, "stone_3_3", "StoneLevel3")]
 	[InlineData(6, 0, "stone_3_4", "DiamondLevel3")]
 	[InlineData(9, 9, "stone_3_1", "Level1")]
 	public void NamesFollowTheRemainingStrengthAndTheSkin(int skin, float left, string image, string state)
