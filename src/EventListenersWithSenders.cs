@@ -39,13 +39,12 @@ public abstract class BaseEventListenersWithSenders<D>
     }
 
     /// <summary>
-    /// Calls each live sender's listeners, then removes one-time, missing or destroyed entries.
-    /// Senders stay in the list, so an entry that was removed is looked up again as null and
-    /// skipped.
+    /// Calls each live sender's listeners, then removes one-time, missing or destroyed entries
+    /// with their senders. A sender added by a listener meanwhile is notified from the next call.
     /// </summary>
     protected void NotifyListeners(D data)
     {
-        foreach (var _sender in senders)
+        foreach (var _sender in senders.ToArray())
         {
             var sender = _sender;
             // Unity's overloaded bool check reports a destroyed MonoBehaviour as false even though
@@ -55,7 +54,10 @@ public abstract class BaseEventListenersWithSenders<D>
             if (senderValid && senderListener != null)
                 senderListener.Action(data);
             if (!senderValid || (senderListener == null || senderListener.IsOneTimeOnly))
+            {
                 listeners.Remove(sender);
+                senders.Remove(sender);
+            }
         }
     }
 }

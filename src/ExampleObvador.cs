@@ -24,7 +24,9 @@ public class ExampleObvador : ValdaRix.Obvador<ExampleObvadorUser, ExampleGameDa
 
 	public override string BaseUrl
 	{
-		get { return string.Format("{0}://{1}/", MobileProtocol, string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrl : MobileUrlOverride); }
+		get { return Application.isEditor
+			? string.Format("{0}://{1}/", EditorProtocol, string.IsNullOrEmpty(EditorUrlOverride) ? EditorUrl : EditorUrlOverride)
+			: string.Format("{0}://{1}/", MobileProtocol, string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrl : MobileUrlOverride); }
 	}
 
 	protected override string GameName

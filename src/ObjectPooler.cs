@@ -128,13 +128,15 @@ public class ObjectPooler : CodeGeneratedSingleton {
 			gobject.SetActive (false);
 		}		
 		
-		this.GetPooledObjects (objectName).Add (gobject);
+		// An object that is already in its list, as every instance made here is, is not added again.
+		var pooled = this.GetPooledObjects (objectName);
+		if (!pooled.Contains (gobject)) pooled.Add (gobject);
 	}
 
 	public GameObject InstantiateOrGetPooledObject(string prefabName, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
 	{
 		this.ValidatePrefabByName (prefabName);
-		return InstantiateOrGetPooledObject (this.prefabsByName [prefabName], position, rotation);
+		return InstantiateOrGetPooledObject (this.prefabsByName [StripClone (prefabName)], position, rotation);
 	}
 
 	public GameObject InstantiateOrGetPooledObject(GameObject prefab, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
@@ -185,7 +187,7 @@ public class ObjectPooler : CodeGeneratedSingleton {
 		// The object may arrive frames later, after the prefab load finishes.
 		this.StartCoroutine (this.ValidatePrefabByNameAsync (prefabName, () => 
 			{
-				GameObject pooledObject = InstantiateOrGetPooledObject (this.prefabsByName [prefabName], position, rotation);
+				GameObject pooledObject = InstantiateOrGetPooledObject (this.prefabsByName [StripClone (prefabName)], position, rotation);
 				if (onGotObject != null)
 				{
 					onGotObject (pooledObject);
@@ -195,6 +197,6 @@ public class ObjectPooler : CodeGeneratedSingleton {
 
 	public bool IsObjectPooled(GameObject gobject)
 	{
-		return !gobject || GetPooledObjects (StripClone(gobject.name)).Count > 0;
+		return !gobject || GetPooledObjects (StripClone(gobject.name)).Contains (gobject);
 	}
 }

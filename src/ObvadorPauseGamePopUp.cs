@@ -26,12 +26,13 @@ public class ObvadorPauseGamePopUp : PopUpMessage
         // Resume goes through DiscardInstance so the saved time scale is restored along with the
         // dismissal.
         tempInstance.ResumeButton.onClick.AddListener(DiscardInstance);
-        savedTimeScale = timeScale;
-        Time.timeScale = 0;
+        // The previous pop-up goes first, so the pause set below stays.
         if (instance != null)
         {
             DiscardInstance();
         }
+        savedTimeScale = timeScale;
+        Time.timeScale = 0;
         instance = tempInstance;
         return tempInstance;
     }

@@ -159,9 +159,11 @@ public class ThisObvador : Obvador<ObvadorUser<ThisObvadorUserData>, ThisGameDat
 	{
 		get
 		{
-			// Always uses the mobile settings, including in the editor; a non-empty override
+			// The editor settings in the editor, the mobile ones elsewhere; a non-empty override
 			// replaces the chosen host.
-			return string.Format(@"{0}://{1}/",
+			return Application.isEditor
+				? string.Format(@"{0}://{1}/", EditorProtocol, (string.IsNullOrEmpty(EditorUrlOverride) ? EditorUrl : EditorUrlOverride))
+				: string.Format(@"{0}://{1}/",
 				MobileProtocol,
 				(string.IsNullOrEmpty(MobileUrlOverride) ? MobileUrl : MobileUrlOverride)
 			);

@@ -47,6 +47,22 @@ public class BackEndTests : BackEndTest
 
 		Assert.NotEqual("stale", PlayerPrefs.GetString("obvador_token"));
 		Assert.Same(user, this.Server.FindUser(obvador.LoggedInUser._id));
+
+		// Syncs outside the periodic one, as when the app goes to the background, add no second period.
+		calls = this.Server.Calls.Count;
+		for (var pause = 0; pause < 2; pause++)
+		{
+			EngineHost.ApplicationPause(true);
+			EngineHost.ApplicationPause(false);
+		}
+		StepUntil(() => this.Server.Calls.Skip(calls).Count(c => c == "PUT /users/syncData") >= 2 && HTTP.HttpRequest.Pending == 0);
+		calls = this.Server.Calls.Count;
+		for (var frame = 0; frame < 14 * 60; frame++)
+		{
+			EngineHost.Step();
+			System.Threading.Thread.Sleep(1);
+		}
+		Assert.InRange(this.Server.Calls.Skip(calls).Count(c => c == "PUT /users/syncData"), 1, 3);
 	}
 
 	[Fact]
@@ -71,5 +87,19 @@ public class BackEndTests : BackEndTest
 		Assert.Equal(1, example.DefaultGameItem.ExampleItemInt);
 		example.ExampleObvadorFunction(2);
 		Assert.Same(example.ExampleGameItems[1], example.LoggedInUser.UserData.ExampleUserItem);
+	}
+
+	[Fact]
+	public void TheFrameworkExampleWhoseDataCannotBeFetchedAfterItsLoginSaysThereIsNoConnection()
+	{
+		ExampleSetup.Register(this.Server.BaseUrl);
+		EngineHost.LoadScene(0);
+		StepUntil(() => this.Server.Calls.Any(call => call.Contains("/login/")));
+		// The network goes once the login is answered, before the game data is asked for.
+		System.Threading.Thread.Sleep(300);
+		this.Server.Dispose();
+		StepUntil(() => Object.FindObjectOfType<PopUpMessage>() != null);
+		Assert.Equal("No internet connection.", Object.FindObjectOfType<PopUpMessage>().Message.text);
+		Assert.DoesNotContain("NullReferenceException", this.Log.ToString());
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using ValdaRix.AppMan;
 using ValdaRix.Extensions;
 using Xunit;
@@ -68,6 +70,34 @@ public class EngineRuntimeTests : EngineTest
 
 		Assert.Equal(2, aliveCalls);
 		Assert.Equal(0, goneCalls);
+	}
+
+	[Fact]
+	public void AListenerMayAddASenderAndASenderRegisteredAgainIsCalledOnce()
+	{
+		var listeners = new EventListenersWithSenders();
+		var first = new GameObject("first").AddComponent<Owner>();
+		var second = new GameObject("second").AddComponent<Owner>();
+		int firstCalls = 0, secondCalls = 0;
+		listeners.AddListenerWithSender(first, () => listeners.AddListenerWithSender(second, () => secondCalls++, false));
+		listeners.NotifyListeners();
+		listeners.AddListenerWithSender(first, () => firstCalls++, false);
+		listeners.NotifyListeners();
+
+		Assert.Equal(1, firstCalls);
+		Assert.Equal(1, secondCalls);
+	}
+
+	[Fact]
+	public void RemovingAPointerListenerRemovesEveryOneOfItsType()
+	{
+		var owner = new GameObject("owner").AddComponent<Owner>();
+		owner.AddListener(EventTriggerType.PointerClick, data => { });
+		owner.AddListener(EventTriggerType.PointerClick, data => { });
+		owner.AddListener(EventTriggerType.Scroll, data => { });
+		owner.RemoveListener(EventTriggerType.PointerClick);
+
+		Assert.Equal(new[] { EventTriggerType.Scroll }, owner.GetComponent<EventTrigger>().triggers.Select(entry => entry.eventID));
 	}
 
 	[Fact]

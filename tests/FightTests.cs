@@ -227,6 +227,9 @@ public class FightTests : HostTest
 		Tap("CancelButton");
 		Assert.Equal(1, Time.timeScale);
 		ObvadorPauseGamePopUp.Show(1);
+		ObvadorPauseGamePopUp.Show(1);
+		Assert.Equal(0, Time.timeScale);
+		EngineHost.Step();
 		Tap("YesButton");
 		Assert.Equal(1, Time.timeScale);
 

@@ -539,9 +539,9 @@ namespace ValdaRix
         }
 
        /// <summary>
-       /// Periodic sync runs only when ParseObvadorInterval is above 0. isSyncingData is never
-       /// cleared in this class, so after the first start every later call only warns. The chain
-       /// then continues solely from SyncData's success path.
+       /// Periodic sync runs only when ParseObvadorInterval is above 0. isSyncingData is set while
+       /// the chain's next sync is scheduled, so a call meanwhile only warns. The chain then
+       /// continues solely from SyncData's success path.
        /// </summary>
        protected void StartAutoSync()
        {
@@ -636,8 +636,9 @@ namespace ValdaRix
                        // This runs on every outcome, including a rejected token. Listeners may
                        // therefore get the cached GameData, or null, before a re-login finishes.
                        // The re-login's own GetGameData then notifies them again. While one is
-                       // under way (Token cleared), the no-connectivity popup is not shown.
-                       if (tryContinueWithGame || this.IsSupportedOffline)
+                       // under way (Token cleared), the no-connectivity popup is not shown. Offline
+                       // play needs game data, fetched now or cached.
+                       if (tryContinueWithGame || (this.IsSupportedOffline && this.GameData != null))
                        {
                            this.NotifyGameDataListeners();
                        }
@@ -707,16 +708,21 @@ namespace ValdaRix
        }
 
        /// <summary>
-       /// The flag is set only when AutoSync is on. With AutoSync off nothing is scheduled, and a
-       /// later StartAutoSync can still start the chain. Each wait starts after the previous
-       /// response, so an interval of 30 gives a period of 30 plus the round trip.
+       /// The flag is set only when AutoSync is on, and cleared when the wait ends. With AutoSync
+       /// off nothing is scheduled, and a later StartAutoSync can still start the chain. A sync
+       /// outside the chain (a pause, a forced sync) adds no second chain. Each wait starts after
+       /// the previous response, so an interval of 30 gives a period of 30 plus the round trip.
        /// </summary>
        protected void WaitFixedIntervalAndSyncData()
        {
-           if (this.AutoSync)
+           if (this.AutoSync && !this.isSyncingData)
            {
                this.isSyncingData = true;
-               this.WaitAndDo(this.ParseObvadorInterval, () => this.SyncData());
+               this.WaitAndDo(this.ParseObvadorInterval, () =>
+               {
+                   this.isSyncingData = false;
+                   this.SyncData();
+               });
            }
        }
 

@@ -154,6 +154,8 @@ namespace ValdaRix.AppMan
                       catch (Exception e)
                       {
                           this.LogWarning(e.ToString());
+                          // A failed report may be sent again by a later call.
+                          this.isCallingReportInstall = false;
                       }
                   });
 			}

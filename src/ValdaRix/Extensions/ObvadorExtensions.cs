@@ -102,6 +102,7 @@ namespace ValdaRix.Extensions
 			{
 				Debug.LogError("Could not find image in " + path);
 				image.sprite = new Sprite();
+				return;
 			}
 
 			image.sprite = sprite;
@@ -247,9 +248,8 @@ namespace ValdaRix.Extensions
 			{
 				if (trigger.triggers != null)
 				{
-					var toRemove = trigger.triggers.SingleOrDefault(d => d.eventID == eventTriggerType);
-					if (toRemove != null)
-						trigger.triggers.Remove(toRemove);
+					// AddListener allows several entries for one type, so all of them go.
+					trigger.triggers.RemoveAll(d => d.eventID == eventTriggerType);
 				}
 			}
 		}
