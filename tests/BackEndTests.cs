@@ -96,7 +96,7 @@ public class BackEndTests : BackEndTest
 		EngineHost.LoadScene(0);
 		StepUntil(() => this.Server.Calls.Any(call => call.Contains("/login/")));
 		// The network goes once the login is answered, before the game data is asked for.
-		System.Threading.Thread.Sleep(300);
+		System.Threading.Thread.Sleep(1000);
 		this.Server.Dispose();
 		StepUntil(() => Object.FindObjectOfType<PopUpMessage>() != null);
 		Assert.Equal("No internet connection.", Object.FindObjectOfType<PopUpMessage>().Message.text);
