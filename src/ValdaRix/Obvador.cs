@@ -634,10 +634,9 @@ namespace ValdaRix
                    finally
                    {
                        // This runs on every outcome, including a rejected token. Listeners may
-                       // therefore get the cached GameData, or null, before a re-login finishes.
-                       // The re-login's own GetGameData then notifies them again. While one is
-                       // under way (Token cleared), the no-connectivity popup is not shown. Offline
-                       // play needs game data, fetched now or cached.
+                       // therefore get the cached GameData before a re-login finishes; with none
+                       // they wait. The re-login's own GetGameData then notifies them again. While
+                       // one is under way (Token cleared), the no-connectivity popup is not shown.
                        if (tryContinueWithGame || (this.IsSupportedOffline && this.GameData != null))
                        {
                            this.NotifyGameDataListeners();
