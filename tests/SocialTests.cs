@@ -177,7 +177,9 @@ public class SocialTests : HostTest
 		Assert.Contains("&af_sub1=" + inviterId, this.Log.ToString());
 
 		// A friend installs the game from that link on a phone of their own.
-		AppsFlyer.ConversionData = "{\"af_status\":\"Non-organic\",\"media_source\":\"recommendToFriend\",\"af_sub1\":\"" + inviterId + "\"}";
+		var fromTheLink = "{\"af_status\":\"Non-organic\",\"media_source\":\"recommendToFriend\",\"af_sub1\":\"" + inviterId + "\"}";
+		var organic = "{\"af_status\":\"Organic\"}";
+		AppsFlyer.ConversionData = fromTheLink;
 		this.Relaunch(friendsPhone);
 		StepUntil(() => Character.isAlreadyRecommendToFriendReceived);
 		var reward = ObvadorVirtualStore.Items.Values.Where(item => item.LockType == UnlockType.FacebookInvite).OrderBy(item => item.LockProperty).First();
@@ -187,7 +189,7 @@ public class SocialTests : HostTest
 		this.Relaunch();
 		Assert.Empty(Live<PopUpMessage>().Select(popup => popup.Message.text));
 
-		AppsFlyer.ConversionData = "{\"af_status\":\"Organic\"}";
+		AppsFlyer.ConversionData = organic;
 		this.Relaunch(myPhone);
 		Assert.Equal("Congratulations!", TextOf("Title"));
 		Assert.Contains(reward.Id, Character.UnlockedItems);
@@ -196,10 +198,10 @@ public class SocialTests : HostTest
 		Assert.Empty(Live<PopUpMessage>().Select(popup => popup.Message.text));
 
 		// A second friend's install rewards the same item, which is already unlocked.
-		AppsFlyer.ConversionData = "{\"af_status\":\"Non-organic\",\"media_source\":\"recommendToFriend\",\"af_sub1\":\"" + inviterId + "\"}";
+		AppsFlyer.ConversionData = fromTheLink;
 		this.Relaunch(friendsPhone + "2");
 		StepUntil(() => Character.isAlreadyRecommendToFriendReceived);
-		AppsFlyer.ConversionData = "{\"af_status\":\"Organic\"}";
+		AppsFlyer.ConversionData = organic;
 		this.Relaunch(myPhone);
 		Assert.Equal("Your friend invite has unlocked " + reward.Name + "!", TextOf("Message"));
 		Assert.Single(Character.UnlockedItems, reward.Id);
