@@ -99,11 +99,14 @@ public class GameManager : CodeGeneratedSingleton
         set
         {
             // Setting the player runs and clears every action queued by WaitForPlayer. Setting
-            // null also runs them, with Player null.
+            // null clears them without running them.
             _player = value;
-            foreach (var action in PlayerWattingList)
+            if (value != null)
             {
-                action();
+                foreach (var action in PlayerWattingList)
+                {
+                    action();
+                }
             }
             PlayerWattingList.Clear();
             Debug.Log("List Clear");

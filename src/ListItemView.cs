@@ -120,6 +120,8 @@ public class ListItemView : BaseListItemView
 
         // update price colors and amount
         PriceIcon.enabled = PriceLabel.enabled = !LockedButtonGameobject.activeSelf && !character.isItemOwned(data);
+        // The slow clock keeps its price hidden, as set above.
+        PriceLabel.enabled &= data.Id != VirtualItemId.SlowClock;
         
         // Specials show the owned count and hide the background.
         if (this.data.Type == ItemType.Special)

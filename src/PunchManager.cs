@@ -131,7 +131,9 @@ public class PunchManager : MonoBehaviour
             	    action.attackAction.Invoke();
             	    int _action = UnityEngine.Random.Range(0, (int)AttackType.NumOfTypes);
             	    GameManager.Instance.CurrentGuidedAttack = (AttackType)_action;
-            	    AcceptAttacks = true;
+            	    // A miss still queued behind this hit keeps input off until it is played.
+            	    if (HitActions.Count == 0)
+            	        AcceptAttacks = true;
             	}
 
 				}

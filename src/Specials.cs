@@ -116,8 +116,7 @@ public class Specials
                 throw new ArgumentOutOfRangeException("specialType");
         }
         ThisObvador.Instance.SpecialsChangedListener.NotifyListeners();
-        // Adding charges fires the same UseSpecial_ event name as spending them, so listeners
-        // cannot tell the two apart from the name.
-        ThisObvador.Instance.TriggerEvent("UseSpecial_" + specialType);
+        // The event name includes the special type.
+        ThisObvador.Instance.TriggerEvent("AddSpecial_" + specialType);
     }
 }

@@ -1065,9 +1065,9 @@ namespace ValdaRix
 
                         if (!isMaximize)
                         {
-                            // For example, with 4 promoted games and a 768-pixel image, the list
-                            // is 768 × 3 = 2304 pixels high.
-                            popUp.ItemsRect.sizeDelta = Vector2.up * imageHeight * (gameData.CrossPromotion.Count - 1);
+                            // For example, with one other game shown and a 768-pixel image, the
+                            // list is 768 pixels high.
+                            popUp.ItemsRect.sizeDelta = Vector2.up * imageHeight * gamesToShow.Count(g => g.Key != this.GameName);
                         }
                         popUp.ScrollRect.verticalNormalizedPosition = 1.0f;
                         popUp.ScrollRect.AddListener(EventTriggerType.Scroll, a =>

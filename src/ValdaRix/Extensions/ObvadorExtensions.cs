@@ -182,8 +182,8 @@ namespace ValdaRix.Extensions
 		{
 			Canvas canvas;
 			// With a prefab name, the canvas comes from the pool. Otherwise the order is: a canvas
-			// matching renderMode, then any canvas, then a new one. The pop-up canvas and
-			// EditorOnly canvases are skipped.
+			// matching renderMode, then any canvas, then the pop-up canvas an earlier call made, then
+			// a new one. The first two skip the pop-up canvas and EditorOnly canvases.
 			if (!string.IsNullOrEmpty(canvasPrefabToCreate))
 			{
 				canvas = ObjectPooler.Instance.InstantiateOrGetPooledObject(canvasPrefabToCreate).GetComponent<Canvas>();
@@ -196,6 +196,8 @@ namespace ValdaRix.Extensions
 				canvas = canvases.FirstOrDefault(c => c.renderMode == renderMode && c.name != POPUP_CANVAS_NAME && c.tag != "EditorOnly");
 				if (!canvas)
 					canvas = canvases.FirstOrDefault(c => c.name != POPUP_CANVAS_NAME && c.tag != "EditorOnly");
+				if (!canvas)
+					canvas = canvases.FirstOrDefault(c => c.name == POPUP_CANVAS_NAME);
 				if (!canvas)
 				{
 					canvas = new GameObject(POPUP_CANVAS_NAME, typeof(GraphicRaycaster)).AddComponent<Canvas>();
