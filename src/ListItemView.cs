@@ -105,11 +105,6 @@ public class ListItemView : BaseListItemView
         PriceLabel.text = data.GetPriceString();
         BuyButtonLabel.text = "Buy";
 
-        if (data.Id == VirtualItemId.SlowClock)
-        {
-            PriceLabel.enabled = false;
-        }
-
         // Locked means not unlocked; Buy shows only for unlocked items not owned yet.
         LockedButtonGameobject.SetActive(!character.UnlockedItems.Contains(data.Id));
         BuyButtonGameobject.SetActive(character.UnlockedItems.Contains(data.Id) && !character.isItemOwned(data));
@@ -120,8 +115,11 @@ public class ListItemView : BaseListItemView
 
         // update price colors and amount
         PriceIcon.enabled = PriceLabel.enabled = !LockedButtonGameobject.activeSelf && !character.isItemOwned(data);
-        // The slow clock keeps its price hidden, as set above.
-        PriceLabel.enabled &= data.Id != VirtualItemId.SlowClock;
+
+        if (data.Id == VirtualItemId.SlowClock)
+        {
+            PriceLabel.enabled = false;
+        }
         
         // Specials show the owned count and hide the background.
         if (this.data.Type == ItemType.Special)
