@@ -122,7 +122,7 @@ public class ThisObvador : Obvador<ObvadorUser<ThisObvadorUserData>, ThisGameDat
     {
         // Server call for the invite bonus; it is marked as received only when status is "ok".
         Request
-            .Post(this.BaseUrl + @"/bts/RedeemFriendOnInvite", new gj<string>(invitingUserId), this.Token, LogPrefix)
+            .Post(this.BaseUrl + @"/bts/RedeemFriendOnInvite", new ValueModel<string>(invitingUserId), this.Token, LogPrefix)
             .Send((requestResponse) => {
 				try
 				{
