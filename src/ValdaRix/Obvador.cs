@@ -941,7 +941,7 @@ namespace ValdaRix
         /// </summary>
         public void LogPurchase(string productId, Dictionary<string, string> purchaseData, Action onSuccess = null)
         {
-            var parameters = new PurchaseRequesetModel
+            var parameters = new PurchaseRequestModel
             {
                 packageName = this.PackageName,
                 productId = productId,

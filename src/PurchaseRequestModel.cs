@@ -1,7 +1,7 @@
 using System;
 
 [Serializable]
-public class PurchaseRequesetModel
+public class PurchaseRequestModel
 {
     public string packageName;
     public string productId;
