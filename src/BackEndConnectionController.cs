@@ -92,7 +92,7 @@ public class BackEndConnectionController
     /// The conversion data (JSON) is kept for GameManager.HandleFriendInvites, which redeems the
     /// inviter's id (af_sub1) once the main menu is up.
     /// </summary>
-    public void StartAppsFlayer()
+    public void StartAppsFlyer()
     {
         AppsFlyer.setAppsFlyerKey(APPSFLYER_DEV_KEY);
         AppsFlyer.setAppID(APPSFLYER_APP_ID);

@@ -242,7 +242,7 @@ public class GameManager : CodeGeneratedSingleton
         Debug.Log("GameManager: SocialManager.Instance.SignIn();");
         SocialManager.Instance.SignIn();
 
-        BackEndConnection.StartAppsFlayer();
+        BackEndConnection.StartAppsFlyer();
     }
 
     private void isFacebook3DayLoginCheck()
