@@ -153,7 +153,7 @@ public class ObjectPooler : CodeGeneratedSingleton {
 
 		// Skips destroyed entries, which test false in Unity, and active ones. The first inactive
 		// one is reused.
-		GameObject pooledObject = pooled.FirstOrDefault(poo => poo && !poo.activeSelf);
+		GameObject pooledObject = pooled.FirstOrDefault(pooledItem => pooledItem && !pooledItem.activeSelf);
 
 		if (!pooledObject) 
 		{

@@ -5,13 +5,13 @@ namespace ValdaRix
 	public abstract class BaseBehaviour : MonoBehaviour
 	{
 		#region Variables
-		private Transform cashedTransform;
+		private Transform cachedTransform;
 		/// <summary>
 		/// Looks up transform once, on first access, and then reuses it.
 		/// </summary>
 		public Transform CachedTransform
 		{
-			get { return cashedTransform ?? (cashedTransform = transform); }
+			get { return cachedTransform ?? (cachedTransform = transform); }
 		}
 		#endregion
 

@@ -39,7 +39,7 @@ namespace ValdaRix
 
         protected GD _gameData;
         protected EventListenersWithSenders<GD> gameDataListeners = new EventListenersWithSenders<GD>();
-        protected EventListenersWithSenders<bool> syncListeneres = new EventListenersWithSenders<bool>();
+        protected EventListenersWithSenders<bool> syncListeners = new EventListenersWithSenders<bool>();
         protected Dictionary<string, EventListenersWithSenders<Sprite>> gameImageListeners = new Dictionary<string, EventListenersWithSenders<Sprite>>();
 
         protected bool isSyncingData;
@@ -475,7 +475,7 @@ namespace ValdaRix
 
         protected virtual void SetDefaults(GD gameData) { }
 
-        private void CheckSchemaCompatability(int serverVersion)
+        private void CheckSchemaCompatibility(int serverVersion)
        {
            if (serverVersion != this.SchemaVersion)
            {
@@ -520,7 +520,7 @@ namespace ValdaRix
                        // The token must be stored before GetGameData, because that request
                        // authenticates with this.Token.
                        this.Token = response.token;
-                       this.CheckSchemaCompatability(response.version);
+                       this.CheckSchemaCompatibility(response.version);
                        this.GetGameData();
                    }
                    catch (HttpConflictException)
@@ -1201,7 +1201,7 @@ namespace ValdaRix
             }
         }
 
-        public void ReportPurchase(string sku, float price, string eCurrency)
+        public void ReportPurchase(string sku, float price, string currency)
         {
             if (!Debug.isDebugBuild || this.ReportEventsInDevelopmentBuild)
             {
@@ -1210,9 +1210,9 @@ namespace ValdaRix
                 // For example, sku "coins_100" is reported as the event "Purchased_coins_100".
                 this.ReportEvent("Purchased_" + sku);
                 // price.ToString() follows the current culture, so 1.99 can be sent as "1,99".
-                AppManAPI.Instance.ReportPurchase(sku, price.ToString(), eCurrency);
+                AppManAPI.Instance.ReportPurchase(sku, price.ToString(), currency);
                 OneSignal.SendPurchase(price);
-                FB.AppEvents.LogPurchase(price, eCurrency, new Dictionary<string, object> { { "sku", sku } });
+                FB.AppEvents.LogPurchase(price, currency, new Dictionary<string, object> { { "sku", sku } });
             }
         }
         #endregion

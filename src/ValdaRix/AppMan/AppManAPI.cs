@@ -161,7 +161,7 @@ namespace ValdaRix.AppMan
 			}
 		}
 
-		public void StartSession(string appManApiKey, string userId, Action onSessionsStarted = null)
+		public void StartSession(string appManApiKey, string userId, Action onSessionStarted = null)
 		{
 			if (string.IsNullOrEmpty(appManApiKey))
 			{
@@ -189,8 +189,8 @@ namespace ValdaRix.AppMan
 						// token stays and the callback doesn't run.
 						this.token = Request.ParseRequestResponse<UserTokenResponseModel>(requestResponse, this.JsonSerializerSettings, this.LogPrefix, false).token;
 
-						if (onSessionsStarted != null)
-							onSessionsStarted();
+						if (onSessionStarted != null)
+							onSessionStarted();
 					}
 					catch (Exception e)
 					{
@@ -355,11 +355,11 @@ namespace ValdaRix.AppMan
 			this.ReportPurchase(sku, price, eCurrency.ToString());
 		}
 
-		public void ReportPurchase(string sku, string price, string eCurrency)
+		public void ReportPurchase(string sku, string price, string currency)
 		{
 			if (this.HasToken)
 			{
-				Request.Post(this.APPMAN_REPORT_PURCHASE, new ReportPurchaseRequestModel(sku, price, eCurrency), this.token, this.LogPrefix).Send(requestResponse =>
+				Request.Post(this.APPMAN_REPORT_PURCHASE, new ReportPurchaseRequestModel(sku, price, currency), this.token, this.LogPrefix).Send(requestResponse =>
 					{
 						try
 						{
@@ -371,7 +371,7 @@ namespace ValdaRix.AppMan
 						}
 					});
 			}
-			else this.RetryToStartSessionWithCachedData(() => this.ReportPurchase(sku, price, eCurrency));
+			else this.RetryToStartSessionWithCachedData(() => this.ReportPurchase(sku, price, currency));
 		}
 	}
 }

@@ -87,11 +87,11 @@ namespace ValdaRix.Extensions
 			shakerInitiator.StartCoroutine(CameraShakeCoroutine(target, numberOfShakes, shakeForce, shakeSpeed, decay, resetTo, onComplete));
 		}
 
-		public static void FlipX(this Transform mono)
+		public static void FlipX(this Transform transform)
 		{
-			var lScale = mono.localScale;
+			var lScale = transform.localScale;
 			lScale.x *= -1;
-			mono.localScale = lScale;
+			transform.localScale = lScale;
 		}
 
 		public static void SetSpriteFromPath(this Image image, string path)
@@ -429,7 +429,7 @@ namespace ValdaRix.Extensions
 		/// </summary>
 		/// <param name="gobject"></param>
 		/// <returns></returns>
-		public static List<GameObject> GetChildrenObjets(this GameObject gobject)
+		public static List<GameObject> GetChildrenObjects(this GameObject gobject)
 		{
 			var children = new List<GameObject>();
 			for (int i = 0; i < gobject.transform.childCount; i++)
@@ -444,7 +444,7 @@ namespace ValdaRix.Extensions
 		/// enabled, it ends after one frame.
 		/// </summary>
 		public static IEnumerator SmoothScrollTo(this ScrollRect scrollRect, float scrollPosition, float scrollSpeed,
-			float scrollThreashold)
+			float scrollThreshold)
 		{
 			float scroll;
 
@@ -465,7 +465,7 @@ namespace ValdaRix.Extensions
 						scrollPosition, Time.smoothDeltaTime*scrollSpeed);
 
 				yield return new WaitForEndOfFrame();
-			} while (Mathf.Abs(scroll - scrollPosition) > scrollThreashold);
+			} while (Mathf.Abs(scroll - scrollPosition) > scrollThreshold);
 		}
 
 		public static void Maximize(this RectTransform rect)
