@@ -44,9 +44,8 @@ public abstract class BaseEventListenersWithSenders<D>
     /// </summary>
     protected void NotifyListeners(D data)
     {
-        foreach (var _sender in senders.ToArray())
+        foreach (var sender in senders.ToArray())
         {
-            var sender = _sender;
             // Unity's overloaded bool check reports a destroyed MonoBehaviour as false even though
             // the reference is not null.
             bool senderValid = sender != null && (!(sender is MonoBehaviour) || sender as MonoBehaviour);

@@ -76,9 +76,6 @@ public class ThisObvador : Obvador<ObvadorUser<ThisObvadorUserData>, ThisGameDat
 
 	protected override void InitAfterRegisteringAsSingleInstance()
 	{
-		// Reading Data first makes sure the object exists before the handler is attached.
-		ObvadorData data = Data;
-
 		// The base setup waits until the game data has finished loading.
 		Data.isDataLoaded(() =>
 		{
@@ -197,9 +194,7 @@ public class ThisObvador : Obvador<ObvadorUser<ThisObvadorUserData>, ThisGameDat
 
 	protected override ThisGameDataModel SanitizeGameData(ThisGameDataModel gameData)
 	{
-		var model = base.SanitizeGameData(gameData);
-
-		return model;
+		return base.SanitizeGameData(gameData);
 	}
 
 	protected override void SetDefaults(ThisGameDataModel gameData)

@@ -789,8 +789,7 @@ namespace ValdaRix
 
             // A user already logged in by device links a Google or Apple account with Add instead
             // of creating a new login.
-            var action = (this.IsLoggedInWithDevice && (provider != ObvadorProvider.Device)) ? ProviderAction.Add :
-                provider == ObvadorProvider.Device ? ProviderAction.Login : ProviderAction.Login;
+            var action = (this.IsLoggedInWithDevice && (provider != ObvadorProvider.Device)) ? ProviderAction.Add : ProviderAction.Login;
 
             // The callback becomes a one-time game data listener. It fires on the next
             // NotifyGameDataListeners, which also runs after a failed fetch when offline play is
@@ -880,7 +879,7 @@ namespace ValdaRix
 
                 var parameters = new
                 {
-                    userData = (PUD)this.GameData.LoggedInUser.UserData
+                    userData = this.GameData.LoggedInUser.UserData
                 };
 
                 Request.Put(this.URL_SET_GAME_DATA, parameters, token: this.Token, logPrefix: this.LogPrefix).Send(requestResponse =>
@@ -1036,10 +1035,8 @@ namespace ValdaRix
                         // a parent anchorMax.y of 0.5 give 1920 × 0.8 × 0.5 = 768 pixels.
                         var imageHeight = Screen.currentResolution.height * popUpHeight * parentHeight;
 
-                        var gamesToShow = gameData.CrossPromotion;
-
                         var random = gameData.CrossPromotion.GetRandomItem();
-                        gamesToShow = new Dictionary<string, CrossPromotionGameModel> { { random.Key, random.Value } };
+                        var gamesToShow = new Dictionary<string, CrossPromotionGameModel> { { random.Key, random.Value } };
                         
                         foreach (var cross in gamesToShow)
                         {
