@@ -74,11 +74,11 @@ namespace Host
 		{
 			var popup = Message<RateUsPopupMessage>();
 			var gui = Ui.Node("Stars", popup.transform).AddComponent<StarRatingGui>();
-			gui.StarImages = new StartRatingButton[5];
+			gui.StarImages = new StarRatingButton[5];
 			for (var i = 0; i < gui.StarImages.Length; i++)
 			{
 				var stars = gui; // captured in the loop body's own closure, which a prefab copy points at the copy's gui
-				var star = Ui.Button("Star" + (i + 1), gui.transform).gameObject.AddComponent<StartRatingButton>();
+				var star = Ui.Button("Star" + (i + 1), gui.transform).gameObject.AddComponent<StarRatingButton>();
 				star.index = i + 1;
 				star.CheckedSprite = new Sprite { name = "StarOn" };
 				star.UncheckedSprite = new Sprite { name = "StarOff" };

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class StarRatingGui : MonoBehaviour {
-    public StartRatingButton[] StarImages;
+    public StarRatingButton[] StarImages;
     /// <summary>
     /// Static: shared by all instances, and Start never resets it.
     /// </summary>
@@ -9,20 +9,20 @@ public class StarRatingGui : MonoBehaviour {
 
     public void Start()
     {
-        foreach (StartRatingButton star in StarImages)
+        foreach (StarRatingButton star in StarImages)
         {
-            star.SetCheked(false);
+            star.SetChecked(false);
         }
     }
 
-    public void StarClick(StartRatingButton star)
+    public void StarClick(StarRatingButton star)
     {
         starRating = star.index;
 
-        foreach (StartRatingButton star2 in StarImages)
+        foreach (StarRatingButton star2 in StarImages)
         {
             // Lit by index, not array position.
-            star2.SetCheked(star2.index <= star.index);
+            star2.SetChecked(star2.index <= star.index);
         }
     }
 }

@@ -53,7 +53,7 @@ public class StartTests : HostTest
 		// The rating popup lights the stars up to the tapped one; the special offer finds its sale panel.
 		RateUsPopupMessage.Show("Rate us", string.Empty, rating => { });
 		Tap("Star3");
-		Assert.Equal("StarOn StarOn StarOn StarOff StarOff", string.Join(" ", Live<StartRatingButton>().Select(star => star.GetComponent<Image>().sprite.name)));
+		Assert.Equal("StarOn StarOn StarOn StarOff StarOff", string.Join(" ", Live<StarRatingButton>().Select(star => star.GetComponent<Image>().sprite.name)));
 		Tap("CancelButton");
 		MiniShopPopUpMessage.Show(VirtualItemId.gold_pack_1, null, true);
 		Assert.DoesNotContain("[Error]", this.Log.ToString());
