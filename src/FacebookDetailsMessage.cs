@@ -10,7 +10,7 @@ public class FacebookDetailsMessage : FacebookLoginButton
     /// Visibility is Facebook-user XOR first-time flag: a first-time message shows only to
     /// non-Facebook users, and the other message only to Facebook users.
     /// </summary>
-    protected override void UpdateVisiblity()
+    protected override void UpdateVisibility()
     {
         gameObject.SetActive(ThisObvador.Instance.LoggedInUser.UserData.Character.isFacebookUser ^ isFirstTimeMessage);
     }

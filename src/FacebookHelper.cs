@@ -40,7 +40,7 @@ internal class FacebookHelper
     private bool isLoggedIn;
     private bool isInitializing;
     private bool isInitialized;
-    public System.Action FasebookLooginStateChange = () => { };
+    public System.Action FacebookLoginStateChange = () => { };
 
     public FacebookHelper()
         : base()
@@ -110,10 +110,10 @@ internal class FacebookHelper
 
             Debug.Log(string.Format("Request {0} was created", requestId));
 
-            foreach (var IDs in invitedIDs)
+            foreach (var invitedId in invitedIDs)
             {
-                ThisObvador.Instance.LoggedInUser.facebookRequests.Add(new ValdaRix.Models.FacebookRequests(IDs, "1", 1));
-                Debug.Log(IDs);
+                ThisObvador.Instance.LoggedInUser.facebookRequests.Add(new ValdaRix.Models.FacebookRequests(invitedId, "1", 1));
+                Debug.Log(invitedId);
             }
 
             // "friend" gets an "s" only above one: 0 gives "0 friend", 1 gives "1 friend", 2 gives
@@ -155,7 +155,7 @@ internal class FacebookHelper
                 this.OnLoginCompleteEvent = null;
             }
 
-            this.FasebookLooginStateChange();
+            this.FacebookLoginStateChange();
         }
     }
     /// <summary>
@@ -173,7 +173,7 @@ internal class FacebookHelper
         }
     }
 
-        private IEnumerator TakeScreenshot(string message, Action onSucess = null, Action onCancel = null,Action<string> onError = null)
+        private IEnumerator TakeScreenshot(string message, Action onSuccess = null, Action onCancel = null,Action<string> onError = null)
     {
         // Waits until the frame has finished rendering, so ReadPixels captures the complete frame.
         yield return new WaitForEndOfFrame();
@@ -194,15 +194,15 @@ internal class FacebookHelper
         wwwForm.AddField("message", message);
 
         // Multipart upload with fields "image" and "message".
-        FB.API("me/photos", HttpMethod.POST, result => WrapApiCallback(result, onSucess, onCancel, onError), wwwForm);
+        FB.API("me/photos", HttpMethod.POST, result => WrapApiCallback(result, onSuccess, onCancel, onError), wwwForm);
     }
 
     /// <summary>
     /// Maps a response to one callback. An error goes to onError with the message. A JSON object
     /// with a "cancelled" key goes to onCancel, whatever the key's value. Any other JSON object
-    /// goes to onSucess. Text that is not a JSON object goes to onError with an empty string.
+    /// goes to onSuccess. Text that is not a JSON object goes to onError with an empty string.
     /// </summary>
-    protected void WrapApiCallback(FBResult result, Action onSucess = null, Action onCancel = null, Action<string> onError = null)
+    protected void WrapApiCallback(FBResult result, Action onSuccess = null, Action onCancel = null, Action<string> onError = null)
     {
         if (result.Error != null)
         {
@@ -232,9 +232,9 @@ internal class FacebookHelper
                 }
                 else
                 {
-                    if (onSucess != null)
+                    if (onSuccess != null)
                     {
-                        onSucess();
+                        onSuccess();
                     }
                 }
             }
@@ -318,7 +318,7 @@ internal class FacebookHelper
             FB.Logout();
             this.isLoggedIn = false;
             this.isLoggingIn = false;
-            this.FasebookLooginStateChange();
+            this.FacebookLoginStateChange();
         }
 
         // The logout callback runs even when no login was active.
@@ -354,9 +354,9 @@ internal class FacebookHelper
     /// This class is not a MonoBehaviour, so mb hosts the coroutine. The capture stops if mb's
     /// GameObject is deactivated before the frame ends.
     /// </summary>
-    public void ScreenShot(MonoBehaviour mb, string message, Action onSucess = null, Action onCancel = null, Action<string> onError = null)
+    public void ScreenShot(MonoBehaviour mb, string message, Action onSuccess = null, Action onCancel = null, Action<string> onError = null)
     {
-        this.RunAfterLogin(() => { mb.StartCoroutine(TakeScreenshot(message, onSucess, onCancel, onError)); });
+        this.RunAfterLogin(() => { mb.StartCoroutine(TakeScreenshot(message, onSuccess, onCancel, onError)); });
     }
 
     /// <summary>
@@ -528,7 +528,7 @@ internal class FacebookHelper
         string linkName="Break The Stone";
         string caption="Broke another Score!";
         // Example: a score of 120 gives "Iv'e destroyed 120 stones, could you beat me?".
-        string desurl="Iv'e destroyed " + userScore + " stones, could you beat me?";
+        string description="Iv'e destroyed " + userScore + " stones, could you beat me?";
         string imageUrl="";
         string linkCaption=string.Empty;
         string linkDescription=string.Empty;
@@ -539,7 +539,7 @@ internal class FacebookHelper
             link: deepLink , 
             linkName: linkName, 
             linkCaption: caption, 
-            linkDescription: desurl,
+            linkDescription: description,
             mediaSource: mediaSource,
             picture: imageUrl,
             callback: onComplete);

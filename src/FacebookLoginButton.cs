@@ -6,16 +6,16 @@ public class FacebookLoginButton : MonoBehaviour
     public bool isLoginButton;
     protected void Start()
     {
-        this.UpdateVisiblity();
-        FacebookHelper.Instance.FasebookLooginStateChange+= UpdateVisiblity;
+        this.UpdateVisibility();
+        FacebookHelper.Instance.FacebookLoginStateChange+= UpdateVisibility;
     }
 
     protected void OnDestroy()
     {
-        FacebookHelper.Instance.FasebookLooginStateChange -= UpdateVisiblity;
+        FacebookHelper.Instance.FacebookLoginStateChange -= UpdateVisibility;
     }
 
-    protected virtual void UpdateVisiblity()
+    protected virtual void UpdateVisibility()
     {
         // XOR: the login button shows only when logged out, the logout button only when logged in.
         this.gameObject.SetActive(FB.IsLoggedIn ^ isLoginButton);
@@ -26,15 +26,15 @@ public class FacebookLoginButton : MonoBehaviour
         if(isLoginButton)
         {
             // Visibility is updated now and again when login completes.
-            FacebookHelper.Instance.RunAfterLogin(UpdateVisiblity);
-            this.UpdateVisiblity();
+            FacebookHelper.Instance.RunAfterLogin(UpdateVisibility);
+            this.UpdateVisibility();
         }
         else
         {
             FacebookHelper.Instance.RunAfterLogout(()=>
             {
                 ObvadorPopUpMessage.Show("You successfully logged out. we are sad to see you go!");
-                this.UpdateVisiblity(); 
+                this.UpdateVisibility(); 
             });
         }
     }

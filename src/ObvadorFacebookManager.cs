@@ -18,10 +18,10 @@ public class ObvadorFacebookManager : MonoBehaviour
 {
     private Action DoAfterLogin;
 
-    public System.Action<List<string>> FacebookInviteAction = (Frindlist) => { };
+    public System.Action<List<string>> FacebookInviteAction = (invitedIds) => { };
     Dictionary<string, string> glovesData = new Dictionary<string, string>() { { "gloves", "http://samples.ogp.me/103647383301341" } };
 
-    public Action FasebookLooginStateChange = () => { };
+    public Action FacebookLoginStateChange = () => { };
 
     void Start()
     {
@@ -101,7 +101,7 @@ public class ObvadorFacebookManager : MonoBehaviour
         if (FB.IsLoggedIn)
         {
             // Posts the gloves object and logs the "id" field of the response.
-            FB.API("me/breakthestone:unlocked", HttpMethod.POST, (result) => PrintResultFiled(result , "id"), glovesData);
+            FB.API("me/breakthestone:unlocked", HttpMethod.POST, (result) => PrintResultField(result , "id"), glovesData);
         }
     }
 
@@ -116,7 +116,7 @@ public class ObvadorFacebookManager : MonoBehaviour
                 null,
                 string.Empty,
                 string.Empty,
-                result => PrintResultFiled(result, "request")
+                result => PrintResultField(result, "request")
            );
        }
     }
@@ -135,7 +135,7 @@ public class ObvadorFacebookManager : MonoBehaviour
         else
         {
             Debug.Log("Login was successful!");
-            this.FasebookLooginStateChange();
+            this.FacebookLoginStateChange();
             ThisObvador.Instance.FacebookLoginHandler(FB.AccessToken);
         }
 
@@ -186,13 +186,13 @@ public class ObvadorFacebookManager : MonoBehaviour
 
         Debug.Log(string.Format("Request {0} was created", requestId));
 
-        foreach (var IDs in invitedIDs)
+        foreach (var invitedId in invitedIDs)
         {
-            ThisObvador.Instance.LoggedInUser.facebookRequests.Add(new ValdaRix.Models.FacebookRequests(IDs, "1", 1));
-            Debug.Log(IDs);
+            ThisObvador.Instance.LoggedInUser.facebookRequests.Add(new ValdaRix.Models.FacebookRequests(invitedId, "1", 1));
+            Debug.Log(invitedId);
         }
 
-        // Listeners get the recorded IDs, or an empty list if the response did not parse or held no request.
+        // Listeners get the recorded invitedId, or an empty list if the response did not parse or held no request.
         this.FacebookInviteAction(invitedIDs);
 
         ObvadorPopUpMessage.Show(string.Format("Request sent successfully.\n\nYou invited {0} friend{1}.",
@@ -204,7 +204,7 @@ public class ObvadorFacebookManager : MonoBehaviour
     /// <summary>
     /// Logs one named field of the response, or null when the response lacks it.
     /// </summary>
-    private void PrintResultFiled(FBResult result, string filed)
+    private void PrintResultField(FBResult result, string fieldName)
     {
         if (result.Error != null)
         {
@@ -216,9 +216,9 @@ public class ObvadorFacebookManager : MonoBehaviour
 
         var resultDictionary = Json.Deserialize(result.Text) as IDictionary;
 
-        if (resultDictionary != null && resultDictionary.Contains(filed))
+        if (resultDictionary != null && resultDictionary.Contains(fieldName))
         {
-            requestId = resultDictionary[filed].ToString();
+            requestId = resultDictionary[fieldName].ToString();
 
         }
 
@@ -247,7 +247,7 @@ public class ObvadorFacebookManager : MonoBehaviour
 
         if (!FB.IsLoggedIn)
         {
-            this.FasebookLooginStateChange();
+            this.FacebookLoginStateChange();
             Debug.Log("Logged out");
             doAfterLogout();
         }

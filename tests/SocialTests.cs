@@ -114,7 +114,7 @@ public class SocialTests : HostTest
 		Assert.Equal("Thank you for connecting to Facebook, heres 500 Gold!", TextOf("Message"));
 		Assert.Equal(gold + 500, Character.Resources.Gold);
 		Assert.Null(GameObject.Find("FirstTimeMessage"));
-		Assert.DoesNotContain(FacebookHelper.Instance.FasebookLooginStateChange.GetInvocationList(),
+		Assert.DoesNotContain(FacebookHelper.Instance.FacebookLoginStateChange.GetInvocationList(),
 			handler => handler.Target is FacebookLoginButton button && button == null);
 		Tap("YesButton");
 
