@@ -8,12 +8,12 @@ public class AdsController{
     /// <summary>
     /// Set true just before an ad shows; reset only by the not-finished branch.
     /// </summary>
-    public static bool isGoingToAdd = false;
+    public static bool isGoingToShowAd = false;
     public void ShowAds(Action OnOk, Action OnCancel = null,bool showErrorMessage = true)
     {
         if (Advertisement.isSupported)
         {
-            isGoingToAdd = true;
+            isGoingToShowAd = true;
             ShowOptions options = new ShowOptions();
             // Pauses the game while the ad plays.
             options.pause = true;
@@ -35,7 +35,7 @@ public class AdsController{
                             {
                                 OnCancel();
                             }
-                            isGoingToAdd = false;
+                            isGoingToShowAd = false;
                         break;
                     }
                 };

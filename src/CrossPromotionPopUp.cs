@@ -70,10 +70,10 @@ public class CrossPromotionPopUp : PopUpMessage
         var projectedPosition =
             Mathf.Round(ScrollRect.verticalNormalizedPosition * numOfImages) -
             ScrollRect.velocity.y * 2;
-        var normailzedProjected =
+        var normalizedProjected =
             Mathf.Clamp01(projectedPosition / Mathf.Max(numOfImages, 1));
         scrollCoroutine = StartCoroutine(ScrollRect.
-            SmoothScrollTo(normailzedProjected,
+            SmoothScrollTo(normalizedProjected,
                 AutoScrollSpeed,
                 ScrollThreashold));
     }

@@ -214,7 +214,7 @@ public class FightGuiManager : MonoBehaviour
     {
         // The game pauses on losing focus only during an active timer. Timer values of 999 or more
         // and ad transitions are excluded.
-        if (!focus && !AdsController.isGoingToAdd && GameManager.Instance.Attributes.Timer < 999f && GameManager.Instance.Attributes.Timer > 0)
+        if (!focus && !AdsController.isGoingToShowAd && GameManager.Instance.Attributes.Timer < 999f && GameManager.Instance.Attributes.Timer > 0)
         {
             GameManager.Instance.PauseGame(false);
         }

@@ -5,17 +5,17 @@ using UnityEngine;
 /// </summary>
 public class InviteFriendLinkMaker : MonoBehaviourManager
 {
-    private const string appflayerSite = "app.appsflyer.com";
-    private const string appsflayerPackageId = "com.example.game";
+    private const string appsFlyerSite = "app.appsflyer.com";
+    private const string appsFlyerPackageId = "com.example.game";
     private const string mediaSourceName = "recommendToFriend";
 
     public void CreateLink()
     {
         // Refreshes the push id on the back end before the link goes out.
         BackEndConnectionController.UpdateOnesignalId();
-        string refLink = ThisObvador.Instance.LoggedInUser._id;
+        string referrerId = ThisObvador.Instance.LoggedInUser._id;
         // af_sub1 carries the user's id, so the installs from this link can be credited to them.
-        string url = $"http://{appflayerSite}/{appsflayerPackageId}?pid={mediaSourceName}&android_id=bts&af_sub1={refLink}";
+        string url = $"http://{appsFlyerSite}/{appsFlyerPackageId}?pid={mediaSourceName}&android_id=bts&af_sub1={referrerId}";
         NativeShare("Come Break the Stone with me!", url);
     }
 

@@ -93,9 +93,9 @@ public class MainMenuSwitcher : MonoBehaviour
     /// When not signed in, this starts a fresh sign-in and the given action does not run; the user
     /// must tap again.
     /// </summary>
-    private void PlatformSignin(Action doIfAlreadyIsUserauthenticated)
+    private void PlatformSignin(Action doIfAlreadyIsUserAuthenticated)
     {
-        if (!SocialManager.Instance.IsUserauthenticated)
+        if (!SocialManager.Instance.IsUserAuthenticated)
         {
             BackEndConnectionController.ActionAfterBackEndLogin = null;
             PlayGamesPlatform.Instance.SignOut();
@@ -104,7 +104,7 @@ public class MainMenuSwitcher : MonoBehaviour
         }
         else
         {
-            doIfAlreadyIsUserauthenticated();
+            doIfAlreadyIsUserAuthenticated();
         }
     }
 }

@@ -48,7 +48,7 @@ public class SocialManager : MonoBehaviour
         PlayGamesPlatform.Activate();
     }
 
-    public bool IsUserauthenticated
+    public bool IsUserAuthenticated
     {
         get
         {
@@ -57,7 +57,7 @@ public class SocialManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Unlike IsUserauthenticated, this shows a sign-in prompt to the user whenever it returns
+    /// Unlike IsUserAuthenticated, this shows a sign-in prompt to the user whenever it returns
     /// false.
     /// </summary>
     private bool IsLoggedIn
@@ -83,12 +83,12 @@ public class SocialManager : MonoBehaviour
                           if((Social.Active as PlayGamesPlatform) != null)
                           {
                               Debug.Log("Google Play Games: Sign in 21");
-                              var gameCenterPlatform = (Social.Active as PlayGamesPlatform);
-                              if(gameCenterPlatform != null)
+                              var playGamesPlatform = (Social.Active as PlayGamesPlatform);
+                              if(playGamesPlatform != null)
                               {
                                   // Whatever the Play Games authentication result, the flow goes
                                   // on to doSignInToPlatform, which checks the state again.
-                                  gameCenterPlatform.Authenticate(
+                                  playGamesPlatform.Authenticate(
                                                  (_) =>
                                                  {
                                                      doSignInToPlatform();
