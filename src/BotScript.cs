@@ -14,15 +14,15 @@ public class BotScript : MonoBehaviour
 
     public PunchManager PunchMan;
 
-    private float n;
+    private float elapsed;
 
     private void Update()
     {
-        n += Time.deltaTime;
-        if (n >= ClickSpeed.value)
+        elapsed += Time.deltaTime;
+        if (elapsed >= ClickSpeed.value)
         {
             // The counter resets to zero, so overshoot beyond the interval is dropped.
-            n = 0;
+            elapsed = 0;
             PunchMan.BotAttack();
         }
     }

@@ -41,7 +41,7 @@ public class CharacterModel
     /// <summary>
     /// Every max score the player gets over a score defined here - player will see share screen (if not seen already)
     /// </summary>
-    private static int[] heightScoreMilestones = new int[]{5,7,18,28, 40, 65,80,100};
+    private static int[] highScoreMilestones = new int[]{5,7,18,28, 40, 65,80,100};
 
     /// <summary>
     /// Sums the bonuses of equipped items as a fraction, e.g. bonuses 10 and 15 give 0.25; an
@@ -97,7 +97,7 @@ public class CharacterModel
         return RecentlyUnlockedItems.ContainsKey(itemId);
     }
 
-    public bool isItemAlreadyEquipted(ObvadorVirtualStoreItem item)
+    public bool isItemAlreadyEquipped(ObvadorVirtualStoreItem item)
     {
         return Equipment.ContainsKey(item.Type) && Equipment[item.Type] == item.Id;
     }
@@ -106,7 +106,7 @@ public class CharacterModel
     {
         return BoughtStoreItems.Contains(item.Id);
     }
-    public ObvadorVirtualStoreItem GetEquipedItem(ItemType type)
+    public ObvadorVirtualStoreItem GetEquippedItem(ItemType type)
     {
         return GameManager.Instance.Store.GetItem(Equipment[type]);
     }
@@ -172,7 +172,7 @@ public class CharacterModel
     private void UpdateRecentlyUnlockedItems()
     {
         RecentlyUnlockedItems = RecentlyUnlockedItems.Where(newUntil => DateTime.Now < newUntil.Value)
-                             .ToDictionary(newUntil => newUntil.Key, newUnti => newUnti.Value);
+                             .ToDictionary(newUntil => newUntil.Key, newUntil => newUntil.Value);
     }
 
     /// <summary>
@@ -186,7 +186,7 @@ public class CharacterModel
             case UnlockType.FacebookInvite:
                 break;
             case UnlockType.HighScore:
-                var items = ObvadorVirtualStore.Items.Where(kvp => kvp.Value.LockType.Equals(UnlockType.HighScore) && kvp.Value.IsLocked).OrderBy(kvp => kvp.Value.LockProperty).ToList<KeyValuePair<string, ObvadorVirtualStoreItem>>();
+                var items = ObvadorVirtualStore.Items.Where(kvp => kvp.Value.LockType.Equals(UnlockType.HighScore) && kvp.Value.IsLocked).OrderBy(kvp => kvp.Value.LockProperty).ToList();
 
                 foreach (var kvp in items.Where(key => key.Value.LockProperty <= ThisObvador.Instance.LoggedInUser.UserData.Character.HighScore  && !UnlockedItems.Contains(key.Value.Id)))
                 {
@@ -231,12 +231,12 @@ public class CharacterModel
         {
             // The next milestone follows the last one reached; the initial 0 is not in the array,
             // so IndexOf gives -1 and the search starts at index 0.
-            var index = heightScoreMilestones.IndexOf(n => n == lastHighScoreMilestone) + 1;
+            var index = highScoreMilestones.IndexOf(n => n == lastHighScoreMilestone) + 1;
             // Only one milestone advances per call and the score must exceed it strictly, e.g. a
             // score of 20 from 0 reaches 5, then 7, then 18 over three calls.
-            if (index < heightScoreMilestones.Length && score > heightScoreMilestones[index])
+            if (index < highScoreMilestones.Length && score > highScoreMilestones[index])
             {
-                lastHighScoreMilestone = heightScoreMilestones[index];
+                lastHighScoreMilestone = highScoreMilestones[index];
                 return true;
             }
         }

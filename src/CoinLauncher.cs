@@ -27,7 +27,7 @@ public class CoinLauncher
         AudioManager.PlayEffect(HardcodedStrings.CoinSound);
     }
 
-    public static void LuncherTest()
+    public static void LauncherTest()
     {
         LaunchCoins(30, 40);
     }

@@ -10,7 +10,7 @@ public class EffectManager : MonoBehaviourManager
     public ParticleSystem[] FireworksParticleSystems;
     public ParticleSystem[] DustParticleSystems;
     public ParticleSystem[] ConfettiParticleSystems;
-    public Renderer[] DustRenders;
+    public Renderer[] DustRenderers;
     public Material[] Materials;
     public int DustAmount = 15;
     private Dictionary<string, Material> materialsDictionary = new Dictionary<string, Material>();
@@ -46,9 +46,9 @@ public class EffectManager : MonoBehaviourManager
         // Each material is keyed by its asset name. Add throws on a duplicate name, so every
         // material in the particles folder needs a unique name.
         Materials = Resources.LoadAll<Material>(HardcodedStrings.ResourcesFolders.Particles.ToString());
-        foreach (var mater in Materials)
+        foreach (var material in Materials)
         {
-            materialsDictionary.Add(mater.name, mater);
+            materialsDictionary.Add(material.name, material);
         }
     }
 
@@ -93,7 +93,7 @@ public class EffectManager : MonoBehaviourManager
         // Children are found by position: child 0 holds dust, child 1 fireworks and child 2
         // confetti, so the prefab hierarchy must keep this order.
         DustParticleSystems = transform.GetChild(0).GetComponentsInChildren<ParticleSystem>();
-        DustRenders = transform.GetChild(0).GetComponentsInChildren<Renderer>();
+        DustRenderers = transform.GetChild(0).GetComponentsInChildren<Renderer>();
 
         FireworksParticleSystems = transform.GetChild(1).GetComponentsInChildren<ParticleSystem>();
         ConfettiParticleSystems = transform.GetChild(2).GetComponentsInChildren<ParticleSystem>();
@@ -107,10 +107,10 @@ public class EffectManager : MonoBehaviourManager
     {
         if (materialsDictionary.ContainsKey(effectName.ToString()))
         {
-            var freeIndex = GetFreeParticlesIndex();
-            DustParticleSystems[freeIndex].transform.position = location;
-            DustRenders[freeIndex].material = materialsDictionary[effectName.ToString()];
-            DustParticleSystems[freeIndex].Emit(4);
+            var index = GetFreeParticlesIndex();
+            DustParticleSystems[index].transform.position = location;
+            DustRenderers[index].material = materialsDictionary[effectName.ToString()];
+            DustParticleSystems[index].Emit(4);
         }
         else
         {
@@ -126,9 +126,9 @@ public class EffectManager : MonoBehaviourManager
     private int GetFreeParticlesIndex()
     {
         freeIndex++;
-        // This bounds against DustRenders while callers also index DustParticleSystems, so the two
+        // This bounds against DustRenderers while callers also index DustParticleSystems, so the two
         // arrays are assumed to be the same length.
-        if (freeIndex >= DustRenders.Length)
+        if (freeIndex >= DustRenderers.Length)
         {
             freeIndex = 0;
         }

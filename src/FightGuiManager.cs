@@ -14,7 +14,7 @@ public class FightGuiManager : MonoBehaviour
     public Sprite imgAttackPunch, imgAttackKick, imgAttackHead, imgAttackEffectGood, imgAttackEffectBad;
     public Image Img1, Img2, Img3, Img4, Img5, ImgAttackEffect;
     public PunchButton PunchButtonR, PunchButtonL;
-    public RectTransform PunchButtonR_Rectransform, PunchButtonL_Rectransform;
+    public RectTransform PunchButtonR_RectTransform, PunchButtonL_RectTransform;
     public GameObject ComboBar;
     public Image ComboSliderFill;
     public Animator ComboTextAnimation;
@@ -43,11 +43,11 @@ public class FightGuiManager : MonoBehaviour
         ThisObvador.Instance.SpecialsChangedListener.AddListenerWithSender(this, UpdateSpecialsButtons, false);
         if (PunchButtonR)
         {
-            PunchButtonR_Rectransform = PunchButtonR.transform as RectTransform;
+            PunchButtonR_RectTransform = PunchButtonR.transform as RectTransform;
         }
         if (PunchButtonL)
         {
-            PunchButtonL_Rectransform = PunchButtonL.transform as RectTransform;
+            PunchButtonL_RectTransform = PunchButtonL.transform as RectTransform;
         }
     }
 
@@ -89,14 +89,14 @@ public class FightGuiManager : MonoBehaviour
 
     protected void StartSlowUpdateTicks()
     {
-        StartCoroutine(AnotherSlowerUpdate());
+        StartCoroutine(SlowUpdate());
     }
 
     /// <summary>
     /// A 0.02 s tick, about 50 Hz, keeps label updates off the per-frame Update. Labels only change
     /// while a fight is running and time remains.
     /// </summary>
-    protected IEnumerator AnotherSlowerUpdate()
+    protected IEnumerator SlowUpdate()
     {
         while (true)
         {

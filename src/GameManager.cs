@@ -476,18 +476,18 @@ public class GameManager : CodeGeneratedSingleton
         // with zero. Showing before any hide would read an empty nullable and throw.
         if (!oldSize.HasValue && !isVisible)
         {
-            oldSize = FightGui.PunchButtonL_Rectransform.sizeDelta;
+            oldSize = FightGui.PunchButtonL_RectTransform.sizeDelta;
         }
 
         if (isVisible)
         {
-            FightGui.PunchButtonL_Rectransform.sizeDelta = oldSize.Value;
-            FightGui.PunchButtonR_Rectransform.sizeDelta = oldSize.Value;
+            FightGui.PunchButtonL_RectTransform.sizeDelta = oldSize.Value;
+            FightGui.PunchButtonR_RectTransform.sizeDelta = oldSize.Value;
         }
         else
         {
-            FightGui.PunchButtonL_Rectransform.sizeDelta = Vector2.zero;
-            FightGui.PunchButtonR_Rectransform.sizeDelta = Vector2.zero;
+            FightGui.PunchButtonL_RectTransform.sizeDelta = Vector2.zero;
+            FightGui.PunchButtonR_RectTransform.sizeDelta = Vector2.zero;
         }
     }
 
@@ -983,15 +983,15 @@ public class GameManager : CodeGeneratedSingleton
     {
         // Gold is taken without a check here; callers reach the Revived trigger only after
         // IsGotEnoughResource passed on the same price.
-        ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Gold -= Attributes.ReviePriceTimes;
+        ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Gold -= Attributes.RevivePriceTimes;
         
         // Logging revive to facebook
-        FacebookHelper.LogEventToFacebook("Revive", Attributes.ReviePriceTimes);
+        FacebookHelper.LogEventToFacebook("Revive", Attributes.RevivePriceTimes);
 
         // The next revive costs REVIVE_PRICE doubled per earlier revive: reviveCount 0, 1, 2 gives
         // 1x, 2x, 4x the base price. The price just charged above is the one set by the previous
         // revive, so the charge must come before this line.
-        Attributes.ReviePriceTimes = (float)Math.Pow(2, LevelAttributes.reviveCount) * Consts.REVIVE_PRICE;
+        Attributes.RevivePriceTimes = (float)Math.Pow(2, LevelAttributes.reviveCount) * Consts.REVIVE_PRICE;
         // reviveCount is static on LevelAttributes, so it is shared across fights unless reset
         // elsewhere, and the price keeps doubling.
         LevelAttributes.reviveCount++;
@@ -1016,7 +1016,7 @@ public class GameManager : CodeGeneratedSingleton
                 {
                     // With enough gold the revive goes through. Otherwise the mini shop opens and
                     // gold is checked again after the purchase.
-                    if (ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.IsGotEnoughResource(Attributes.ReviePriceTimes))
+                    if (ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.IsGotEnoughResource(Attributes.RevivePriceTimes))
                     {
                         StateMachine.SetTrigger(StateMachineTriggers.Revived);
                     }
@@ -1049,7 +1049,7 @@ public class GameManager : CodeGeneratedSingleton
         // Any gold shortfall after the shop closes ends the run through the given callback.
         MiniShopPopUpMessage.Show(VirtualItemId.gold_pack_1, delegate
         {
-            if (ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.IsGotEnoughResource(Instance.Attributes.ReviePriceTimes))
+            if (ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.IsGotEnoughResource(Instance.Attributes.RevivePriceTimes))
             {
                 enoughGold();
             }

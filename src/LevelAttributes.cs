@@ -21,7 +21,7 @@ public class LevelAttributes : MonoBehaviour
     public bool IsInComboTime;
     public bool isFightInitiated;
     public int skipStonesCounter;
-    public float ReviePriceTimes = Consts.REVIVE_PRICE;
+    public float RevivePriceTimes = Consts.REVIVE_PRICE;
     public static float reviveCount=1f;
     public bool isSpecialAlreadyRunning;
     public bool isSlowMotion;
@@ -40,12 +40,12 @@ public class LevelAttributes : MonoBehaviour
     /// A special starts only when none is running, time remains and hitting is allowed; the running
     /// flag is set before the ownership check and cleared again when the special is not owned.
     /// </summary>
-    public void InvokeSpecial(SpecialType specialIndex, SpecialButton buttonToTurnOn){
+    public void InvokeSpecial(SpecialType specialType, SpecialButton buttonToTurnOn){
         if(!isSpecialAlreadyRunning && Timer > 0 && GameManager.Instance.CanHit){
         	isSpecialAlreadyRunning = true;
-            bool isGotSpecial = ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Specials.IsGotSpecial(specialIndex);
+            bool isGotSpecial = ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Specials.IsGotSpecial(specialType);
             if(isGotSpecial == false){
-                Debug.Log("Cannot use " +specialIndex +" - should buy first.");
+                Debug.Log("Cannot use " +specialType +" - should buy first.");
                 isSpecialAlreadyRunning = false;
                 return;
             }
@@ -53,7 +53,7 @@ public class LevelAttributes : MonoBehaviour
             // completion path is expected to restore them.
             buttonToTurnOn.Lock(this);
             GameManager.Instance.ChangeFightButtonsState(false);
-            switch (specialIndex)
+            switch (specialType)
             {
                 case SpecialType.GoldMultiplier:
                     GameManager.Instance.SpecialAnimateGoldMult(this, buttonToTurnOn);
@@ -82,7 +82,7 @@ public class LevelAttributes : MonoBehaviour
                     break;
             }
             // The special is charged once its animation has been started, not when it finishes.
-            ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Specials.UseSpecial(specialIndex);
+            ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Specials.UseSpecial(specialType);
         }
     }
 

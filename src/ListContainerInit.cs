@@ -78,7 +78,7 @@ public class ListContainerInit : MonoBehaviour
             // Equipped items come first (key 0 before 1); OrderBy is stable, so the rest keep
             // their order. Every item must be a ObvadorVirtualStoreItem or the cast throws.
             itemsToUse = items
-                .OrderBy(item => ThisObvador.Instance.LoggedInUser.UserData.Character.isItemAlreadyEquipted((ObvadorVirtualStoreItem)item)?0:1).ToList();
+                .OrderBy(item => ThisObvador.Instance.LoggedInUser.UserData.Character.isItemAlreadyEquipped((ObvadorVirtualStoreItem)item)?0:1).ToList();
         }
 
         foreach (var listItem in itemsToUse)

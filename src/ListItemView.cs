@@ -109,9 +109,9 @@ public class ListItemView : BaseListItemView
         LockedButtonGameobject.SetActive(!character.UnlockedItems.Contains(data.Id));
         BuyButtonGameobject.SetActive(character.UnlockedItems.Contains(data.Id) && !character.isItemOwned(data));
 
-        EquippedIconGameobject.SetActive(character.isItemAlreadyEquipted(data));
+        EquippedIconGameobject.SetActive(character.isItemAlreadyEquipped(data));
         // Equip shows only for owned items that are not equipped.
-        EquipButtonGameobject.SetActive(!character.isItemAlreadyEquipted(data) && character.isItemOwned(data));
+        EquipButtonGameobject.SetActive(!character.isItemAlreadyEquipped(data) && character.isItemOwned(data));
 
         // update price colors and amount
         PriceIcon.enabled = PriceLabel.enabled = !LockedButtonGameobject.activeSelf && !character.isItemOwned(data);

@@ -11,11 +11,11 @@ public class ObvadorSingleAnimation
     public System.Action ActionAfterAnimation;
     public float AfterAnimationTimeCorrection;
 
-    public ObvadorSingleAnimation(string animationName, float keepAnimationLoopSec = 0, System.Action callBackAction = null, float trackStart = 0)
+    public ObvadorSingleAnimation(string animationName, float keepAnimationLoopSec = 0, System.Action actionAfterAnimation = null, float afterAnimationTimeCorrection = 0)
     {
         this.AnimationName = animationName;
         this.KeepAnimationLoop_sec = keepAnimationLoopSec;
-        this.ActionAfterAnimation = callBackAction;
-        this.AfterAnimationTimeCorrection = trackStart;
+        this.ActionAfterAnimation = actionAfterAnimation;
+        this.AfterAnimationTimeCorrection = afterAnimationTimeCorrection;
     }
 }

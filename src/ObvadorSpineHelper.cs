@@ -18,33 +18,33 @@ public class ObvadorSpineHelper
 			{
 				if (timeline is AttachmentTimeline)
 				{
-					var timeLineCloned = (AttachmentTimeline)timeline;
+					var attachmentTimeline = (AttachmentTimeline)timeline;
 
-					for (int i = 0; i < timeLineCloned.AttachmentNames.Length; i++)
+					for (int i = 0; i < attachmentTimeline.AttachmentNames.Length; i++)
 					{
-						if (!string.IsNullOrEmpty(timeLineCloned.AttachmentNames[i]))
+						if (!string.IsNullOrEmpty(attachmentTimeline.AttachmentNames[i]))
 						{
 							// Strips everything up to the first "/", so "red/arm" becomes "arm".
 							// Names missing from the map keep only the stripped part.
-							if(timeLineCloned.AttachmentNames[i].Contains("/"))
+							if(attachmentTimeline.AttachmentNames[i].Contains("/"))
 							{
-								timeLineCloned.AttachmentNames[i]=timeLineCloned.AttachmentNames[i].Substring(timeLineCloned.AttachmentNames[i].IndexOf("/")+1,timeLineCloned.AttachmentNames[i].Length - timeLineCloned.AttachmentNames[i].IndexOf("/")-1);
+								attachmentTimeline.AttachmentNames[i]=attachmentTimeline.AttachmentNames[i].Substring(attachmentTimeline.AttachmentNames[i].IndexOf("/")+1,attachmentTimeline.AttachmentNames[i].Length - attachmentTimeline.AttachmentNames[i].IndexOf("/")-1);
 							}
-							var originalAttName = timeLineCloned.AttachmentNames[i];
+							var originalAttName = attachmentTimeline.AttachmentNames[i];
 
 							if (attachmentsMap.ContainsKey(originalAttName))
 							{
-								var customSkin = attachmentsMap[timeLineCloned.AttachmentNames[i]];
+								var customSkin = attachmentsMap[attachmentTimeline.AttachmentNames[i]];
 
 								// An empty mapping keeps the plain name. A mapping "blue" turns
 								// "arm" into "blue/arm".
 								if (customSkin == string.Empty)
 								{
-									timeLineCloned.AttachmentNames[i] = originalAttName;
+									attachmentTimeline.AttachmentNames[i] = originalAttName;
 								}
 								else
 								{
-									timeLineCloned.AttachmentNames[i] = string.Format("{0}/{1}", customSkin, originalAttName);
+									attachmentTimeline.AttachmentNames[i] = string.Format("{0}/{1}", customSkin, originalAttName);
 								}
 							}
 						}

@@ -38,7 +38,7 @@ public class PlayerAnimation  {
 
     public static string SuperHit = "GutlinGun2";
 
-    public static string UppercutComplite = "UpperCut2";
+    public static string UppercutComplete = "UpperCut2";
     public static string UppercutIn = "UpperCutIn";
     public static string UppercutReadyLoop = "UpperCutInReadJumpLoop";
     public static string UppercutJump = "UpperCutJump";

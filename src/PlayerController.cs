@@ -121,7 +121,7 @@ public class PlayerController : CharController
             case AttackType.Punch:
                 PlayerAnimationController.Animate(new List<ObvadorSingleAnimation>
                 {
-                    new ObvadorSingleAnimation(PlayerAnimation.Hit_in, callBackAction: afterHitAction, trackStart: -0.2f),
+                    new ObvadorSingleAnimation(PlayerAnimation.Hit_in, actionAfterAnimation: afterHitAction, afterAnimationTimeCorrection: -0.2f),
                     new ObvadorSingleAnimation(PlayerAnimation.Hit_out),
                     new ObvadorSingleAnimation(PlayerAnimation.Idle)
                 },
@@ -132,7 +132,7 @@ public class PlayerController : CharController
             case AttackType.Head:
                 PlayerAnimationController.Animate(new List<ObvadorSingleAnimation>
                 {
-                    new ObvadorSingleAnimation(PlayerAnimation.Hit2_in, callBackAction: afterHitAction, trackStart: -0.2f),
+                    new ObvadorSingleAnimation(PlayerAnimation.Hit2_in, actionAfterAnimation: afterHitAction, afterAnimationTimeCorrection: -0.2f),
                     new ObvadorSingleAnimation(PlayerAnimation.Hit2_out),
                     new ObvadorSingleAnimation(PlayerAnimation.Idle)
                 },
@@ -142,7 +142,7 @@ public class PlayerController : CharController
             case AttackType.Kick:
                 PlayerAnimationController.Animate(new List<ObvadorSingleAnimation>
                 {
-                    new ObvadorSingleAnimation(PlayerAnimation.Hit3_in, callBackAction: afterHitAction, trackStart: -0.2f),
+                    new ObvadorSingleAnimation(PlayerAnimation.Hit3_in, actionAfterAnimation: afterHitAction, afterAnimationTimeCorrection: -0.2f),
                     new ObvadorSingleAnimation(PlayerAnimation.Hit3_out),
                     new ObvadorSingleAnimation(PlayerAnimation.Idle)
                 },
@@ -192,8 +192,8 @@ public class PlayerController : CharController
     public void AnimateDance()
     {
         // Random.Range with int arguments excludes the upper bound, so only 1 or 2 can come out.
-        int animationToPlayedId = UnityEngine.Random.Range(1, 3);
-        switch (animationToPlayedId)
+        int danceId = UnityEngine.Random.Range(1, 3);
+        switch (danceId)
         {
             case 1:
                 PlayerAnimationController.Animate(PlayerAnimation.Dance_1_loop, true);
@@ -220,8 +220,8 @@ public class PlayerController : CharController
     /// </summary>
     public void AnimateSlowTimeJump(Action afterAnimation)
     {
-        PlayerAnimationController.Animate(new ObvadorSingleAnimation(PlayerAnimation.UppercutComplite,
-                                              callBackAction: () =>
+        PlayerAnimationController.Animate(new ObvadorSingleAnimation(PlayerAnimation.UppercutComplete,
+                                              actionAfterAnimation: () =>
                                               {
                                                   PlayerAnimationController.Animate(PlayerAnimation.Idle, true);
                                                   afterAnimation();

@@ -27,22 +27,22 @@ public class PlayerLightningEffect : MonoBehaviour
     public void DoLightning(int times, System.Action afterAnimation)
     {
         // Each round is three strikes, each filling over 0.1 seconds.
-        StartCoroutine(LighteningAnimation(.1f, 3, times, afterAnimation));
+        StartCoroutine(LightningAnimation(.1f, 3, times, afterAnimation));
     }
 
-    IEnumerator LighteningAnimation(float speed, float numberOfStrikes, int numberOfTimes = 1, System.Action afterAnimation = null)
+    IEnumerator LightningAnimation(float strikeSeconds, float numberOfStrikes, int numberOfTimes = 1, System.Action afterAnimation = null)
     {
         for (int n = 0; n < numberOfTimes; n++)
         {
             for (int i = 0; i < numberOfStrikes; i++)
             {
                 float elp = 0;
-                while (elp < speed)
+                while (elp < strikeSeconds)
                 {
                     elp += Time.deltaTime;
                     // p can slightly pass 1 on the last frame; ResetImages clears everything
                     // straight after.
-                    float p = elp / speed;
+                    float p = elp / strikeSeconds;
                     LightningImage1.fillAmount = p;
                     LightningImage2.fillAmount = p;
                     // The flash reaches half opacity at most.

@@ -29,7 +29,7 @@ public class PunchManager : MonoBehaviour
     /// </summary>
     public float HitSpeed = 0.02f;
 
-    float n, t;
+    float tapWindowTime, hitTime;
     bool LastLeft, LastRight;
 
     private bool AcceptAttacks = true;
@@ -54,19 +54,19 @@ public class PunchManager : MonoBehaviour
             if (LeftPunchButton.Clicked || RightPunchButton.Clicked || LastLeft || LastRight)
             {
                 // The first frame of a tap window records which buttons were down.
-                if (n == 0)
+                if (tapWindowTime == 0)
                 {
                     LastLeft = LeftPunchButton.Clicked;
                     LastRight = RightPunchButton.Clicked;
                 }
 
 
-                n += Time.deltaTime;
+                tapWindowTime += Time.deltaTime;
                 // A window closes after ClickSpeed, on any change of button state, or at once when
                 // both buttons are already held.
-                if (n >= ClickSpeed || LastLeft != LeftPunchButton.Clicked || LastRight != RightPunchButton.Clicked || (LastLeft == true && LastRight == true))
+                if (tapWindowTime >= ClickSpeed || LastLeft != LeftPunchButton.Clicked || LastRight != RightPunchButton.Clicked || (LastLeft == true && LastRight == true))
                 {
-                    n = 0;
+                    tapWindowTime = 0;
                     if ((LeftPunchButton.Clicked || LastLeft) && (RightPunchButton.Clicked || LastRight))
                     {
                         CurrAttack = AttackType.Head;
@@ -100,13 +100,13 @@ public class PunchManager : MonoBehaviour
     {
         if (HitActions.Count > 0)
         {
-            t += Time.deltaTime;
-            if (t >= HitSpeed)
+            hitTime += Time.deltaTime;
+            if (hitTime >= HitSpeed)
             {
-				// Playback waits while a stone kill is being handled; t is not reset, so the hit
+				// Playback waits while a stone kill is being handled; hitTime is not reset, so the hit
 				// plays as soon as handling ends.
 				if (!GameManager.Instance.iskillStoneHandling) {
-            	t = 0;
+            	hitTime = 0;
             	AttackPair action = HitActions.Dequeue();
 
             	if (action.isGood == false)
@@ -120,8 +120,7 @@ public class PunchManager : MonoBehaviour
             	            GameManager.Instance.FlipNextAttack();
             	            // Picks from Punch, Kick and Head only, because NumOfTypes is the
             	            // exclusive upper bound.
-            	            int _action = UnityEngine.Random.Range(0, (int)AttackType.NumOfTypes);
-            	            GameManager.Instance.CurrentGuidedAttack = (AttackType)_action;
+            	            GameManager.Instance.CurrentGuidedAttack = (AttackType)UnityEngine.Random.Range(0, (int)AttackType.NumOfTypes);
             	            AcceptAttacks = true;
             	        });
 					
@@ -129,8 +128,7 @@ public class PunchManager : MonoBehaviour
             	else
             	{
             	    action.attackAction.Invoke();
-            	    int _action = UnityEngine.Random.Range(0, (int)AttackType.NumOfTypes);
-            	    GameManager.Instance.CurrentGuidedAttack = (AttackType)_action;
+            	    GameManager.Instance.CurrentGuidedAttack = (AttackType)UnityEngine.Random.Range(0, (int)AttackType.NumOfTypes);
             	    // A miss still queued behind this hit keeps input off until it is played.
             	    if (HitActions.Count == 0)
             	        AcceptAttacks = true;
@@ -154,12 +152,11 @@ public class PunchManager : MonoBehaviour
     /// </summary>
     void RunAttack()
     {
-        AttackType _currentGuided = GameManager.Instance.CurrentGuidedAttack;
-        AttackType _myAttack = CurrAttack;
+        AttackType currentGuided = GameManager.Instance.CurrentGuidedAttack;
 
-        bool _isGoodAttack = (_myAttack == _currentGuided);
+        bool isGoodAttack = (CurrAttack == currentGuided);
 
-        InformHit(_isGoodAttack, _myAttack);
+        InformHit(isGoodAttack, CurrAttack);
 
     }
 

@@ -15,7 +15,7 @@ public class PunchSlider : MonoBehaviour
     public float LastHitValue;
 
     public Image LastHitIndicator;
-    public Transform Handel;
+    public Transform Handle;
     public bool isOn = true;
     public float currentChangeSpeed = 1;
 

@@ -31,7 +31,7 @@ public class RevivePopUpMessage : PopUpMessage
         result.YesButton.onClick.AddListener(() => {
                 AudioManager.PlayEffect(HardcodedStrings.GuiClickSound);
             });
-        result.PriceLabel.text = GameManager.Instance.Attributes.ReviePriceTimes.ToString();
+        result.PriceLabel.text = GameManager.Instance.Attributes.RevivePriceTimes.ToString();
         // Held in statics, so only the latest pop-up is tracked; showing another replaces both.
         instance = result;
         action = onCancel;

@@ -37,8 +37,7 @@ public class StoneController : MonoBehaviour
 		// so repeated calls keep the running loop.
 		if(newStoneName != lastStoneName)
 		{
-		    var anim = StoneAnimationController;
-		    if(anim != null)
+		    if(StoneAnimationController != null)
 		    {
                 // set default state animations
                 StoneAnimationController.Animate(CurrentStone.StateAnimation, true);
@@ -88,7 +87,7 @@ public class StoneController : MonoBehaviour
 			if(IsOn)
 			{
 				StoneAnimationController.Animate(new ObvadorSingleAnimation(CurrentStone.BreakAnimation, 
-				                                 callBackAction: ()=>{
+				                                 actionAfterAnimation: ()=>{
 					// The stone is swapped only after its break animation finishes.
 					CurrentStone = ThisObvador.Instance.Data.Stones.GetStoneById(nextStoneId);
 					UpdateStoneGraphics();

@@ -22,18 +22,16 @@ public class StoneModel {
         {
             // Remaining fraction of strength; it divides by Strength, so a zero Strength gives
             // infinity or NaN, not an exception.
-            float src = CurrentStrenght / Strength;
+            float strengthLeft = CurrentStrenght / Strength;
 
             var dmgLevel = 1;
             // Picks the damage sprite; for example Id 3 at half strength gives "stone_3_2", and a
             // fresh stone gives "stone_3_1".
-            if (src <= 0) dmgLevel = 4;
-            else if (src > 0 && src <= 0.33) dmgLevel = 3;
-            else if (src > 0.3 && src <= 0.66) dmgLevel = 2;
+            if (strengthLeft <= 0) dmgLevel = 4;
+            else if (strengthLeft > 0 && strengthLeft <= 0.33) dmgLevel = 3;
+            else if (strengthLeft > 0.3 && strengthLeft <= 0.66) dmgLevel = 2;
 
-            var result = string.Format("stone_{0}_{1}", Id, dmgLevel);
-
-            return result;
+            return string.Format("stone_{0}_{1}", Id, dmgLevel);
         }
     }
 
@@ -57,8 +55,7 @@ public class StoneModel {
         // A null hit does nothing and leaves strength unchanged.
         if (hitModel != null)
         {
-            var damage = hitModel.Damage;
-            CurrentStrenght -= damage;
+            CurrentStrenght -= hitModel.Damage;
         }
     }
 
@@ -101,11 +98,11 @@ public class StoneModel {
         {
             // Level3 at or below 30% of strength, Level2 up to 80%, otherwise Level1; for example
             // Skin 3 at 50% gives "IronLevel2".
-            var src = CurrentStrenght/Strength;
+            var strengthLeft = CurrentStrenght/Strength;
 
             var result = "Level1";
-            if (src <= 0.3) result = "Level3";
-            else if (src > 0.3 && src <= 0.8) result = "Level2";
+            if (strengthLeft <= 0.3) result = "Level3";
+            else if (strengthLeft > 0.3 && strengthLeft <= 0.8) result = "Level2";
 
             return string.Format("{0}{1}", GetStoneNameForPrefix, result);
         }

@@ -37,8 +37,7 @@ public class StonesCollection : GameDataObject
     /// </summary>
     public StoneModel GetNextStone(int currentStoneId)
     {
-        var stoneModel = GetStoneById(currentStoneId + 1);
-		return stoneModel;
+        return GetStoneById(currentStoneId + 1);
     }
 
 	public double version;

@@ -7,6 +7,6 @@ public class TesetMethodButton : MonoBehaviour {
 
     public void OnClick()
     {
-        CoinLauncher.LuncherTest();
+        CoinLauncher.LauncherTest();
     }
 }

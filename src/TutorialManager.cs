@@ -21,7 +21,7 @@ public class TutorialManager : MonoBehaviour
     private Text comboText;
 
     private System.Collections.Generic.List<GameObject> TutorialPanels=new System.Collections.Generic.List<GameObject>();
-    private string[] tutrialTexts;
+    private string[] tutorialTexts;
     /// <summary>
     /// -1 means no panel is shown yet, so the first ShowNextPanel only shows panel 0 and plays no
     /// combo.
@@ -41,7 +41,7 @@ public class TutorialManager : MonoBehaviour
 
             GameManager.Instance.FightGui.PreFightSpecialsToHide.SetActive(false);
             
-            this.tutrialTexts = new[] { "Kick!", "Paunch!", "Headbutt!" };
+            this.tutorialTexts = new[] { "Kick!", "Paunch!", "Headbutt!" };
             this.InitPanels();
             this.ShowNextPanel();
         }
@@ -49,7 +49,7 @@ public class TutorialManager : MonoBehaviour
 
     private void InitPanels()
     {
-        // Panel order follows child order in the hierarchy. Leaving panel i reads tutrialTexts[i],
+        // Panel order follows child order in the hierarchy. Leaving panel i reads tutorialTexts[i],
         // so there must be no more children than the three texts.
         var children = this.gameObject.transform.GetChildren().ToArray();
         foreach (var child in children)
@@ -88,7 +88,7 @@ public class TutorialManager : MonoBehaviour
     private void PlayNextComboAnimation()
     {
 
-        this.comboText.text = tutrialTexts[currentIndex];
+        this.comboText.text = tutorialTexts[currentIndex];
         GameManager.Instance.FightGui.ComboTextAnimation.SetTrigger("Combo");
 
         switch (currentIndex)

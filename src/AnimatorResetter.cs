@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 [RequireComponent (typeof (Animator))]
-public class AnimatorReseter : MonoBehaviour
+public class AnimatorResetter : MonoBehaviour
 {
     public Button[] Buttons;
 
