@@ -28,9 +28,8 @@ public class BaseListItemData
         if (Type == ItemType.MarketItem)
         {
             VirtualCurrencyPack item;
-            // The Id must name a VirtualCurrencyPack in the store assets, or item is null and the
-            // next line throws.
-            item = StoreManager.Instance.Assets.GetItem(this.Id.ToString()) as VirtualCurrencyPack;
+            // The Id must name a VirtualCurrencyPack in the store assets, or GetItem throws.
+            item = StoreManager.Instance.Assets.GetItem(this.Id.ToString());
             var purchaseType = item.PurchaseType as PurchaseWithMarket;
             if (purchaseType != null)
             {

@@ -54,7 +54,7 @@ public class BasePopup : MonoBehaviour
 	public static G CreatePopup<G>() where G : BasePopup
 	{
 		var prefab = Resources.Load<GameObject>(typeof(G).Name);
-		var popup = ((GameObject)Instantiate(prefab)).GetComponent<G>();
+		var popup = Instantiate(prefab).GetComponent<G>();
 		popup.AddToCanvas();
 		return popup;
 	}

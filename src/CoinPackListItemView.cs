@@ -36,7 +36,7 @@ public class CoinPackListItemView : MonoBehaviour
             string str = string.Empty;
             // When no localized price is cached for the pack, str ends up null and the label is
             // left empty.
-            GameManager.Instance.SotreManager.CoinPacks.TryGetValue(data.Id.ToString(), out str);
+            GameManager.Instance.StoreManager.CoinPacks.TryGetValue(data.Id.ToString(), out str);
             this.BuyLabel.text = str;
             this.NameLabel.text = data.Name;
             this.GoldAmount.text = data.amount.ToString();

@@ -73,7 +73,7 @@ public class Consts
     /// Other code sees the string text, not the field name, so only editing the text changes the
     /// value.
     /// </summary>
-    public static string PurchasesJasonName = "PurchasesJasonName";
+    public static string PurchasesJsonName = "PurchasesJasonName";
     public static string StonesJsonName = "StonesJsonName";
     public static string AchievementJsonName = "AchievementJsonName";
 

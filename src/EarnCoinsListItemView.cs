@@ -28,6 +28,6 @@ public class EarnCoinsListItemView : BaseListItemView
     {
         // The reward of 50 gold is given only through the callback passed to ShowAds.
         GameManager.Instance.Ads.ShowAds(
-            (() => { GameManager.Instance.Store.ReedemGold(50); ObvadorPopUpMessage.Show("Thank you, here is youre gold."); }));
+            (() => { GameManager.Instance.Store.RedeemGold(50); ObvadorPopUpMessage.Show("Thank you, here is youre gold."); }));
     }
 }

@@ -166,7 +166,7 @@ internal class FacebookHelper
     {
         if (!ThisObvador.Instance.LoggedInUser.UserData.Character.isFacebookUser)
         {
-            GameManager.Instance.Store.ReedemGold(Consts.FacebookFirstTimeReward);
+            GameManager.Instance.Store.RedeemGold(Consts.FacebookFirstTimeReward);
             ObvadorPopUpMessage.Show("Thank you for connecting to Facebook, heres " + Consts.FacebookFirstTimeReward + " Gold!");
             ThisObvador.Instance.LoggedInUser.UserData.Character.isFacebookUser = true;
             CoinLauncher.LaunchCoins(40, 50);

@@ -18,12 +18,12 @@ public class GameManager : CodeGeneratedSingleton
     public ObvadorVirtualStore Store;
     public FightGuiManager FightGui;
     public ObvadorStateMachine StateMachine;
-    public StoreManager SotreManager;
+    public StoreManager StoreManager;
     public bool CanHit;
 
     private int crossPromotionCounter;
     
-    private List<Action> PlayerWattingList = new List<Action>();
+    private List<Action> PlayerWaitingList = new List<Action>();
 
 
     public int CrossPromotionsChancePercent = 34;
@@ -103,12 +103,12 @@ public class GameManager : CodeGeneratedSingleton
             _player = value;
             if (value != null)
             {
-                foreach (var action in PlayerWattingList)
+                foreach (var action in PlayerWaitingList)
                 {
                     action();
                 }
             }
-            PlayerWattingList.Clear();
+            PlayerWaitingList.Clear();
             Debug.Log("List Clear");
         }
     }
@@ -219,11 +219,11 @@ public class GameManager : CodeGeneratedSingleton
 
         // Initializing virtual store object and singletons
         Store = new ObvadorVirtualStore();
-        SotreManager = StoreManager.Instance;
+        StoreManager = StoreManager.Instance;
         touchManager = TouchManager.Instance;
 
         // Initializing the game state machine
-        StateMachine = GetStateMachin();
+        StateMachine = GetStateMachine();
 
         // Will be called when the logged in user data is available
         ThisObvador.Instance.DoWhenGotGameData(this, (ThisGameDataModel model) =>
@@ -278,11 +278,11 @@ public class GameManager : CodeGeneratedSingleton
 
     public static void HandleFriendInvites()
     {
-        var character = ThisObvador.Instance.LoggedInUser.UserData;
+        var userData = ThisObvador.Instance.LoggedInUser.UserData;
 
         // Redemption is attempted only while the invite reward has not been received and
         // conversion data has arrived.
-        if (character != null && !character.Character.isAlreadyRecommendToFriendReceived)
+        if (userData != null && !userData.Character.isAlreadyRecommendToFriendReceived)
         {
             if (!string.IsNullOrEmpty(conversionData))
             {
@@ -296,7 +296,7 @@ public class GameManager : CodeGeneratedSingleton
     {
         // Conversion data is JSON. Only the af_sub1 field is used as the referring user's id, and
         // a missing or empty value skips redemption.
-        var dictionary = JsonConvert.DeserializeObject<Hashtable>(conversionData) as IDictionary;
+        var dictionary = JsonConvert.DeserializeObject<Hashtable>(conversionData);
 
         if (dictionary != null)
         {
@@ -312,12 +312,12 @@ public class GameManager : CodeGeneratedSingleton
             {
                 Debug.Log(string.Format("Redeeming Invite: {0}", srcUserIdFromRecommendingFriend));
 
-                ThisObvador.Instance.RedeemFriendOnInvite(srcUserIdFromRecommendingFriend.ToString());
+                ThisObvador.Instance.RedeemFriendOnInvite(srcUserIdFromRecommendingFriend);
             }
         }
     }
 
-    private ObvadorStateMachine GetStateMachin()
+    private ObvadorStateMachine GetStateMachine()
     {
         StateMachineStateHandler stateMachineStateHandler = FindObjectOfType<StateMachineStateHandler>();
         ObvadorStateMachine tempStateMachine = new ObvadorStateMachine();
@@ -384,7 +384,7 @@ public class GameManager : CodeGeneratedSingleton
         }
         else
         {
-            PlayerWattingList.Add(doWithPlayer);
+            PlayerWaitingList.Add(doWithPlayer);
         }
     }
 
@@ -410,7 +410,7 @@ public class GameManager : CodeGeneratedSingleton
         Debug.Log("FightGui: " + FightGui);
         Debug.Log("StateMachine: " + StateMachine);
         Debug.Log("StateMachine.StateMachineAnimator: " + StateMachine.StateMachineAnimator);
-        Debug.Log("SotreManager: " + SotreManager);
+        Debug.Log("SotreManager: " + StoreManager);
         Debug.Log(BackEndConnectionController.CheckForInternet());
     }
 
@@ -577,7 +577,6 @@ public class GameManager : CodeGeneratedSingleton
 
         Image[] images = go.GetComponentsInChildren<Image>();
         Text[] texts = go.GetComponentsInChildren<Text>();
-        Button[] buttons = go.GetComponentsInChildren<Button>();
 
         while (elp < sec)
         {
@@ -698,10 +697,10 @@ public class GameManager : CodeGeneratedSingleton
 
             Leaderboard.PostScore(Attributes.CurrentHighScore);
 
-            BackButton backButtons = GameObject.FindObjectOfType<BackButton>();
-            if (backButtons != null)
+            BackButton backButton = GameObject.FindObjectOfType<BackButton>();
+            if (backButton != null)
             {
-                backButtons.gameObject.SetActive(false);
+                backButton.gameObject.SetActive(false);
             }
         }
 
@@ -777,9 +776,8 @@ public class GameManager : CodeGeneratedSingleton
             Attributes.CurrentGold += Stone.CurrentStone.Gold;
             CoinLauncher.LaunchCoins(UnityEngine.Random.Range(5, 15), null);
 
-            double tempHighScore = ThisObvador.Instance.LoggedInUser.UserData.Character.HighScore;
             // Fireworks play once per fight, the first time the run passes the stored high score.
-            if (tempHighScore < Attributes.CurrentHighScore && !isAlreadyShowedFireworks)
+            if (ThisObvador.Instance.LoggedInUser.UserData.Character.HighScore < Attributes.CurrentHighScore && !isAlreadyShowedFireworks)
             {
                 isAlreadyShowedFireworks = true;
                 EffectManager.PlayFireworks();
@@ -789,18 +787,15 @@ public class GameManager : CodeGeneratedSingleton
 
             Attributes.Timer += Stone.CurrentStone.TimeBonus;
 
-            // The current controller is captured here so the callback acts on the stone that was
-            // broken.
-            StoneController my_stone = Stone;
-            System.Action tempAction = new System.Action(() =>
+            System.Action tempAction = () =>
             {
                 HandleSwitchStone();
-                HandelExtraHits();
+                HandleExtraHits();
                 iskillStoneHandling = false;
-            });
+            };
             // The flag is cleared only in this animation callback, so if the break animation never
             // completes, every later kill counts as an extra hit.
-            my_stone.StoneAnimationController.Animate(new ObvadorSingleAnimation(my_stone.CurrentStone.BreakAnimation, 0, tempAction), false);
+            Stone.StoneAnimationController.Animate(new ObvadorSingleAnimation(Stone.CurrentStone.BreakAnimation, 0, tempAction), false);
         }
         else
         {
@@ -813,7 +808,7 @@ public class GameManager : CodeGeneratedSingleton
     /// take care of the events that happen
     /// concurrently during the launching of the new stone.
     /// </summary>
-    private void HandelExtraHits()
+    private void HandleExtraHits()
     {
         // This runs after HandleSwitchStone, so the extra hits reduce the new stone's strength,
         // one point per extra hit.
@@ -823,7 +818,7 @@ public class GameManager : CodeGeneratedSingleton
 
     public void HandleSwitchStone()
     {
-        bool shouldEquipNewPlayer = Stone.SetNextStone();
+        Stone.SetNextStone();
 
         // By default we run the fight animations.
         Stone.UpdateStoneGraphics();
@@ -1024,7 +1019,7 @@ public class GameManager : CodeGeneratedSingleton
                     {
                         BackEndConnectionController.CheckForInternet(() =>
                         {
-                            OpenMinishop(() => { StateMachine.SetTrigger(StateMachineTriggers.Revived); }, NoGoldForRevive);
+                            OpenMiniShop(() => { StateMachine.SetTrigger(StateMachineTriggers.Revived); }, NoGoldForRevive);
                         }, true, true);
                     }
                 }, NoGoldForRevive);
@@ -1044,7 +1039,7 @@ public class GameManager : CodeGeneratedSingleton
         StateMachine.SetTrigger(StateMachineTriggers.Dead);
     }
 
-    private static void OpenMinishop(Action enoughGold, Action noGoldForRevive)
+    private static void OpenMiniShop(Action enoughGold, Action noGoldForRevive)
     {
         // Any gold shortfall after the shop closes ends the run through the given callback.
         MiniShopPopUpMessage.Show(VirtualItemId.gold_pack_1, delegate

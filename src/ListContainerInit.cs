@@ -30,14 +30,14 @@ public class ListContainerInit : MonoBehaviour
         // Needs a HorizontalLayoutGroup and VerticalLayoutGroup on this object and a ScrollRect on
         // the parent, or these lines throw.
         goodsContainer = GetComponent<RectTransform>();
-        var horiizontalLayoutGroup = GetComponent<HorizontalLayoutGroup>();
+        var horizontalLayoutGroup = GetComponent<HorizontalLayoutGroup>();
         var verticalLayoutGroup = GetComponent<VerticalLayoutGroup>();
 
         ScrollRect scrollRect = transform.parent.GetComponent<ScrollRect>();
 
         var isHorizontal = ListOrientation == Orientation.Horizontal;
         scrollRect.horizontal = isHorizontal;
-        horiizontalLayoutGroup.enabled = isHorizontal;
+        horizontalLayoutGroup.enabled = isHorizontal;
 
         var isVertical = ListOrientation == Orientation.Vertical;
         scrollRect.vertical = isVertical;

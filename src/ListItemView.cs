@@ -76,7 +76,7 @@ public class ListItemView : BaseListItemView
         if (data != null)
         {
             // A missing sprite keeps the prefab's image.
-            var sprite = Resources.Load<Sprite>("ItemAvatars/" + data.Image);
+            var sprite = Resources.Load<Sprite>(Consts.ITEM_AVATARS_PATH + data.Image);
 
             if (sprite != null)
             {

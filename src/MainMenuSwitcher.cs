@@ -56,18 +56,18 @@ public class MainMenuSwitcher : MonoBehaviour
 
     private void ResetButtons()
     {
-        Animator animator = FacebookBTN.GetComponent<Animator>();
-        animator.Play("Normal");
-        animator.ResetTrigger("Pressed");
-        Animator animator1 = FightBTN.GetComponent<Animator>();
-        animator1.Play("Normal");
-        animator1.ResetTrigger("Pressed");
-        Animator animator2 = SettingsBTN.GetComponent<Animator>();
-        animator2.Play("Normal");
-        animator2.ResetTrigger("Pressed");
-        Animator animator3 = RewardsBTN.GetComponent<Animator>();
-        animator3.Play("Normal");
-        animator3.ResetTrigger("Pressed");
+        Animator facebookAnimator = FacebookBTN.GetComponent<Animator>();
+        facebookAnimator.Play("Normal");
+        facebookAnimator.ResetTrigger("Pressed");
+        Animator fightAnimator = FightBTN.GetComponent<Animator>();
+        fightAnimator.Play("Normal");
+        fightAnimator.ResetTrigger("Pressed");
+        Animator settingsAnimator = SettingsBTN.GetComponent<Animator>();
+        settingsAnimator.Play("Normal");
+        settingsAnimator.ResetTrigger("Pressed");
+        Animator rewardsAnimator = RewardsBTN.GetComponent<Animator>();
+        rewardsAnimator.Play("Normal");
+        rewardsAnimator.ResetTrigger("Pressed");
         FirstTimeUserButtonSet();
     }
 

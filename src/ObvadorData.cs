@@ -24,7 +24,7 @@ public class ObvadorData
             }
             if (StoreItemCollection == null)
             {
-                LoadJson<ObvadorVirtualStoreItemCollection>(Consts.PurchasesJasonName, (ObvadorVirtualStoreItemCollection collection) => { StoreItemCollection = collection; CheckAllLoaded(); });
+                LoadJson<ObvadorVirtualStoreItemCollection>(Consts.PurchasesJsonName, (ObvadorVirtualStoreItemCollection collection) => { StoreItemCollection = collection; CheckAllLoaded(); });
             }
         }
         catch (System.Exception e)

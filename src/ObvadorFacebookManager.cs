@@ -154,7 +154,7 @@ public class ObvadorFacebookManager : MonoBehaviour
     {
         if (!ThisObvador.Instance.LoggedInUser.UserData.Character.isFacebookUser)
         {
-            GameManager.Instance.Store.ReedemGold(Consts.FacebookFirstTimeReward);
+            GameManager.Instance.Store.RedeemGold(Consts.FacebookFirstTimeReward);
             ObvadorPopUpMessage.Show("Thank you for connecting to Facebook, heres " + Consts.FacebookFirstTimeReward + " Gold!");
             ThisObvador.Instance.LoggedInUser.UserData.Character.isFacebookUser = true;
         }

@@ -61,7 +61,7 @@ public class ObvadorSpecialOfferPopUp : PopUpMessage
     private static Sprite GetSpriteByName (string imageName)
     {
         // The image is looked up by name under Resources/ItemAvatars.
-        Sprite sprite = Resources.Load<Sprite>("ItemAvatars/" + imageName);
+        Sprite sprite = Resources.Load<Sprite>(Consts.ITEM_AVATARS_PATH + imageName);
 
         if(sprite == null)
         {

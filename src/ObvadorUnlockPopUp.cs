@@ -65,7 +65,7 @@ public class ObvadorUnlockPopUp : PopUpMessage
     private static Sprite GetSpriteByName(string imageName)
     {
         // Loads from Resources/ItemAvatars; a missing image is logged and an empty sprite is used.
-        Sprite sprite = Resources.Load<Sprite>("ItemAvatars/" + imageName);
+        Sprite sprite = Resources.Load<Sprite>(Consts.ITEM_AVATARS_PATH + imageName);
 
         if(sprite == null)
         {

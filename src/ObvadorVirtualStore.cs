@@ -37,13 +37,13 @@ public class ObvadorVirtualStore
 	/// <summary>
 	/// Adds gold without notifying the resource listeners.
 	/// </summary>
-	public void ReedemGold(int amount)
+	public void RedeemGold(int amount)
 	{
 		// Increment user's gold reserve
 		ThisObvador.Instance.LoggedInUser.UserData.Character.Resources.Gold += amount;
 	}
 
-	public void SetItemVisable(VirtualItemId id, bool isVisible)
+	public void SetItemVisible(VirtualItemId id, bool isVisible)
 	{
 		Items[id.ToString()].IsVisible = isVisible;
 	}
@@ -128,15 +128,15 @@ public class ObvadorVirtualStore
 	{
 		if (Items.ContainsKey(sku))
 		{
-			var pvsi = Items[sku];
+			var storeItem = Items[sku];
 			// Builds the market pack; the store price is passed on as the market price.
 			return new Soomla.Store.VirtualCurrencyPack(
-				pvsi.Name,					// name
-				pvsi.Description,			// description
+				storeItem.Name,					// name
+				storeItem.Description,			// description
 				sku,						// item id
-				pvsi.amount,				// number of currencies in the pack
+				storeItem.amount,				// number of currencies in the pack
 				currencyId,					// the currency associated with this pack
-				new Soomla.Store.PurchaseWithMarket(sku, pvsi.Price)	// and its price
+				new Soomla.Store.PurchaseWithMarket(sku, storeItem.Price)	// and its price
 			);
 		}
 		else

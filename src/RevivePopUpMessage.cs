@@ -20,7 +20,7 @@ public class RevivePopUpMessage : PopUpMessage
     /// </summary>
     public static RevivePopUpMessage Show(string title, string okMessage, float currentGold, UnityEngine.Events.UnityAction onOK, UnityEngine.Events.UnityAction onCancel)
     {
-        return RevivePopUpMessage.Show<RevivePopUpMessage>(title, okMessage, (double) currentGold, onOK, onCancel);
+        return RevivePopUpMessage.Show<RevivePopUpMessage>(title, okMessage, currentGold, onOK, onCancel);
     }
 
     public static Pu Show<Pu>(string title, string okMessage, double gold, UnityEngine.Events.UnityAction onOK, UnityEngine.Events.UnityAction onCancel) where Pu : RevivePopUpMessage
@@ -41,15 +41,15 @@ public class RevivePopUpMessage : PopUpMessage
 
     static IEnumerator Countdown()
     {
-        float elp = 5;
+        float secondsLeft = 5;
         // Runs for five seconds of frame time and stops early once Dismiss clears instance.
-        while(elp>0 && instance != null)
+        while(secondsLeft>0 && instance != null)
         {
-            elp -= Time.deltaTime;
+            secondsLeft -= Time.deltaTime;
             if (instance != null)
             {
                 // Shows the remaining seconds, clamped to "0" on the final frame.
-                instance.CountdownLabel.text = elp < 0 ? "0" : elp.ToString();
+                instance.CountdownLabel.text = secondsLeft < 0 ? "0" : secondsLeft.ToString();
             }
             yield return null;
         }

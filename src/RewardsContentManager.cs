@@ -10,10 +10,10 @@ public class RewardsContentManager : MonoBehaviour
     // Use this for initialization
     public void Start()
     {        
-        init1();
+        Init();
     }
 
-    private void init1()
+    private void Init()
     {
     }
 }

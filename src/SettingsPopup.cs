@@ -11,16 +11,14 @@ public class SettingsPopup : ObvadorPopUpMessage
     {
         // Save is wired to every callback slot, so however the popup closes, the slider volumes
         // are stored.
-        UnityAction eventsToInvoke = SaveSettings;
-        UnityAction saveAction = SaveSettings;
         return Show<SettingsPopup>(string.Empty,
                                    string.Empty,
                                    string.Empty,
                                    string.Empty,
                                    string.Empty,
                                    SaveSettings,
-                                   saveAction,
-                                   eventsToInvoke)
+                                   SaveSettings,
+                                   SaveSettings)
             .AddDismissActionCancelNoButton<SettingsPopup>()
             .AddDismissActionToNoButton<SettingsPopup>()
             .AddDismissActionToYesButton<SettingsPopup>();

@@ -143,11 +143,11 @@ public class SettingsPopupManager : MonoBehaviour
         string email = "contact@support.example";
         string subject = MyEscapeURL("Break The Stone Support Request");
         // The four line breaks leave blank space for the user to write above the device details.
-        string body = MyEscapeURL("In English, please describe your issue below:" + NL + NL + NL + NL + GetDeviceDetailes());
+        string body = MyEscapeURL("In English, please describe your issue below:" + NL + NL + NL + NL + GetDeviceDetails());
         Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
     }
 
-    private string GetDeviceDetailes()
+    private string GetDeviceDetails()
     {
         string separationLine = "================================================= ";
         string body = "Please do not delete the text below this line";

@@ -61,16 +61,16 @@ public class SingleRewardView : MonoBehaviour
         RewardContianerCollected.enabled = rewardState == RewardState.collected && rewardString != 7.ToString();
         RewardContianerOpen.enabled = rewardState == RewardState.open && rewardString != 7.ToString();
         bool showBigLocked = rewardState == RewardState.locked && rewardString == 7.ToString();
-        bool showBigCollector = rewardState == RewardState.collected && rewardString == 7.ToString();
+        bool showBigCollected = rewardState == RewardState.collected && rewardString == 7.ToString();
         bool showBigOpen = rewardState == RewardState.open && rewardString == 7.ToString();
 
-        bool showBigAny = showBigLocked || showBigCollector || showBigOpen;
+        bool showBigAny = showBigLocked || showBigCollected || showBigOpen;
         // The big day-7 tile hides the amount text and shows the icon at double size.
         RewardValue.enabled = !showBigAny;
         EnlargeImage(showBigAny);
 
         RewardContianerLockedBig.enabled = showBigLocked;
-        RewardContianerCollectedBig.enabled = showBigCollector;
+        RewardContianerCollectedBig.enabled = showBigCollected;
         RewardContianerOpenBig.enabled = showBigOpen;
     }
 

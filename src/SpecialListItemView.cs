@@ -33,7 +33,7 @@ public class SpecialListItemView : BaseListItemView
 
         if (data != null)
         {
-            var sprite = Resources.Load<Sprite>("ItemAvatars/" + data.Id);
+            var sprite = Resources.Load<Sprite>(Consts.ITEM_AVATARS_PATH + data.Id);
 
             if (sprite != null)
             {

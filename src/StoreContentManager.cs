@@ -14,7 +14,7 @@ public class StoreContentManager : MonoBehaviour
 
         ThisObvador.Instance.LoggedInUser.UserData.Character.UnlockItems();
         initPropsItemList();
-        initPowerUPsItemList();
+        initPowerUpsItemList();
     }
 
     private void initPropsItemList()
@@ -29,7 +29,7 @@ public class StoreContentManager : MonoBehaviour
         }).ToArray(), listItemViewPrefab, true);
     }
 
-    private void initPowerUPsItemList()
+    private void initPowerUpsItemList()
     {
         PowerUpsItemList.InitContainer(ObvadorVirtualStore.Items.Values.Where(x => x.Type == ItemType.Special).ToArray(), listItemViewPrefab, true);
     }

@@ -98,11 +98,10 @@ public class StoreManager : CodeGeneratedSingleton
     private void UserBoughtAnItem(PurchasableVirtualItem pvi)
     {      
         ObvadorVirtualStoreItem item = ObvadorVirtualStore.Items[pvi.ItemId];
-        string price = String.Empty;
         CharacterModel character = ThisObvador.Instance.LoggedInUser.UserData.Character;
 
         character.Resources.Gold += item.amount;
-        price = Assets.GetItem(item.Id.ToString()).PurchaseType.GetPriceString();
+        Assets.GetItem(item.Id.ToString()).PurchaseType.GetPriceString();
 
         ThisObvador.Instance.ReportPurchase(pvi);
         ThisObvador.Instance.TriggerEvent("Purchase_" + pvi.ItemId);

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Button hook that runs the coin launcher test.
 /// </summary>
-public class TesetMethodButton : MonoBehaviour {
+public class TestMethodButton : MonoBehaviour {
 
     public void OnClick()
     {
