@@ -192,7 +192,7 @@ public class ObvadorFacebookManager : MonoBehaviour
             Debug.Log(invitedId);
         }
 
-        // Listeners get the recorded invitedId, or an empty list if the response did not parse or held no request.
+        // Listeners get the recorded IDs, or an empty list if the response did not parse or held no request.
         this.FacebookInviteAction(invitedIDs);
 
         ObvadorPopUpMessage.Show(string.Format("Request sent successfully.\n\nYou invited {0} friend{1}.",
